@@ -1,0 +1,12 @@
+namespace Com.Google.Android.Gms.Common.Api {
+    public interface Result {
+        Status getStatus();
+    }
+
+    /// <summary>
+    /// The constraint limits R to Result types, so onResult can always call getStatus.
+    /// </summary>
+    public interface ResultCallback<R> where R : Result {
+        void onResult(R arg_Result_1);
+    }
+}

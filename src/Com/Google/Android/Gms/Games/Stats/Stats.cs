@@ -1,0 +1,12 @@
+namespace Com.Google.Android.Gms.Games.Stats {
+    public interface Stats {
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+    }
+
+    /// <summary>
+    /// Extends Result, so getStatus is available alongside getPlayerStats.
+    /// </summary>
+    public interface Stats_LoadPlayerStatsResult : Com.Google.Android.Gms.Common.Api.Result {
+        PlayerStats getPlayerStats();
+    }
+}

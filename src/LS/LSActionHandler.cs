@@ -1,0 +1,12 @@
+using UnityEngine;
+namespace LS
+{
+    /// <summary>
+    /// Declares no members, so it carries no state or behaviour.
+    /// </summary>
+    public class LSActionHandler
+    {
+
+
+    }
+}

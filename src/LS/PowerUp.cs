@@ -1,0 +1,82 @@
+using ZalreLia_GameBalancing;
+using UnityEngine;
+
+namespace LS
+{
+    internal abstract class PowerUp:BaseInfo    
+    {
+        protected double PurchaseCost;
+        public int Level => _level;
+
+        public virtual double skillDPS => 1;
+
+        public int UnlockOrder;
+        protected float RemoteVal;
+        protected float CostMul;
+        public ICharactorAction action;
+
+
+        public string Info=> _info;
+        public double Cost=> _cost;
+
+        public double Purchase_Cost => PurchaseCost;
+
+        public abstract int GetActiveSession();
+
+        /// <summary>
+        /// Counts consecutive upgrades whose running total stays strictly below TOTAL_COINS; a
+        /// total equal to the balance is not counted, and 0 if the first cost already reaches it.
+        /// </summary>
+        public int AvailableUpgradeCount
+        {
+            get
+            {
+                int countOfBuyableUpgrades = Level;
+                double tempBalance = 0;
+                while ((tempBalance += GetUpgradeCost(countOfBuyableUpgrades)) < LSConfig.TOTAL_COINS)
+                {
+                    countOfBuyableUpgrades++;
+                }
+                return countOfBuyableUpgrades - Level;
+            }
+        }
+
+        /// <summary>
+        /// PurchaseCost 10, level 2, argument 0 gives 10 + 4.73 * 3 = 24.19.
+        /// </summary>
+        public override double GetUpgradeCost(int howManyLevelsToBuy)
+        {
+            return (PurchaseCost) + (4.73f * (1 + howManyLevelsToBuy + _level));
+        }
+
+        /// <summary>
+        /// Sums costs for indices Level through Level + howToLvlBuy inclusive; a negative argument
+        /// skips the loop and returns the single cost at Level.
+        /// </summary>
+        public double GetAvailableUpgradeCost(int howToLvlBuy)
+        {
+            int countOfBuyableUpgrades = Level;
+            double tempBalance = 0, actualCost = 0;
+            while (countOfBuyableUpgrades <= howToLvlBuy + Level)
+            {
+                tempBalance += GetUpgradeCost(countOfBuyableUpgrades);
+                actualCost = tempBalance;
+                countOfBuyableUpgrades++;
+            }
+
+            return actualCost == 0 ? GetUpgradeCost(countOfBuyableUpgrades) : actualCost;
+        }
+
+
+
+        public override void Upgrade( int newLvl)
+        {
+
+            // Priced before _level grows, so the cost uses the old level.
+            _cost = GetUpgradeCost(newLvl);
+            _level = (_level + newLvl);
+        }
+
+    }
+
+}
