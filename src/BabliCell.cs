@@ -73,7 +73,7 @@ public class BabliCell : UICell
 	{
 		ActiveTitle.text = LocalizationManager.Inst.info.ACTIVE;
 		ActiveBtnText.text = GameManager.Inst.Formate(hero.Purchase_Cost);
-		UpgradeAvailable(hero.Purchase_Cost);
+		UpgradeAvailable(hero.Purchase_Cost, true);
 		if (LSConfig.TOTAL_COINS >= hero.Purchase_Cost)
 		{
 			if (!hero.isUnlocked)
@@ -115,7 +115,7 @@ public class BabliCell : UICell
 		}
 		if (hero.isActive)
 		{
-			UpgradeAvailable(cost);
+			UpgradeAvailable(cost, true);
 		}
 
 		upgradeCost.text = GameManager.Inst.Formate(Mathf.Round((float)cost));

@@ -72,7 +72,7 @@ public class HavldarKarateCell : UICell
 	{
 		ActiveTitle.text = LocalizationManager.Inst.info.ACTIVE;
 		ActiveBtnText.text = GameManager.Inst.Formate(hero.Purchase_Cost);
-		UpgradeAvailable(hero.Purchase_Cost);
+		UpgradeAvailable(hero.Purchase_Cost, true);
 		if (LSConfig.TOTAL_COINS >= hero.Purchase_Cost)
 		{
 			if (!hero.isUnlocked)
@@ -113,7 +113,7 @@ public class HavldarKarateCell : UICell
 		}
 		if (hero.isActive)
 		{
-			UpgradeAvailable(cost);
+			UpgradeAvailable(cost, true);
 		}
 		upgradeCost.text = GameManager.Inst.Formate(Mathf.Round((float)cost));
 		// Preview uses one level when levelUp is zero, so the gain shown is never for zero levels.

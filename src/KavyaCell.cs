@@ -77,7 +77,7 @@ public class KavyaCell : UICell
 	{
 		ActiveTitle.text = LocalizationManager.Inst.info.ACTIVE;
 		ActiveBtnText.text = GameManager.Inst.Formate(hero.Purchase_Cost);
-		UpgradeAvailable(hero.Purchase_Cost);
+		UpgradeAvailable(hero.Purchase_Cost, true);
 		if (LSConfig.TOTAL_COINS >= hero.Purchase_Cost)
 		{
 			if (!hero.isUnlocked)
@@ -118,7 +118,7 @@ public class KavyaCell : UICell
 		}
 		if (hero.isActive)
 		{
-			UpgradeAvailable(cost);
+			UpgradeAvailable(cost, true);
 		}
 		upgradeCost.text = GameManager.Inst.Formate(Mathf.Round((float)cost));
 		// Shows the gain for at least one level when levelUp is zero.

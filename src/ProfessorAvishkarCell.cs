@@ -37,7 +37,7 @@ public class ProfessorAvishkarCell : UICell
         id = 4;
     }
 
-    void GameManager_OnSetHero(LS.Heros h)
+    void GameManager_OnSetHero(Heros h)
     {
         // Every hero broadcast reaches every cell, so each cell filters on its own type before
         // building its model.

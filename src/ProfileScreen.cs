@@ -106,7 +106,7 @@ public class ProfileScreen : PopUpAnimation
 
         float animationTime = 1.0f;
         float elapsed = 0.0f;
-        float coins = PlayerProgress.Inst.Info.TotalCoins;
+        float coins = (float)PlayerProgress.Inst.Info.TotalCoins;
         while (elapsed < animationTime)
         {
             float abcd = elapsed / animationTime;

@@ -79,7 +79,7 @@ public class ScarfStrikeCell : UICell
         ActiveTitle.text = LocalizationManager.Inst.info.ACTIVE;
         // Shows the purchase price even when the player cannot afford it yet.
         ActiveBtnText.text = GameManager.Inst.Formate(skill.Purchase_Cost);
-        UpgradeAvailable(skill.Purchase_Cost);
+        UpgradeAvailable(skill.Purchase_Cost, false);
         // Having enough coins unlocks the cell once, for good, and swaps in the activate button.
         if (LSConfig.TOTAL_COINS >= skill.Purchase_Cost)
         {
@@ -124,7 +124,7 @@ public class ScarfStrikeCell : UICell
 
             if (skill.isActive)
             {
-                UpgradeAvailable(cost);
+                UpgradeAvailable(cost, false);
             }
             upgradeCost.text = GameManager.Inst.Formate(cost);
 

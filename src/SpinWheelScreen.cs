@@ -287,10 +287,10 @@ public class SpinWheelScreen : PopUpAnimation, IUpdateResponder
         txtRewardAmount[6].text = PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData[6].Quantity.ToString();
         txtRewardAmount[2].text = PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData[2].Quantity.ToString();
 
-        txtRewardAmount[1].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)Powerup.FREEZE].isActive);
-        txtRewardAmount[3].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)Powerup.SUPERHIT].isActive);
-        txtRewardAmount[5].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)Powerup.RAINBOW].isActive);
-        txtRewardAmount[7].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)Powerup.SECONDCHNCE].isActive);
+        txtRewardAmount[1].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)LSPowerUp.CoinShower].isActive);
+        txtRewardAmount[3].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)LSPowerUp.MagicFingers].isActive);
+        txtRewardAmount[5].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)LSPowerUp.SuperLoot].isActive);
+        txtRewardAmount[7].text = IsPowerUpStatus(PlayerProgress.Inst.Info.powerups[(int)LSPowerUp.SuperSingham].isActive);
     }
     string IsPowerUpStatus(bool val)
     {

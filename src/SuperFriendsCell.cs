@@ -106,7 +106,7 @@ public class SuperFriendsCell : UIPowerCell
     {
         // This is the price of the next single level, rounded to whole diamonds. The level-up
         // button is enabled only when the balance covers it.
-        cost = Mathf.RoundToInt(powerUp.GetAvailableUpgradeCost(1));
+        cost = Mathf.RoundToInt((float)powerUp.GetAvailableUpgradeCost(1));
         if (cost > LSConfig.TOTAL_DIAMONDS)
         {
             btnPlay.image.sprite = LSUIManager.inst.btnDisableLevelUp;

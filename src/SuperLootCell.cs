@@ -107,7 +107,7 @@ public class SuperLootCell : UIPowerCell, IUpdatedResponder
     {
         // Cost of one more level, rounded to whole diamonds. The level-up button is enabled only
         // if the balance is at least this value.
-        cost = Mathf.RoundToInt(powerUp.GetAvailableUpgradeCost(1));
+        cost = Mathf.RoundToInt((float)powerUp.GetAvailableUpgradeCost(1));
         if (cost > LSConfig.TOTAL_DIAMONDS)
         {
             btnPlay.image.sprite = LSUIManager.inst.btnDisableLevelUp;

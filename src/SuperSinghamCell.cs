@@ -109,7 +109,7 @@ public class SuperSinghamCell : UIPowerCell
 
     void SetInfo()
     {
-        cost = Mathf.RoundToInt(powerUp.GetAvailableUpgradeCost(1));
+        cost = Mathf.RoundToInt((float)powerUp.GetAvailableUpgradeCost(1));
         if (cost > LSConfig.TOTAL_DIAMONDS)
         {
             btnPlay.image.sprite = LSUIManager.inst.btnDisableLevelUp;

@@ -76,7 +76,7 @@ public class SuperStrengthCell : UICell
     {
         ActiveTitle.text = LocalizationManager.Inst.info.ACTIVE;
         ActiveBtnText.text = GameManager.Inst.Formate(skill.Purchase_Cost);
-        UpgradeAvailable(skill.Purchase_Cost);
+        UpgradeAvailable(skill.Purchase_Cost, false);
         // Having enough coins unlocks the cell once, for good, and swaps in the activate button.
         if (LSConfig.TOTAL_COINS >= skill.Purchase_Cost)
         {
@@ -119,7 +119,7 @@ public class SuperStrengthCell : UICell
 
         if (skill.isActive)
         {
-            UpgradeAvailable(cost);
+            UpgradeAvailable(cost, false);
         }
 
             upgradeCost.text = GameManager.Inst.Formate(cost);

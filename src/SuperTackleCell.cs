@@ -73,7 +73,7 @@ public class SuperTackleCell : UICell
         ActiveTitle.text = LocalizationManager.Inst.info.ACTIVE;
         ActiveBtnText.text = GameManager.Inst.Formate(skill.Purchase_Cost);
 
-        UpgradeAvailable(skill.Purchase_Cost);
+        UpgradeAvailable(skill.Purchase_Cost, false);
         // Having enough coins unlocks the cell once, for good, and swaps in the activate button.
         if (LSConfig.TOTAL_COINS >= skill.Purchase_Cost)
         {
@@ -117,7 +117,7 @@ public class SuperTackleCell : UICell
 
             if (skill.isActive)
             {
-                UpgradeAvailable(cost);
+                UpgradeAvailable(cost, false);
             }
             upgradeCost.text = GameManager.Inst.Formate(cost);
 

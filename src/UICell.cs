@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using LS;
 
 /// <summary>
 /// Base for all shop rows: holds shared UI references, the cost and level step picked by the last

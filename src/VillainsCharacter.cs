@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using static LS.LSConfig;
-using static StaticVariables;
 using LS;
 
 

@@ -1,0 +1,10 @@
+namespace LS
+{
+    /// <summary>
+    /// Receives the damage Kavya deals.
+    /// </summary>
+    public interface IKavyaActions
+    {
+        void OnDamage(double damage);
+    }
+}
