@@ -1,4 +1,5 @@
-// Starts the game headless and reads commands from standard input, one a line; end of input quits.
+// Starts the game headless and reads commands from standard input, one a line; end of input quits
+// (as `quit`: OnApplicationQuit, which saves).
 using System;
 
 public static class Program
@@ -8,5 +9,7 @@ public static class Program
         GameHost.Start();
         string line;
         while (!GameHost.Quit && (line = Console.ReadLine()) != null) GameHost.Command(line);
+        // End of input closes the app, as the player would.
+        if (!GameHost.Quit) GameHost.Command("quit");
     }
 }
