@@ -113,11 +113,11 @@ public class AE10Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Guards the index. The next artifact is unlocked only if the list has an entry at
-        // UnlockOrder+1.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder+1)
+        // UnlockOrder.
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder+1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder+1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 
         }
@@ -138,6 +138,9 @@ public class AE10Cell : UICell
 
     void Create(int level)
     {
+        GameManager.Inst.artefectContainer.artefect_10.SetDefaultValue(GameManager.Inst.artefectsDefaultValus.AE_10, level);
+        GameManager.Inst.artefectContainer.artefect_10.UnlockOrder = 10;
+        artefect = GameManager.Inst.artefectContainer.artefect_10;
         SetInfo();
 
     }

@@ -109,12 +109,12 @@ public class AE11Cell : UICell
 
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
-        // Bounds check. With UnlockOrder 11, artefects[12] is unlocked only if Count is above 12,
+        // Bounds check. With UnlockOrder 11, artefects[11] is unlocked only if Count is above 11,
         // and artefactsCell[11] moves to the top.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder+1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 
         }

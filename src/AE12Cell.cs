@@ -109,12 +109,12 @@ public class AE12Cell : UICell
 
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
-        // Bounds check. With UnlockOrder 12, artefects[13] is unlocked only if Count is above 13,
+        // Bounds check. With UnlockOrder 12, artefects[12] is unlocked only if Count is above 12,
         // and artefactsCell[12] moves to the top.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder+1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 
         }

@@ -109,12 +109,12 @@ public class AE15Cell : UICell
 
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
-        // Bounds check. With UnlockOrder 15, artefects[16] is unlocked only if Count is above 16,
+        // Bounds check. With UnlockOrder 15, artefects[15] is unlocked only if Count is above 15,
         // and artefactsCell[15] moves to the top.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder+1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 
         }

@@ -109,12 +109,12 @@ public class AE16Cell : UICell
 
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
-        // Bounds check. With UnlockOrder 16, artefects[17] is unlocked only if Count is above 17,
+        // Bounds check. With UnlockOrder 16, artefects[16] is unlocked only if Count is above 16,
         // and artefactsCell[16] moves to the top.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder+1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 
         }

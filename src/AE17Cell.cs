@@ -100,10 +100,10 @@ public class AE17Cell : UICell
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // The bound check keeps the index in range. When there is no later entry, nothing is
         // unlocked.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             // Moves the cell at artefectsCell[UnlockOrder] to the top of its parent's layout.
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
         }

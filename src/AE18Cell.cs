@@ -93,10 +93,10 @@ public class AE18Cell : UICell
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // This guard keeps the next index inside the list. When there is no later entry, nothing
         // unlocks.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             // Places the cell at artefectsCell[UnlockOrder] first among its siblings.
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
         }

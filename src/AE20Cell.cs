@@ -66,7 +66,7 @@ public class AE20Cell : UICell
 
     void SetInfo()
     {
-        Name.text = LocalizationManager.Inst.info.ARTIFACT_19;
+        Name.text = LocalizationManager.Inst.info.ARTIFACT_20;
         Level.text = LocalizationManager.Inst.info.LEVEL + "-" + artefect.Level.ToString();
         DPS.text = LocalizationManager.Inst.info.DPS + ":" + GameManager.Inst.Formate(artefect.DPS);
 
@@ -92,10 +92,10 @@ public class AE20Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Keeps the next index in range. When there is no later entry, nothing unlocks.
-        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+        if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
-            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+            PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+            GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
             // Moves the cell at artefectsCell[UnlockOrder] first among its siblings.
             GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
         }

@@ -103,12 +103,12 @@ public class AE4Cell : UICell
 		PlayerProgress.Inst.Info.artefects[id].isActive = artefect.isActive;
 		GameManager.ReloadData();
 		print("==========Artefect was activated->Set new upgrade value on button=============");
-		// This unlocks entry UnlockOrder+1, here index 5, only when the list has more than 5
+		// This unlocks entry UnlockOrder, here index 4, only when the list has more than 4
 		// entries. With no next artefact, nothing is unlocked.
-		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
 		{
-			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
 			GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 		}
 	}

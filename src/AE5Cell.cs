@@ -98,12 +98,12 @@ public class AE5Cell : UICell
 		PlayerProgress.Inst.Info.artefects[id].isActive = artefect.isActive;
 		GameManager.ReloadData();
 		print("==========Artefect was activated->Set new upgrade value on button=============");
-		// The next entry, index 6, is unlocked only when the list holds more than 6 entries.
+		// The next entry, index 5, is unlocked only when the list holds more than 5 entries.
 		// Otherwise nothing is unlocked.
-		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
 		{
-			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
 			GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 		}
 	}

@@ -97,12 +97,12 @@ public class AE6Cell : UICell
 		PlayerProgress.Inst.Info.artefects[id].isActive = artefect.isActive;
 		GameManager.ReloadData();
 		print("==========Artefect was activated->Set new upgrade value on button=============");
-		// This unlocks index 7 only if the list has more than 7 entries. With no next artefact,
+		// This unlocks index 6 only if the list has more than 6 entries. With no next artefact,
 		// nothing is unlocked.
-		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
 		{
-			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
 			GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 		}
 	}

@@ -97,12 +97,12 @@ public class AE7Cell : UICell
 		PlayerProgress.Inst.Info.artefects[id].isActive = artefect.isActive;
 		GameManager.ReloadData();
 		print("==========Artefect was activated->Set new upgrade value on button=============");
-		// This unlocks index 8 only when the list has more than 8 entries. Otherwise nothing is
+		// This unlocks index 7 only when the list has more than 7 entries. Otherwise nothing is
 		// unlocked.
-		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
 		{
-			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
 			GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 		}
 	}

@@ -97,12 +97,12 @@ public class AE9Cell : UICell
 		PlayerProgress.Inst.Info.artefects[id].isActive = artefect.isActive;
 		GameManager.ReloadData();
 		print("==========Artefect was activated->Set new upgrade value on button=============");
-		// This unlocks index 10 only if the list has more than 10 entries. With no such entry,
+		// This unlocks index 9 only if the list has more than 9 entries. With no such entry,
 		// nothing is unlocked.
-		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder + 1)
+		if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
 		{
-			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1].isUnlocked = true;
-			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder + 1]);
+			PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
+			GameManager.Inst.UnlockArtefect(PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder]);
 			GameManager.Inst.artefectsCell[artefect.UnlockOrder].transform.SetAsFirstSibling();
 		}
 	}

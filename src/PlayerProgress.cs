@@ -29,7 +29,7 @@ public class PlayerProgress : MonoBehaviour
         }
         else
         {
-            path = Application.persistentDataPath + "BinaryData.txt";
+            path = Application.persistentDataPath + "/BinaryData.txt";
         }
 
     }

@@ -31,10 +31,10 @@ namespace LS
         public int Level { get { return _level; } }
         public string Info { get { return _info; } }
         /// <summary>
-        /// _cost times level: at level 0 this is always 0 whatever _cost holds; at level 4 with
-        /// _cost 25 it is 100.
+        /// PurchaseCost times level: at level 0 this is always 0 whatever the price; at level 4 with
+        /// PurchaseCost 25 it is 100.
         /// </summary>
-        public double Cost { get { return _cost * _level; } }
+        public double Cost { get { return PurchaseCost * _level; } }
         /// <summary>
         /// 0.1f is a float, so the product is computed in float and then widened to double: level 3
         /// gives about 0.3, not exactly 0.3.
@@ -42,7 +42,7 @@ namespace LS
         public virtual double DPS { get { return (0.1f * _level); } }
 
         /// <summary>
-        /// Sets only the purchase price and level; unlock order, flags and _cost keep their values.
+        /// Sets only the purchase price and level; unlock order and flags keep their values.
         /// </summary>
         public void SetDefaultValue(double prize, int level)
         {

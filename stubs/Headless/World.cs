@@ -69,7 +69,8 @@ namespace Headless
         /// forgets the PlayerPrefs and Resources copies in memory (for tests that start a fresh game).</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects.ToArray()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+            // The old world closes as an app does: disabled and destroyed, so what it subscribed in OnEnable is let go.
+            foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             objects.Clear();
             pendingDestroy.Clear();
             timedDestroy.Clear();
