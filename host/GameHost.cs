@@ -39,6 +39,7 @@ public static class GameHost
             case "click": Click(arg); break;
             case "tap": Tap(arg); break;
             case "back": Device.PressKey(KeyCode.Escape); Frames.Step(Frames.FrameTime); break;
+            case "key": Device.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Frames.Step(Frames.FrameTime); break;
             case "pause": Device.Pause(); break;
             case "resume": Device.Resume(); break;
             case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
@@ -74,6 +75,8 @@ public static class GameHost
             return;
         }
         if (m == null) { Console.WriteLine("click: " + mb.GetType().Name + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
+        UnityEngine.UI.Button button = SceneTables.BoundButton(mb, method, arg);
+        if (button != null && (!button.IsActive() || !button.interactable)) { Console.WriteLine("click: the button of " + target + " is off"); return; }
         if (SceneTables.ToggleOf.TryGetValue(mb.GetType().Name + "." + method, out string toggleField))
         {
             UnityEngine.UI.Toggle toggle = SceneTables.Field<UnityEngine.UI.Toggle>(mb, toggleField);
@@ -107,7 +110,7 @@ public static class GameHost
 
     /// <summary>A touch for one frame: in the middle of the screen, or on the first active object with the tag.
     /// As an EventSystem would, the pointer-down goes to the touched object if it takes one, else to the
-    /// full-screen tap target (TapController).</summary>
+    /// full-screen tap target (TapController), or to the tutorial overlay (TapOpacImage) that covers it while up.</summary>
     static void Tap(string tag)
     {
         Vector2 pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
@@ -119,7 +122,9 @@ public static class GameHost
             pos = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
             handler = go.GetComponents<MonoBehaviour>().OfType<IPointerDownHandler>().FirstOrDefault();
         }
-        if (handler == null) handler = Object.FindObjectOfType<TapController>();
+        // The tutorial's dim overlay, while up, covers the tap target: the touch is its button's click.
+        TapOpacImage overlay = handler == null ? Object.FindObjectOfType<TapOpacImage>() : null;
+        if (handler == null && overlay == null) handler = Object.FindObjectOfType<TapController>();
         Device.Tap(pos);
         IPointerDownHandler h = handler;
         Action send = null;
@@ -128,7 +133,7 @@ public static class GameHost
             Frames.Tick -= send;
             if (h is Object o && o == null) return;
             PointerEventData e = new PointerEventData(Object.FindObjectOfType<EventSystem>()) { position = pos, pressPosition = pos };
-            try { h?.OnPointerDown(e); }
+            try { if (overlay != null) overlay.ClickePlay(); else h?.OnPointerDown(e); }
             catch (Exception ex) { Debug.LogException(ex); }
         };
         Frames.Tick += send;

@@ -15,6 +15,7 @@ public class AboutUsDetailsPopUp : PopUpAnimation
 	[SerializeField] TextMeshProUGUI txtDeviceIdTitle;
 	[SerializeField] TextMeshProUGUI txtDeviceID;
 	[SerializeField] TextMeshProUGUI txtVersion;
+	[SerializeField] ScrollRect scrollRect;
 
 	#region Events
 	void OnEnable()
@@ -79,5 +80,10 @@ public class AboutUsDetailsPopUp : PopUpAnimation
 		txtDeviceIdTitle.text = LocalizationManager.Inst.info.DEVICE_ID;
 		txtDeviceID.text = DeviceInfoManager.GetDeviceUniqueIdentifier();
 		txtVersion.text = "v " + Application.version;
+	}
+
+	void SetScrollBar()
+	{
+		scrollRect.vertical = true;
 	}
 }

@@ -219,6 +219,7 @@ public class DailyRewardControl : MonoBehaviour,IUpdateResponder
         data.nextRewardDate = DateTime.Now.AddDays(1);
         data.Coin += data.rewards[data.collectCount];
         data.collectCount++;
+        setRewardValuseText();
         btnCollectReward.interactable = false;
         btnRewared.gameObject.SetActive(false);
 

@@ -41,13 +41,14 @@ public class FairryCoinBox : MonoBehaviour
         PlayerProgress.Inst.Info.diamondEarningData.TotalMonkeyLoot++;
         DiamondsEarningHandler.inst.FairyLoot();
 
+        // Started before the lesson closes: hiding the lesson turns its bag off.
+        StartCoroutine(ReturnToMonkey());
+
         if (TutorialManager.inst.IsTutorial && !TutorialManager.inst.IsFairyTap() && TutorialManager.inst.CurrState == TutorialState.Fairy_Tap)
         {
             TutorialManager.inst.SetFairyTap();
             TutorialManager.inst.HideLesson();
         }
-
-        StartCoroutine(ReturnToMonkey());
     }
 
     /// <summary>

@@ -115,6 +115,8 @@ public class GameManager : MonoBehaviour
 
         ReloadData();
         ReloadDiamondData();
+        // DpsHandller.Start ran before the friends' cells were built; it shows their DPS now.
+        dpsHandller.DisplayHerosDPS();
     }
 
     /// <summary>

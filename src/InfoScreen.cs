@@ -1,5 +1,6 @@
 using UnityEngine;
 using TMPro;
+using UnityEngine.UI;
 /// <summary>
 /// Hub pop-up that opens the other info pages by broadcasting their screen ids. It never closes
 /// itself, so it stays open beneath them.
@@ -14,6 +15,9 @@ public class InfoScreen : PopUpAnimation
 	[Header("Title Text")]
 	[SerializeField]
 	TextMeshProUGUI txtInfoTitle;
+
+	[SerializeField]
+	ScrollRect scrollRect;
 
 	private void OnEnable() {
 		LSEventManager.OnOpenScreen += OpenScreen;
@@ -84,6 +88,10 @@ public class InfoScreen : PopUpAnimation
 	private void SetLanguageTitleText()
     {
 		txtInfoTitle.text = LocalizationManager.Inst.info.INFO;
+	}
+
+	void SetScrollBar () {
+		scrollRect.vertical = true;
 	}
 
 	/*

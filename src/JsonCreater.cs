@@ -24,13 +24,9 @@ public class JsonCreater : MonoBehaviour
            ss.ItemName = ss.RewardType.ToString();
         }
 
-        foreach(SpinWheelData ss in data.spinInfo.SpinWheelData)
-        {
-            // The output is comma-joined objects, each with a trailing comma and no enclosing
-            // brackets.
-            JsonResult += JsonUtility.ToJson(ss);
-            JsonResult += ",";
-        }
+        // The output is the whole table, {"SpinWheelData":[...]}, the form deserialize and the
+        // remote config loader read.
+        JsonResult = JsonUtility.ToJson(data.spinInfo);
         print(JsonResult);
         using (FileStream fs = new FileStream(path, FileMode.Create))
         {

@@ -149,6 +149,7 @@ public class KavyaCell : UICell
 		LSUIManager.inst.SetHeroActiveCellIndex(this.gameObject);
 		StartCoroutine(OnDisplayCharacter(sub_hero, enteryEffect));
 		GameManager.Inst.dpsHandller.DisplayHerosDPS();
+		DiamondsEarningHandler.inst.AllFriendsActivate();
 
 		// Runs last so the tutorial moves on only after activation is saved and shown.
 		Tutorial_Kavya_Activate();

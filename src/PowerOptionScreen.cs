@@ -11,6 +11,7 @@ public class PowerOptionScreen : PopUpAnimation
         canvas = GetComponent<Canvas>();
         // Subscribed in Awake so an open request is caught while the canvas is disabled.
         LSEventManager.OnOpenScreen += OpenScreen;
+        LSEventManager.OnBackClicked += Back;
     }
 
     private void Start()
@@ -21,6 +22,17 @@ public class PowerOptionScreen : PopUpAnimation
     private void OnDestroy()
     {
         LSEventManager.OnOpenScreen -= OpenScreen;
+        LSEventManager.OnBackClicked -= Back;
+    }
+
+    /// <summary>
+    /// Closes on back as the other popups do, only when this screen is named and shown.
+    /// </summary>
+    void Back(UIScreens scr)
+    {
+        if (scr != UIScreens.PowerOptions || !canvas.enabled)
+            return;
+        CloseScreen();
     }
     private void OpenScreen(UIScreens scr)
     {

@@ -76,6 +76,7 @@ public class PowerProgressInfo : MonoBehaviour
 		if (p.type.Equals(powerup) && p.isActive)
 		{
 			GameManager.OnReloadDiamondData -= ActivationChacker;
+			CheckFreeUse();
 		}
 
 	}

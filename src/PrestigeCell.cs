@@ -58,6 +58,7 @@ public class PrestigeCell : MonoBehaviour
         // Each prestige adds 0.5 to the multiplier, so three prestiges add 1.5 on top of its
         // starting value.
         PlayerProgress.Inst.Info.PrestigeMul += 0.50f;
+        LSConfig.PRESTIGE_MUL = PlayerProgress.Inst.Info.PrestigeMul;
         // Refresh the labels so the prestige count shown matches the value just incremented.
         setInfo();
     }

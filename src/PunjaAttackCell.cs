@@ -161,6 +161,7 @@ public class PunjaAttackCell : UICell
         SkillActionController.inst.SkillUpgrade(1);
         Tutorial_SkillActivate();
         GameManager.ReloadData();
+        DiamondsEarningHandler.inst.AllSkillsActivated();
     }
 
     public void Upgrade()

@@ -137,6 +137,8 @@ public class SettingScreen : PopUpAnimation, IFbUpdateResponder
 
     public void OpenPowerOptionSelection()
     {
+        SoundManager.inst.Play_ButtonPress();
+        LSEventManager.OpenScreen(UIScreens.PowerOptions);
     }
     public void OpenUpdateHistory()
     {

@@ -140,7 +140,7 @@ public class SuperStrengthCell : UICell
             AlertMsg.Inst.Show("You don't have enough coins to active the Skill");
             return;
         }
-        FirebaseAnalyticsHandler.Inst.AddAnalyticsEvent("SupreStrength_Active_btn");
+        FirebaseAnalyticsHandler.Inst.AddAnalyticsEvent("SuperStrength_Active_btn");
         GameManager.OnCoinCollected -= ActivationChacker;
         btnActive.gameObject.SetActive(false);
 

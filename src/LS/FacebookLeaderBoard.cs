@@ -128,7 +128,7 @@ namespace LS
                         GetFacebookFriend(results);
                     });
 
-                    Inst.SubmitScore(LSConfig.TOTAL_COINS);
+                    Inst.SubmitScore(LSConfig.LEVEL);
                     LSEventManager.FacebookLogin();
                 }
                 else

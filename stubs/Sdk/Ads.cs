@@ -1,6 +1,7 @@
 // Stand-in for the studio's ad mediation SDK (RGAdSupportManager, RGIronSourceManager, RGAdMediationManager,
-// AdRequestInfo), headless; not the real SDK. A rewarded video is always available and is watched to the end;
-// interstitials load, show and close. Results come on the next frame with the placement that was asked for.
+// AdRequestInfo), headless; not the real SDK. Online, a rewarded video is always available and is watched to the
+// end; offline (Application.internetReachability) none is, and showing one fails. Interstitials load, show and
+// close. Results come on the next frame with the placement that was asked for.
 using System;
 using Headless;
 using UnityEngine;
@@ -31,7 +32,7 @@ public static class RGAdSupportManager
 {
     public static bool IsVideoAvailable(string placementKey)
     {
-        return true;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 
     public static bool IsInterstitialAvailable(string placementKey)
@@ -57,6 +58,12 @@ public static class RGAdSupportManager
 
     public static void ShowVideoRewardAd(string placementKey, Action<AdRequestInfo> callback)
     {
+        if (!IsVideoAvailable(placementKey))
+        {
+            Debug.Log("[ads] rewarded video failed, no connection: " + placementKey);
+            SdkFrames.NextFrame(() => { if (callback != null) callback(new AdRequestInfo(placementKey, false, false)); });
+            return;
+        }
         Debug.Log("[ads] rewarded video shown: " + placementKey);
         SdkFrames.NextFrame(() =>
         {

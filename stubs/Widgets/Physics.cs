@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics (Collider, BoxCollider, Rigidbody, Rigidbody2D, ForceMode(2D),
 // Physics, RaycastHit) — headless; not the real engine. Queries test the distance to the active,
-// enabled colliders' positions; bodies keep their velocity but nothing is simulated.
+// enabled colliders' positions; 3D bodies keep their velocity but are not simulated; a 2D body made
+// dynamic falls under gravity.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -62,9 +63,41 @@ namespace UnityEngine
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public bool isKinematic { get; set; }
         public float mass { get; set; } = 1f;
         public float gravityScale { get; set; } = 1f;
+
+        bool m_Kinematic;
+        [System.NonSerialized] object m_TickedBy; // this while subscribed to Frames.Tick; not copied by Instantiate
+
+        /// <summary>Once made dynamic (set false), the body falls under 2D gravity and moves its object each frame while active.</summary>
+        public bool isKinematic
+        {
+            get { return m_Kinematic; }
+            set
+            {
+                m_Kinematic = value;
+                if (!value && !ReferenceEquals(m_TickedBy, this))
+                {
+                    m_TickedBy = this;
+                    Headless.Frames.Tick += OnTick;
+                }
+            }
+        }
+
+        void OnTick()
+        {
+            if (this == null)
+            {
+                Headless.Frames.Tick -= OnTick;
+                return;
+            }
+            if (m_Kinematic || !gameObject.activeInHierarchy)
+                return;
+            float dt = Time.deltaTime;
+            velocity = new Vector2(velocity.x, velocity.y - 9.81f * gravityScale * dt);
+            Vector3 p = transform.position;
+            transform.position = new Vector3(p.x + velocity.x * dt, p.y + velocity.y * dt, p.z);
+        }
 
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
 

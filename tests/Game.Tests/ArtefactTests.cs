@@ -1,0 +1,62 @@
+using LS;
+using Xunit;
+
+public class ArtefactTests
+{
+    static void Coins(double c)
+    {
+        LSConfig.TOTAL_COINS = c;
+        GameManager.ReloadData();
+    }
+
+    static bool CardOnTop(int index)
+    {
+        return GameManager.Inst.artefectsCell[index].transform.GetSiblingIndex() == 0;
+    }
+
+    [Fact]
+    public void ActivatingEachArtefactPaysItsPriceAndBringsUpTheNextCard()
+    {
+        Play.FreshNoTutorial();
+        // A save where artefacts 2, 3, 11 and 12 are still locked: their cards stay hidden.
+        foreach (int i in new[] { 1, 2, 10, 11 }) PlayerProgress.Inst.Info.artefects[i].isUnlocked = false;
+        Play.Do("quit");
+        Play.Restart();
+        Assert.False(GameManager.Inst.artefectsCell[1].activeSelf);
+        Coins(400000);
+
+        Play.Do("click AE1Cell.OnActivate");
+        Assert.Equal(399000, LSConfig.TOTAL_COINS);
+        Assert.True(PlayerProgress.Inst.Info.artefects[0].isActive);
+        Assert.True(PlayerProgress.Inst.Info.artefects[1].isUnlocked);
+        Assert.True(GameManager.Inst.artefectsCell[1].activeSelf && CardOnTop(1));
+        Assert.False(GameManager.Inst.artefectsCell[2].activeSelf);
+
+        // Card 10 builds its artefact like the others.
+        Play.Do("click AE10Cell.OnActivate");
+        Assert.Equal(299000, LSConfig.TOTAL_COINS);
+        Assert.True(PlayerProgress.Inst.Info.artefects[9].isActive);
+        Assert.True(GameManager.Inst.artefectsCell[10].activeSelf && CardOnTop(10));
+        Assert.False(GameManager.Inst.artefectsCell[11].activeSelf);
+
+        // The last one has no next card.
+        Play.Do("click AE20Cell.OnActivate");
+        Assert.True(PlayerProgress.Inst.Info.artefects[19].isActive);
+        Assert.Equal("ARTIFACT 20", Play.Text("AE20Cell/Name"));
+    }
+
+    [Fact]
+    public void UpgradeSpendsPriceTimesLevel()
+    {
+        Play.FreshNoTutorial();
+        Coins(10000);
+        Play.Do("click AE2Cell.OnActivate", "click AE2Cell.Upgrade");
+        Assert.Equal(6000, LSConfig.TOTAL_COINS);
+        Assert.Equal("4K", Play.Text("AE2Cell/upgradeCost"));
+
+        Play.Do("click AE2Cell.Upgrade");
+        Assert.Equal(2000, LSConfig.TOTAL_COINS);
+        Assert.Equal("LEVEL-2", Play.Text("AE2Cell/Level"));
+        Assert.Equal("DPS:0.2", Play.Text("AE2Cell/DPS"));
+    }
+}

@@ -1,0 +1,102 @@
+using System.Reflection;
+using LS;
+using UnityEngine;
+using Xunit;
+
+public class PowerUpTests
+{
+    static void Gems(double n)
+    {
+        LSConfig.TOTAL_DIAMONDS = n;
+        GameManager.ReloadDiamondData();
+    }
+
+    static double VillainHp()
+    {
+        return (double)typeof(VillainsCharacter).GetField("currentHp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(VillainsCharacter.inst);
+    }
+
+    static void ActivateAll()
+    {
+        Play.Do("click CoinSnowCell.OnActivate", "click MagicFingerCell.OnActivate", "click SuperFriendsCell.OnActivate",
+            "click SuperLootCell.OnActivate", "click SuperSinghamCell.OnActivate", "wait 1.5");
+    }
+
+    [Fact]
+    public void PowerUpActivateAndUpgrade()
+    {
+        Play.FreshNoTutorial();
+        Gems(1000);
+        Assert.Equal("24", Play.Text("PowerProgressInfo_CoinShower/txtCost"));
+        Play.Do("click CoinSnowCell.OnActivate");
+        Assert.True(PlayerProgress.Inst.Info.powerups[0].isActive);
+        Assert.Equal(990, LSConfig.TOTAL_DIAMONDS);
+
+        Play.Do("click CoinSnowCell.LevelUpgrade");
+        Assert.Equal(2, PlayerProgress.Inst.Info.powerups[0].level);
+        Assert.Equal(937, LSConfig.TOTAL_DIAMONDS);
+        Assert.Equal("LEVEL : 2", Play.Text("CoinSnowCell/level"));
+        Assert.Equal("34", Play.Text("PowerProgressInfo_CoinShower/txtCost"));
+    }
+
+    [Fact]
+    public void EachPowerHasItsEffectAndTheFirstUseIsFree()
+    {
+        Play.FreshNoTutorial();
+        Gems(1000);
+        ActivateAll();
+        Assert.Equal(900, LSConfig.TOTAL_DIAMONDS);
+
+        // Coin Shower: a tapped shower coin pays the level's coins per coin (4).
+        double coins = LSConfig.TOTAL_COINS;
+        Play.Do("click PowerProgressInfo#1.Play", "wait 1", "tap CoinSnow", "wait 1");
+        Assert.Equal(coins + 4, LSConfig.TOTAL_COINS);
+
+        // Magic Finger: tap damage ×2 for its session.
+        Play.Do("click PowerProgressInfo#2.Play");
+        double hp = VillainHp();
+        Play.Do("tap");
+        Assert.Equal(hp - 2, VillainHp(), 3);
+        Play.Do("wait 30");
+        Assert.Equal(1f, LittleShingham.tapDamageMul);
+
+        // Super Loot: the icon shows; its tap pays the loot (13 coins at level 1).
+        coins = LSConfig.TOTAL_COINS;
+        Play.Do("click PowerProgressInfo#4.Play");
+        Assert.True(GameObject.Find("SuperLootIcon").activeSelf);
+        Play.Do("click SuperLootIconAnimation.OnPointerDown", "wait 3");
+        Assert.Equal(coins + 13, LSConfig.TOTAL_COINS);
+
+        // Super Singham: auto-taps with no touch.
+        hp = VillainHp();
+        Play.Do("click PowerProgressInfo#5.Play", "wait 2");
+        Assert.True(VillainHp() < hp - 2);
+
+        // Super Friends: an active friend shows the power-up effect for the session.
+        LSConfig.TOTAL_COINS = 100000;
+        GameManager.ReloadData();
+        Play.Do("click KavyaCell.OnActivate", "wait 3", "click PowerProgressInfo#3.Play");
+        GameObject effect = SceneTables.Field<GameObject>(Object.FindObjectOfType<Kavya_Wapon>(), "powerUpEffect");
+        Assert.True(effect.activeSelf);
+        Play.Do("wait " + (GameManager.Inst.powerupTime[2] + 1));
+        Assert.False(effect.activeSelf);
+
+        // All five first uses were free; Coin Shower's next use costs its quick price.
+        Assert.Equal(900, LSConfig.TOTAL_DIAMONDS);
+        Play.Do("click PowerProgressInfo#1.Play");
+        Assert.Equal(876, LSConfig.TOTAL_DIAMONDS);
+    }
+
+    [Fact]
+    public void FreeUseStaysAfterRestart()
+    {
+        Play.FreshNoTutorial();
+        Gems(1000);
+        Play.Do("click CoinSnowCell.OnActivate", "quit");
+        Play.Restart();
+        Assert.Equal("Free", Play.Text("PowerProgressInfo_CoinShower/txtCost"));
+        Play.Do("click PowerProgressInfo#1.Play");
+        Assert.Contains("Coin Shower action start", Play.Log.ToString());
+        Assert.Equal(990, LSConfig.TOTAL_DIAMONDS);
+    }
+}

@@ -1,0 +1,85 @@
+using LS;
+using Xunit;
+
+public class UpgradeTests
+{
+    /// <summary>A new game with no lessons; the friend cells' static flags start cleared, as in a new process.</summary>
+    static void NewGame(double coins)
+    {
+        KavyaCell.isActive = HavldarKarateCell.isActive = BabliCell.isActive = ProfessorAvishkarCell.isActive = false;
+        MayorCell.isActive = MontuCell.isActive = LattuCell.isActive = false;
+        Play.FreshNoTutorial();
+        LSConfig.TOTAL_COINS = coins;
+        GameManager.ReloadData();
+    }
+
+    static double Hp() { return double.Parse(Play.Text("LSUIManager/villainHpText").Substring(3)); }
+
+    [Fact]
+    public void HeroUpgradeSpendsTheShownCostAndRaisesTapDamage()
+    {
+        NewGame(100);
+        Assert.Equal("15", Play.Text("LittleShinghamCell/upgradeCost"));
+        Assert.Equal("TAP DAMAGE:1", Play.Text("LittleShinghamCell/DPS"));
+        Play.Do("click LittleShinghamCell.Upgrade");
+        Assert.Equal(85, LSConfig.TOTAL_COINS);
+        Assert.Equal(2, PlayerProgress.Inst.Info.heros[0].Level);
+        Assert.Equal("LEVEL-2", Play.Text("LittleShinghamCell/Level"));
+        Assert.Equal("TAP DAMAGE:2", Play.Text("LittleShinghamCell/DPS"));
+        Assert.Equal("25", Play.Text("LittleShinghamCell/upgradeCost"));
+        // The button is off while the coins do not pay for the next level.
+        LSConfig.TOTAL_COINS = 20;
+        GameManager.ReloadData();
+        Play.Do("click LittleShinghamCell.Upgrade");
+        Assert.Equal(2, PlayerProgress.Inst.Info.heros[0].Level);
+        Assert.Equal(20, LSConfig.TOTAL_COINS);
+    }
+
+    [Fact]
+    public void BuyAmountMaxBuysEveryLevelTheCoinsPayFor()
+    {
+        NewGame(0);
+        Play.Do("click BuyHandller.OnBuyClick true", "click BuyHandller.OnClick MAX", "wait 1");
+        Assert.Equal(UpgradeType.MAX, LSConfig.UPGRADE_TYPE);
+        Assert.Equal(0, PlayerProgress.Inst.Info.UpgradeType);
+        Assert.Equal("BUY x MAX", Play.Text("DamageUpgradeController/SkillBuytxt"));
+        LSConfig.TOTAL_COINS = 2000;
+        GameManager.ReloadData();
+        Play.Do("click LittleShinghamCell.Upgrade");
+        // Levels 1..25 cost 5 x (2 + level) each, 1875 in all; level 25 pays 25 x 5 diamonds.
+        Assert.Equal(26, PlayerProgress.Inst.Info.heros[0].Level);
+        Assert.Equal(125, LSConfig.TOTAL_COINS);
+        Assert.Equal(125, LSConfig.TOTAL_DIAMONDS);
+        Play.Do("click BuyHandller.OnBuyClick false", "click BuyHandller.OnClick TEN");
+        Assert.Equal(UpgradeType.TEN, LSConfig.SUBHERO_UPGRADE_TYPE);
+        Assert.Equal(10, PlayerProgress.Inst.Info.SubHeroUpgradetype);
+        Assert.Equal("BUY x 10", Play.Text("DamageUpgradeController/SubHeroBuytxt"));
+    }
+
+    [Fact]
+    public void ActivatedFriendDamagesTheVillainWithoutTaps()
+    {
+        NewGame(300);
+        Play.Do("click KavyaCell.OnActivate");
+        Assert.True(PlayerProgress.Inst.Info.heros[(int)LSHeros.Kavya].isActive);
+        Assert.Equal(200, LSConfig.TOTAL_COINS);
+        Assert.Equal("1", Play.Text("DpsHandller/txtCurrentHeroDps"));
+        double hp = Hp();
+        Play.Do("wait 7");
+        Assert.True(Hp() < hp);
+        Play.Do("click KavyaCell.Upgrade");
+        Assert.Equal(2, PlayerProgress.Inst.Info.heros[(int)LSHeros.Kavya].Level);
+        Assert.Equal(70, LSConfig.TOTAL_COINS);
+    }
+
+    [Fact]
+    public void AllSevenFriendsActivePaysEvenWhenKavyaIsLast()
+    {
+        NewGame(1000000);
+        Play.Do("click HavldarKarateCell.OnActivate", "click BabliCell.OnActivate", "click ProfessorAvishkarCell.OnActivate",
+            "click MayorCell.OnActivate", "click MontuCell.OnActivate", "click LattuCell.OnActivate");
+        Assert.Equal(0, LSConfig.TOTAL_DIAMONDS);
+        Play.Do("click KavyaCell.OnActivate");
+        Assert.Equal(350, LSConfig.TOTAL_DIAMONDS);
+    }
+}
