@@ -115,11 +115,7 @@ public class CoreLoopTests
         LSConfig.TOTAL_COINS = 100;
         GameManager.ReloadData();
         Play.Do("click KavyaCell.OnActivate", "quit");
-        // A new process starts with the cells' statics blank.
-        KavyaCell.isActive = false;
-        KavyaCell.currentDPS = 0;
         Play.Restart();
         Assert.Equal("1", Play.Text("DpsHandller/txtCurrentHeroDps"));
-        KavyaCell.isActive = false;
     }
 }

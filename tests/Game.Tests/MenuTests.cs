@@ -8,9 +8,6 @@ using Xunit;
 
 public class MenuTests
 {
-    // The back stack is a static list: a new process starts it empty, the shared test world does not.
-    public MenuTests() { BackController.CurrentScreen.Clear(); }
-
     static bool Shown(string pathEnd) { return Headless.TextDump.ActiveTexts().Any(t => t.path.EndsWith(pathEnd)); }
 
     static int DamageNumbers() { return Headless.TextDump.ActiveTexts().Count(t => t.path.EndsWith("DamageText(Clone)")); }
@@ -127,10 +124,8 @@ public class MenuTests
     public void BackClosesTheTopScreenThenOffersTheExitWhichQuitsAndSaves()
     {
         // Before acceptance the back key only gives a toast.
-        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
-        Console.SetOut(Play.Log = new StringWriter());
-        GameHost.Start();
+        Play.NewDataFolder();
+        Play.Start();
         Play.Do("wait 5", "back");
         Assert.Contains("[toast] You can not go back at this stage.", Play.Log.ToString());
 

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -15,9 +18,7 @@ public static class Play
     /// <summary>A first start on a new data folder, through the acceptance screen, to the playable Game scene.</summary>
     public static void Fresh()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(dir);
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        NewDataFolder();
         Start();
         Do("wait 5", "click AboutUsScreen.OnToggleValueChanged", "click AboutUsScreen.OnClickedIAccept", "wait 10");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
@@ -39,11 +40,47 @@ public static class Play
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
     }
 
-    static void Start()
+    public static void NewDataFolder()
     {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+    }
+
+    /// <summary>Starts the game on the current data folder, up to the splash screen.</summary>
+    public static void Start()
+    {
+        RestoreStatics();
         Log = new StringWriter();
         Console.SetOut(Log);
         GameHost.Start();
+    }
+
+    /// <summary>The game's static fields as a new process has them, taken before the first game runs.</summary>
+    static List<(FieldInfo field, object value)> statics;
+
+    /// <summary>Each start is a new process for the game: its statics go back to their first values.</summary>
+    static void RestoreStatics()
+    {
+        if (statics == null)
+        {
+            statics = new List<(FieldInfo, object)>();
+            foreach (Type t in typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            {
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly) statics.Add((f, Copy(f.GetValue(null))));
+                }
+            }
+        }
+        foreach (var (field, value) in statics) field.SetValue(null, Copy(value));
+    }
+
+    static object Copy(object v)
+    {
+        if (v is Array a) return a.Clone();
+        return v is System.Collections.IList && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), v) : v;
     }
 
     public static void Do(params string[] lines)

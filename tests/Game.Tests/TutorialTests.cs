@@ -5,9 +5,6 @@ using Xunit;
 
 public class TutorialTests
 {
-    // The back stack is a static list: a new process starts it empty, the shared test world does not.
-    public TutorialTests() { BackController.CurrentScreen.Clear(); }
-
     static TutorialState State { get { return TutorialManager.inst.CurrState; } }
 
     /// <summary>Kills villains by tapping (12 taps, then 3 s for the coins) until the condition holds.</summary>

@@ -3,11 +3,9 @@ using Xunit;
 
 public class UpgradeTests
 {
-    /// <summary>A new game with no lessons; the friend cells' static flags start cleared, as in a new process.</summary>
+    /// <summary>A new game with no lessons.</summary>
     static void NewGame(double coins)
     {
-        KavyaCell.isActive = HavldarKarateCell.isActive = BabliCell.isActive = ProfessorAvishkarCell.isActive = false;
-        MayorCell.isActive = MontuCell.isActive = LattuCell.isActive = false;
         Play.FreshNoTutorial();
         LSConfig.TOTAL_COINS = coins;
         GameManager.ReloadData();
