@@ -28,7 +28,7 @@ public class Animatable : MonoBehaviour
 
     void OnEnable()
     {
-        StartCoroutine(move = Move(new Vector2(initPos.x + showOffset.x, initPos.y + showOffset.y), initPos));
+        StartCoroutine(move = Slide(rectTransform, new Vector2(initPos.x + showOffset.x, initPos.y + showOffset.y), initPos, duration, curve));
     }
 
     void OnDisable()
@@ -40,10 +40,13 @@ public class Animatable : MonoBehaviour
     {
         if (move != null)
             StopCoroutine(move);
-        StartCoroutine(move = Move(rectTransform.anchoredPosition, new Vector2(initPos.x + hideOffset.x, initPos.y + hideOffset.y)));
+        StartCoroutine(move = Slide(rectTransform, rectTransform.anchoredPosition, new Vector2(initPos.x + hideOffset.x, initPos.y + hideOffset.y), duration, curve));
     }
 
-    IEnumerator Move(Vector2 from, Vector2 to)
+    /// <summary>
+    /// Slides a banner along the curve; the Doom timer badge slides with it too.
+    /// </summary>
+    public static IEnumerator Slide(RectTransform rectTransform, Vector2 from, Vector2 to, float duration, AnimationCurve curve)
     {
         float elapsed = 0f;
         while (elapsed < duration)

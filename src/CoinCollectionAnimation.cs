@@ -91,18 +91,25 @@ public class CoinCollectionAnimation : MonoBehaviour
         rb.isKinematic = true;
 
         Vector3 from = coinStartPos != null ? coinStartPos.position : transform.position;
-        Vector3 to = coinStartPos != null ? targetPos : LSUIManager.inst.coinTargetPos.position;
-        float t = 0;
-        while (t < flyTime)
-        {
-            t += Time.deltaTime;
-            transform.position = Vector3.Lerp(from, to, t / flyTime);
-            yield return null;
-        }
-        transform.position = to;
+        yield return Fly(transform, from, coinStartPos != null ? targetPos : LSUIManager.inst.coinTargetPos.position, flyTime);
 
         LSUIManager.inst.AddCoin((int)coinAmount);
         LSUIManager.inst.coinCollectCompleteAnimation();
         gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// Moves a pickup from one point to another over time; the other pickups fly with it too.
+    /// </summary>
+    public static IEnumerator Fly(Transform item, Vector3 from, Vector3 to, float time)
+    {
+        float t = 0;
+        while (t < time)
+        {
+            t += Time.deltaTime;
+            item.position = Vector3.Lerp(from, to, t / time);
+            yield return null;
+        }
+        item.position = to;
     }
 }

@@ -30,16 +30,7 @@ public class DiamondCollectionAnimation : MonoBehaviour
 
     IEnumerator FlyToCounter()
     {
-        Vector3 from = transform.position;
-        Vector3 to = LSUIManager.inst.diamondTargetPos.position;
-        float t = 0;
-        while (t < flyTime)
-        {
-            t += Time.deltaTime;
-            transform.position = Vector3.Lerp(from, to, t / flyTime);
-            yield return null;
-        }
-        transform.position = to;
+        yield return CoinCollectionAnimation.Fly(transform, transform.position, LSUIManager.inst.diamondTargetPos.position, flyTime);
 
         LSUIManager.inst.AddDiamonds(diamondAmount);
         LSUIManager.inst.diamondCollectCompleteAnimation();

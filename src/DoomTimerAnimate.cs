@@ -42,18 +42,6 @@ public class DoomTimerAnimate : MonoBehaviour
     {
         if (move != null)
             StopCoroutine(move);
-        StartCoroutine(move = Move(rectTransform.anchoredPosition, to));
-    }
-
-    IEnumerator Move(Vector2 from, Vector2 to)
-    {
-        float elapsed = 0f;
-        while (elapsed < duration)
-        {
-            elapsed += Time.deltaTime;
-            rectTransform.anchoredPosition = Vector2.LerpUnclamped(from, to, curve.Evaluate(elapsed / duration));
-            yield return null;
-        }
-        rectTransform.anchoredPosition = to;
+        StartCoroutine(move = Animatable.Slide(rectTransform, rectTransform.anchoredPosition, to, duration, curve));
     }
 }
