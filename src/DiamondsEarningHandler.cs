@@ -78,38 +78,32 @@ public class DiamondsEarningHandler : MonoBehaviour, IUpdateResponder
     /// </summary>
     public void VillainKill()
     {
-        DE_Info de = GetInfo(DE_Name.NumberOfVillainKill);
-        DiamondEarningData data = PlayerProgress.Inst.Info.diamondEarningData;
-        if (de.targetVal <= 0)
-            return;
-        if (data.VillainKillReached <= 0)
-            data.VillainKillReached = de.targetVal;
-
-        int amount = 0;
-        while (PlayerProgress.Inst.Info.TotalVillainKill >= data.VillainKillReached)
-        {
-            amount += GetReward(data.VillainKillReached, de.rewardMul);
-            data.VillainKillReached += de.targetVal;
-        }
-        Pay(amount, RewardedVideoID.Villain_Kill_Diamond_Double);
+        PassTargets(DE_Name.NumberOfVillainKill, PlayerProgress.Inst.Info.TotalVillainKill, ref PlayerProgress.Inst.Info.diamondEarningData.VillainKillReached, RewardedVideoID.Villain_Kill_Diamond_Double);
     }
 
     public void LevelCompelet()
     {
-        DE_Info de = GetInfo(DE_Name.NumberOfGameLevelReached);
-        DiamondEarningData data = PlayerProgress.Inst.Info.diamondEarningData;
+        PassTargets(DE_Name.NumberOfGameLevelReached, PlayerProgress.Inst.Info.Level, ref PlayerProgress.Inst.Info.diamondEarningData.LevelReached, RewardedVideoID.Game_Level_Diamond_Double);
+    }
+
+    /// <summary>
+    /// Pays every target the count has passed and moves the saved target on by targetVal each time.
+    /// </summary>
+    private void PassTargets(DE_Name name, double count, ref int reached, RewardedVideoID videoID)
+    {
+        DE_Info de = GetInfo(name);
         if (de.targetVal <= 0)
             return;
-        if (data.LevelReached <= 0)
-            data.LevelReached = de.targetVal;
+        if (reached <= 0)
+            reached = de.targetVal;
 
         int amount = 0;
-        while (PlayerProgress.Inst.Info.Level >= data.LevelReached)
+        while (count >= reached)
         {
-            amount += GetReward(data.LevelReached, de.rewardMul);
-            data.LevelReached += de.targetVal;
+            amount += GetReward(reached, de.rewardMul);
+            reached += de.targetVal;
         }
-        Pay(amount, RewardedVideoID.Game_Level_Diamond_Double);
+        Pay(amount, videoID);
     }
 
     /// <summary>

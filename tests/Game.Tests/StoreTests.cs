@@ -49,7 +49,8 @@ public class StoreTests
         Assert.Contains("[ads] rewarded video watched to the end: Game_Income_Double", Play.Log.ToString());
         Assert.Contains("Doom Activated.", Play.Log.ToString());
         Assert.Equal(watched + 1, PlayerProgress.Inst.Info.diamondEarningData.TotalWatchedAds);
-        Assert.Contains("Firebase push initialized.", Play.Log.ToString());
+        // The dependency check answers on another thread, as Firebase does.
+        Assert.True(System.Threading.SpinWait.SpinUntil(() => Play.Log.ToString().Contains("Firebase push initialized."), 5000));
     }
 
     [Fact]
