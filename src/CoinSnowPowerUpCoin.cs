@@ -1,39 +1,21 @@
-using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// A Coin Shower coin: only a tap collects it. It flies to the coin counter, pays coinAmount (the
 /// power-up's coins per tapped coin) and turns itself off.
 /// </summary>
-public class CoinSnowPowerUpCoin : MonoBehaviour
+public class CoinSnowPowerUpCoin : FlyingPickup
 {
     public double coinAmount;
 
-    [SerializeField]
-    private float flyTime = 0.5f;
-
-    private bool isCollected;
-
-    private void OnEnable()
+    protected override Transform Counter()
     {
-        isCollected = false;
+        return LSUIManager.inst.coinTargetPos;
     }
 
-    public void Play()
+    protected override void Pay()
     {
-        // Taps while it flies do not pay again.
-        if (isCollected)
-            return;
-        isCollected = true;
-        StartCoroutine(FlyToCounter());
-    }
-
-    IEnumerator FlyToCounter()
-    {
-        yield return CoinCollectionAnimation.Fly(transform, transform.position, LSUIManager.inst.coinTargetPos.position, flyTime);
-
         LSUIManager.inst.AddCoin((int)coinAmount);
         LSUIManager.inst.coinCollectCompleteAnimation();
-        gameObject.SetActive(false);
     }
 }
