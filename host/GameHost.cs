@@ -75,8 +75,7 @@ public static class GameHost
             return;
         }
         if (m == null) { Console.WriteLine("click: " + mb.GetType().Name + " has no public " + method + (arg == null ? "()" : "(arg)")); return; }
-        UnityEngine.UI.Button button = SceneTables.BoundButton(mb, method, arg);
-        if (button != null && (!button.IsActive() || !button.interactable)) { Console.WriteLine("click: the button of " + target + " is off"); return; }
+        if (!SceneTables.Pressable(mb, method, arg)) { Console.WriteLine("click: the button of " + target + " is off"); return; }
         if (SceneTables.ToggleOf.TryGetValue(mb.GetType().Name + "." + method, out string toggleField))
         {
             UnityEngine.UI.Toggle toggle = SceneTables.Field<UnityEngine.UI.Toggle>(mb, toggleField);
@@ -108,7 +107,7 @@ public static class GameHost
         return System.Convert.ChangeType(arg, t, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>A touch for one frame: in the middle of the screen, or on the first active object with the tag.
+    /// <summary>A touch for one frame: in the middle of the screen, or on the first active object with the tag that is on the screen.
     /// As an EventSystem would, the pointer-down goes to the touched object if it takes one, else to the
     /// full-screen tap target (TapController), or to the tutorial overlay (TapOpacImage) that covers it while up.</summary>
     static void Tap(string tag)
@@ -117,9 +116,9 @@ public static class GameHost
         IPointerDownHandler handler = null;
         if (tag != null)
         {
-            GameObject go = GameObject.FindGameObjectWithTag(tag);
-            if (go == null) { Console.WriteLine("tap: no active object tagged " + tag); return; }
-            pos = Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+            GameObject go = GameObject.FindGameObjectsWithTag(tag).FirstOrDefault(g => OnScreen(ScreenPoint(g)));
+            if (go == null) { Console.WriteLine("tap: no active object tagged " + tag + " on the screen"); return; }
+            pos = ScreenPoint(go);
             handler = go.GetComponents<MonoBehaviour>().OfType<IPointerDownHandler>().FirstOrDefault();
         }
         // The tutorial's dim overlay, while up, covers the tap target: the touch is its button's click.
@@ -139,4 +138,11 @@ public static class GameHost
         Frames.Tick += send;
         Frames.Step(Frames.FrameTime);
     }
+
+    static Vector2 ScreenPoint(GameObject go)
+    {
+        return Camera.main != null ? (Vector2)Camera.main.WorldToScreenPoint(go.transform.position) : (Vector2)go.transform.position;
+    }
+
+    static bool OnScreen(Vector2 p) { return p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height; }
 }

@@ -47,7 +47,9 @@ public class CoinSnowAction : MonoBehaviour
         float elapsed = 0f;
         while (elapsed < GameManager.Inst.powerupTime[id])
         {
-            GameObject c = Instantiate(coin, new Vector3(Random.Range(-2f, 2.5f), Random.Range(0f, 3f), 0f), Quaternion.identity, GameManager.Inst.runtimeEnvironment.transform);
+            // Anywhere on the screen.
+            Vector3 at = Camera.main.ScreenToWorldPoint(new Vector3(Random.Range(0f, Screen.width), Random.Range(0f, Screen.height), 0f));
+            GameObject c = Instantiate(coin, new Vector3(at.x, at.y, 0f), Quaternion.identity, GameManager.Inst.runtimeEnvironment.transform);
             c.GetComponent<CoinSnowPowerUpCoin>().coinAmount = coins;
             Destroy(c, fallTime);
             yield return new WaitForSeconds(dropInterval);

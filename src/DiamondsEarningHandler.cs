@@ -20,6 +20,8 @@ public class DiamondsEarningHandler : MonoBehaviour, IUpdateResponder
 
     [SerializeField]
     private Doom doom;
+    [SerializeField]
+    private RewardAdsScreen rewardAdsScreen;
 
     // Payouts already credited and waiting for their "double it" offer; one offer shows at a time.
     private Queue<KeyValuePair<int, RewardedVideoID>> pendingOffers = new Queue<KeyValuePair<int, RewardedVideoID>>();
@@ -241,13 +243,14 @@ public class DiamondsEarningHandler : MonoBehaviour, IUpdateResponder
 
     /// <summary>
     /// Waits until no other reward dialog or lesson is up, so AdManager.updateResponder is not
-    /// taken from a screen that still waits for its own answer.
+    /// taken from a screen that still waits for its own answer. A closing dialog leaves the back
+    /// stack at once but turns its canvas off only when its animation ends, so the canvas tells.
     /// </summary>
     IEnumerator ShowOffers()
     {
         while (pendingOffers.Count > 0)
         {
-            while (BackController.CurrentScreen.Contains(UIScreens.RewardAds) || TutorialManager.inst.IsTutorialExist)
+            while (rewardAdsScreen.GetComponent<Canvas>().enabled || TutorialManager.inst.IsTutorialExist)
             {
                 yield return new WaitForSeconds(0.5f);
             }

@@ -237,6 +237,10 @@ public class TutorialManager : MonoBehaviour
     {
         IsTutorial = false;
         PlayerPrefs.SetInt(Const.PREF_IS_TUTORIAL, 1);
+        // The skip leaves the start screen: the game is playable at once.
+        IsTutorialExist = false;
+        OpacSprite.SetActive(false);
+        StartObjs.SetActive(false);
     }
     #endregion Button Click
 

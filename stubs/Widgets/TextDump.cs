@@ -23,9 +23,10 @@ namespace Headless
             return list;
         }
 
-        static bool Visible(Behaviour b)
+        /// <summary>Shown: active in the hierarchy, enabled where it is a Behaviour, and under no disabled Canvas.</summary>
+        public static bool Visible(Component b)
         {
-            if (b == null || !b.enabled || !b.gameObject.activeInHierarchy)
+            if (b == null || b is Behaviour behaviour && !behaviour.enabled || !b.gameObject.activeInHierarchy)
                 return false;
             for (Transform t = b.transform; t != null; t = t.parent)
             {

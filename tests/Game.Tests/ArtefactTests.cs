@@ -23,18 +23,21 @@ public class ArtefactTests
         Play.Do("quit");
         Play.Restart();
         Assert.False(GameManager.Inst.artefectsCell[1].activeSelf);
-        Coins(400000);
+        Coins(501000);
 
         Play.Do("click AE1Cell.OnActivate");
-        Assert.Equal(399000, LSConfig.TOTAL_COINS);
+        Assert.Equal(500000, LSConfig.TOTAL_COINS);
         Assert.True(PlayerProgress.Inst.Info.artefects[0].isActive);
         Assert.True(PlayerProgress.Inst.Info.artefects[1].isUnlocked);
         Assert.True(GameManager.Inst.artefectsCell[1].activeSelf && CardOnTop(1));
         Assert.False(GameManager.Inst.artefectsCell[2].activeSelf);
+        // A locked card is hidden and takes no click.
+        Play.Do("click AE3Cell.OnActivate");
+        Assert.Equal(500000, LSConfig.TOTAL_COINS);
 
         // Card 10 builds its artefact like the others.
         Play.Do("click AE10Cell.OnActivate");
-        Assert.Equal(299000, LSConfig.TOTAL_COINS);
+        Assert.Equal(400000, LSConfig.TOTAL_COINS);
         Assert.True(PlayerProgress.Inst.Info.artefects[9].isActive);
         Assert.True(GameManager.Inst.artefectsCell[10].activeSelf && CardOnTop(10));
         Assert.False(GameManager.Inst.artefectsCell[11].activeSelf);
@@ -58,5 +61,8 @@ public class ArtefactTests
         Assert.Equal(2000, LSConfig.TOTAL_COINS);
         Assert.Equal("LEVEL-2", Play.Text("AE2Cell/Level"));
         Assert.Equal("DPS:0.2", Play.Text("AE2Cell/DPS"));
+        // The next level costs 8K: its button is off.
+        Play.Do("click AE2Cell.Upgrade");
+        Assert.Equal(2000, LSConfig.TOTAL_COINS);
     }
 }

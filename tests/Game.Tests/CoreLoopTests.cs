@@ -1,3 +1,4 @@
+using System.Linq;
 using LS;
 using Xunit;
 
@@ -8,6 +9,8 @@ using Xunit;
 public class CoreLoopTests
 {
     static string Hp() { return Play.Text("LSUIManager/villainHpText"); }
+
+    static int DamageNumbers() { return Headless.TextDump.ActiveTexts().Count(t => t.path.EndsWith("DamageText(Clone)")); }
 
     /// <summary>Taps the middle of the screen until the villain's HP shows 0.</summary>
     static void KillWithTaps()
@@ -55,6 +58,11 @@ public class CoreLoopTests
         Play.Do("wait 2");
         Assert.Equal("1/8", Play.Text("LSUIManager/VillainCounterText"));
         Assert.Equal("HP 11", Hp());
+
+        // The damage numbers of the kill have floated away, and their pool shows the next one.
+        Assert.Equal(0, DamageNumbers());
+        Play.Do("tap");
+        Assert.Equal(1, DamageNumbers());
     }
 
     [Fact]

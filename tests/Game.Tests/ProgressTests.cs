@@ -29,7 +29,7 @@ public class ProgressTests
         WithAFriend();
         LSConfig.TOTAL_DIAMONDS = 42;
         GameManager.ReloadDiamondData();
-        Play.Do("click SettingScreen.OnClickedNotificationOnOff", "quit");
+        Play.Do("click LSUIManager.OpenSettings", "click SettingScreen.OnClickedNotificationOnOff", "quit");
         Assert.True(File.Exists(Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "BinaryData.txt")));
 
         Play.Restart();
@@ -96,7 +96,7 @@ public class ProgressTests
         Play.Do("resume");
         Assert.Contains("[notification] cleared", Log.Substring(before));
 
-        Play.Do("click SettingScreen.OnClickedNotificationOnOff");
+        Play.Do("click LSUIManager.OpenSettings", "click SettingScreen.OnClickedNotificationOnOff");
         before = Log.Length;
         Play.Do("pause", "quit");
         Assert.DoesNotContain("[notification] scheduled", Log.Substring(before));
@@ -115,5 +115,11 @@ public class ProgressTests
         Assert.Equal(1.5f, PlayerProgress.Inst.Info.PrestigeMul);
         Assert.Equal(1.5f, LSConfig.PRESTIGE_MUL);
         Assert.EndsWith(": 1", Play.Text("PrestigeCell/txtNumberOfPrestige"));
+
+        // The card stays covered after a prestige: a second one in the same run is refused.
+        LSConfig.LEVEL = 7;
+        Play.Do("click PrestigeCell.OnPrestigeBtnClicked");
+        Assert.Equal(7, LSConfig.LEVEL);
+        Assert.Equal(1, PlayerProgress.Inst.Info.NumberOfPrestige);
     }
 }

@@ -33,15 +33,20 @@ public class RewardTests
     {
         Play.FreshNoTutorial();
         DailyRewardInfo data = PlayerProgress.Inst.Info.rewardInfo;
+        PlayerProgress.Inst.Info.diamondEarningData.TotalWatchedAds = 4;
         Play.Do("wait 25", "click LSUIManager.OpenDailyReward", "click DailyRewardControl.CollecteDailyRewared", "wait 1");
         Assert.StartsWith("YOUR BONUS IS 50 COINS", Play.Text("RewardAdsScreen/txtmsg"));
-        Play.Do("click RewardAdsScreen.OnYesNoClicked false", "wait 1");
-        Assert.Equal(50, Coins());
+        // The ad doubles the bonus; as the fifth ad it earns diamonds, offered once the bonus dialog has closed.
+        Play.Do("click RewardAdsScreen.OnYesNoClicked true", "wait 3");
+        Assert.Equal(100, Coins());
+        Assert.StartsWith("You earned 25 Diamonds", Play.Text("RewardAdsScreen/txtmsg"));
+        Play.Do("click RewardAdsScreen.OnYesNoClicked true", "wait 1");
+        Assert.Equal(50, LSConfig.TOTAL_DIAMONDS);
         Assert.Equal(1, data.collectCount);
         Assert.Equal(DateTime.Now.Date.AddDays(1), data.nextRewardDate.Date);
         Play.Do("click DailyRewardControl.CollecteDailyRewared", "wait 1");
         Assert.Contains("click: the button of DailyRewardControl.CollecteDailyRewared is off", Play.Log.ToString());
-        Assert.Equal(50, Coins());
+        Assert.Equal(100, Coins());
     }
 
     [Fact]
@@ -68,7 +73,8 @@ public class RewardTests
         Assert.Equal("Free Spin Available.", Play.Text("SpinWheelScreen/txtSpinTimer"));
         Play.Do("click SpinWheelScreen.OnClickSpin", "wait 4");
         Assert.Equal("Congratulation, You Won 50 Coins.", Play.Text("SpinRewardAnimation/showWinText/txtMsg"));
-        Play.Do("click SpinRewardAnimation.OnclickTapToCountinue", "wait 2");
+        // The continue button goes with its panel: a second press pays nothing.
+        Play.Do("click SpinRewardAnimation.OnclickTapToCountinue", "wait 2", "click SpinRewardAnimation.OnclickTapToCountinue", "wait 1");
         Assert.Equal(50, Coins());
         Assert.Matches(@"^00:59:\d\d$", Play.Text("SpinWheelScreen/txtSpinTimer"));
         Play.Do("click SpinWheelScreen.OnClickSpin");

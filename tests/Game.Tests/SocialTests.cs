@@ -43,7 +43,7 @@ public class SocialTests
                 Assert.Equal(new[] { "1", "Player", "1" }, Rows("FriendsContainer"));
                 Play.Do("click FaceBookLeaderBoardPopUp.OnSelectLeaderBoard 1");
                 Assert.Equal(new[] { "1", "Ravi", "7", "2", "Player", "1" }, Rows("GlobleContainter"));
-                Play.Do("click SettingScreen.OnClickedFBLoginLogout", "wait 1");
+                Play.Do("back", "click LSUIManager.OpenSettings", "click SettingScreen.OnClickedFBLoginLogout", "wait 1");
                 Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("FBLoggedIn"));
                 Assert.Contains("[toast] You have been logged out successfully!", Play.Log.ToString());
             }
@@ -69,7 +69,7 @@ public class SocialTests
                 Play.Restart();
                 Assert.Contains("FB is logged in", Play.Log.ToString());
                 Assert.Equal(1, FacebookLeaderBoard.Inst.globalLeaderboard.Single().point);
-                Play.Do("click SettingScreen.OnClickedFBLoginLogout", "wait 1");
+                Play.Do("back", "click LSUIManager.OpenSettings", "click SettingScreen.OnClickedFBLoginLogout", "wait 1");
             }
             finally
             {

@@ -36,6 +36,8 @@ public class StoreTests
         Assert.True(PlayerProgress.Inst.Info.IsAdsRemove);
         Assert.True(AdManager.inst.IsNoAdPurchased);
         Assert.False(SceneTables.Field<Button>(UnityEngine.Object.FindObjectOfType<ShopScreen>(), "btnRemoveAd").interactable);
+        Play.Do("click ShopScreen.BuyButtonClicked 5");
+        Assert.Contains("click: the button of ShopScreen.BuyButtonClicked is off", Play.Log.ToString());
     }
 
     [Fact]

@@ -93,5 +93,12 @@ public class TutorialTests
         Lesson(TutorialState.BuyClick);
         Play.Do("click BuyHandller.OnBuyClick true");
         Lesson(TutorialState.Buy10Click);
+
+        // A new game skipped at its start screen is playable at once: taps hit, and back offers the exit.
+        Play.Fresh();
+        Play.Do("click TutorialManager.EndTutorial_OnClick", "tap", "tap", "tap", "wait 0.5");
+        Assert.Equal("HP 8", Play.Text("LSUIManager/villainHpText"));
+        Play.Do("back", "wait 1");
+        Assert.Equal("EXIT", Play.Text("GameExitScreen/txtGameExitTitle"));
     }
 }

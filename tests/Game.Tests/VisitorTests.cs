@@ -22,7 +22,7 @@ public class VisitorTests
         PlayerPrefs.SetInt("IsFairyTap", 1);
         Play.Do("quit");
         Play.Restart();
-        Play.Do("wait 55", "tap CoinBox", "wait 3");
+        Play.Do("wait 57", "tap CoinBox", "wait 3");
         // Gold 5 × FairyCoinMultiplier 5.
         Assert.Equal(25, LSConfig.TOTAL_COINS);
         Assert.Equal(1, PlayerProgress.Inst.Info.diamondEarningData.TotalMonkeyLoot);
