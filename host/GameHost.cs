@@ -45,6 +45,7 @@ public static class GameHost
             case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
             case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
             case "quit": Device.Quit(); break;
+            case "push": PushService.Send(arg); Frames.Step(Frames.FrameTime); break;
             case "show": foreach (var t in TextDump.ActiveTexts()) Console.WriteLine(t.path + ": " + t.text); break;
             default: Console.WriteLine("unknown command: " + parts[0]); break;
         }

@@ -1,7 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity, Facebook.MiniJSON), headless; not the real SDK.
-// Init succeeds; login succeeds for the local player (GAME_PLAYER_ID / GAME_PLAYER_NAME, defaults "1001" and
-// "Player"); the Graph API answers "/me" from that player and "/me/friends" with an empty list. Callbacks come
-// on the next frame, as the real SDK answers later.
+// Init succeeds and restores the session kept in the data folder; login succeeds for the local player
+// (GAME_PLAYER_ID / GAME_PLAYER_NAME, defaults "1001" and "Player") and keeps the session there until LogOut;
+// the Graph API answers "/me" from that player and "/me/friends" with the ids in GAME_PLAYER_FRIENDS
+// (separated by commas; none by default). Callbacks come on the next frame, as the real SDK answers later.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,6 +89,10 @@ namespace Facebook.Unity
             SdkFrames.NextFrame(() =>
             {
                 IsInitialized = true;
+                // The SDK restores the session it keeps on the device.
+                JObject kept = File.Exists(SessionFile) ? JObject.Parse(File.ReadAllText(SessionFile)) : null;
+                AccessToken.CurrentAccessToken = kept == null ? null : new AccessToken((string)kept["id"], kept["permissions"].ToObject<List<string>>());
+                playerName = kept == null ? null : (string)kept["name"];
                 if (onInitComplete != null) onInitComplete();
             });
         }
@@ -107,6 +112,7 @@ namespace Facebook.Unity
                     string id = LocalPlayer.Id;
                     playerName = LocalPlayer.Name;
                     AccessToken.CurrentAccessToken = new AccessToken(id, perms);
+                    File.WriteAllText(SessionFile, new JObject { ["id"] = id, ["name"] = playerName, ["permissions"] = new JArray(perms) }.ToString());
                     r = FbResult.Ok(new Dictionary<string, object>
                     {
                         { "user_id", id },
@@ -124,7 +130,11 @@ namespace Facebook.Unity
             if (AccessToken.CurrentAccessToken != null) Debug.Log("[facebook] logged out");
             AccessToken.CurrentAccessToken = null;
             playerName = null;
+            File.Delete(SessionFile);
         }
+
+        /// <summary>The session, kept in the data folder as the SDK keeps it on the device.</summary>
+        static string SessionFile { get { return Path.Combine(Application.persistentDataPath, "facebook-session.json"); } }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
         {
@@ -170,7 +180,8 @@ namespace Facebook.Unity
             }
             if (path == "/me/friends")
             {
-                return FbResult.Ok(new Dictionary<string, object> { { "data", new List<object>() } });
+                List<object> friends = LocalPlayer.FriendIds.Select(f => (object)new Dictionary<string, object> { { "id", f } }).ToList();
+                return FbResult.Ok(new Dictionary<string, object> { { "data", friends } });
             }
             return FbResult.Fail("Unknown path components: " + path);
         }

@@ -1,7 +1,12 @@
 // Stand-in for the Firebase SDK (app, analytics, messaging), headless; not the real SDK. Dependencies are
-// available; analytics events and messaging subscriptions are printed.
+// available; analytics events and messaging subscriptions are printed. Messaging hands a listener the
+// registration token (made from the device id) on the next frame; the host's `push SENDER` sends a message.
 using System;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Threading.Tasks;
+using Headless;
 using UnityEngine;
 
 namespace Firebase
@@ -51,7 +56,7 @@ namespace Firebase.Messaging
         public MessageReceivedEventArgs(FirebaseMessage message) { Message = message; }
     }
 
-    /// <summary>No push service runs headless: handlers are kept, and no token or message ever arrives.</summary>
+    /// <summary>The push service of this device: a token for each new listener, messages from PushService.Send.</summary>
     public static class FirebaseMessaging
     {
         static EventHandler<TokenReceivedEventArgs> tokenReceived;
@@ -59,7 +64,14 @@ namespace Firebase.Messaging
 
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived
         {
-            add { tokenReceived += value; Debug.Log("[messaging] listening for the registration token"); }
+            add
+            {
+                tokenReceived += value;
+                Debug.Log("[messaging] listening for the registration token");
+                byte[] h = SHA256.HashData(Encoding.UTF8.GetBytes(ZalreLia.Utilities.DeviceInfoManager.GetDeviceUniqueIdentifier() + "/" + Application.identifier));
+                string token = string.Concat(h.Select(b => b.ToString("x2")));
+                SdkFrames.NextFrame(() => value(null, new TokenReceivedEventArgs(token)));
+            }
             remove { tokenReceived -= value; }
         }
 
@@ -67,6 +79,25 @@ namespace Firebase.Messaging
         {
             add { messageReceived += value; Debug.Log("[messaging] listening for messages"); }
             remove { messageReceived -= value; }
+        }
+
+        internal static void Deliver(string from)
+        {
+            Debug.Log("[messaging] message from " + from);
+            if (messageReceived != null) messageReceived(null, new MessageReceivedEventArgs(new FirebaseMessage { From = from }));
+        }
+    }
+}
+
+namespace Headless
+{
+    /// <summary>The push service's side, for the host's `push SENDER` command.</summary>
+    public static class PushService
+    {
+        /// <summary>A message from the sender reaches the running game (MessageReceived) on the next frame.</summary>
+        public static void Send(string from)
+        {
+            SdkFrames.NextFrame(() => Firebase.Messaging.FirebaseMessaging.Deliver(from));
         }
     }
 }

@@ -80,7 +80,8 @@ namespace Headless
         }
     }
 
-    /// <summary>The local player's settings: GAME_PLAYER_ID and GAME_PLAYER_NAME (defaults "1001" and "Player").</summary>
+    /// <summary>The local player's settings: GAME_PLAYER_ID and GAME_PLAYER_NAME (defaults "1001" and "Player"), and
+    /// GAME_PLAYER_FRIENDS (friends' ids, separated by commas; default none).</summary>
     internal static class LocalPlayer
     {
         internal static string Id
@@ -98,6 +99,15 @@ namespace Headless
             {
                 string v = Environment.GetEnvironmentVariable("GAME_PLAYER_NAME");
                 return string.IsNullOrEmpty(v) ? "Player" : v;
+            }
+        }
+
+        internal static string[] FriendIds
+        {
+            get
+            {
+                string v = Environment.GetEnvironmentVariable("GAME_PLAYER_FRIENDS") ?? "";
+                return v.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
             }
         }
     }

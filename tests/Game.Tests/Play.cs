@@ -65,7 +65,9 @@ public static class Play
         if (statics == null)
         {
             statics = new List<(FieldInfo, object)>();
-            foreach (Type t in typeof(GameManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            // The SDKs keep their session and listeners in the process too.
+            Type[] sdk = typeof(Facebook.Unity.FB).Assembly.GetTypes().Where(t => t.Namespace == "Facebook.Unity" || t.Namespace == "Firebase.Messaging").ToArray();
+            foreach (Type t in typeof(GameManager).Assembly.GetTypes().Concat(sdk).Where(t => !t.ContainsGenericParameters))
             {
                 RuntimeHelpers.RunClassConstructor(t.TypeHandle);
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

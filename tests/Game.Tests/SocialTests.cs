@@ -35,14 +35,17 @@ public class SocialTests
         {
             try
             {
-                new HttpClient().PostAsync(url + "/api/submitScore", new StringContent(
-                    "{\"packageName\":\"com.example.tapgame\",\"lan\":\"en\",\"name\":\"Ravi\",\"point\":\"7\",\"id\":\"2002\"}", Encoding.UTF8)).Wait();
+                foreach (var (name, point, id) in new[] { ("Ravi", 7, "2002"), ("Meena", 4, "2003"), ("Arjun", 9, "2004") })
+                    new HttpClient().PostAsync(url + "/api/submitScore", new StringContent(
+                        "{\"packageName\":\"com.example.tapgame\",\"lan\":\"en\",\"name\":\"" + name + "\",\"point\":\"" + point + "\",\"id\":\"" + id + "\"}", Encoding.UTF8)).Wait();
+                // Ravi and Meena are the player's friends; Arjun is not.
+                Environment.SetEnvironmentVariable("GAME_PLAYER_FRIENDS", "2002,2003");
                 Play.FreshNoTutorial();
                 Play.Do("click LSUIManager.OnClickFBLeaderBoard", "wait 1", "click FBLoginPopUp.OnClickeFBButton", "wait 3");
                 Assert.Equal(1, UnityEngine.PlayerPrefs.GetInt("FBLoggedIn"));
-                Assert.Equal(new[] { "1", "Player", "1" }, Rows("FriendsContainer"));
+                Assert.Equal(new[] { "1", "Ravi", "7", "2", "Meena", "4", "3", "Player", "1" }, Rows("FriendsContainer"));
                 Play.Do("click FaceBookLeaderBoardPopUp.OnSelectLeaderBoard 1");
-                Assert.Equal(new[] { "1", "Ravi", "7", "2", "Player", "1" }, Rows("GlobleContainter"));
+                Assert.Equal(new[] { "1", "Arjun", "9", "2", "Ravi", "7", "3", "Meena", "4", "4", "Player", "1" }, Rows("GlobleContainter"));
                 Play.Do("click SettingScreen.OnClickedFBLoginLogout", "wait 1");
                 Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("FBLoggedIn"));
                 Assert.Contains("[toast] You have been logged out successfully!", Play.Log.ToString());
@@ -50,6 +53,7 @@ public class SocialTests
             finally
             {
                 Environment.SetEnvironmentVariable("GAME_BACKEND_URL", null);
+                Environment.SetEnvironmentVariable("GAME_PLAYER_FRIENDS", null);
             }
         }
     }
@@ -69,7 +73,11 @@ public class SocialTests
                 Play.Restart();
                 Assert.Contains("FB is logged in", Play.Log.ToString());
                 Assert.Equal(1, FacebookLeaderBoard.Inst.globalLeaderboard.Single().point);
-                Play.Do("click SettingScreen.OnClickedFBLoginLogout", "wait 1");
+                Play.Do("click LSUIManager.OpenSettings", "wait 1");
+                Assert.Equal("LOGOUT", Play.Text("SettingScreen/txtFBButton"));
+                Play.Do("click SettingScreen.OnClickedFBLoginLogout", "wait 1", "quit");
+                Play.Restart();
+                Assert.Contains("FB is not logged in", Play.Log.ToString());
             }
             finally
             {

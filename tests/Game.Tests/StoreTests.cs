@@ -51,6 +51,9 @@ public class StoreTests
         Assert.Equal(watched + 1, PlayerProgress.Inst.Info.diamondEarningData.TotalWatchedAds);
         // The dependency check answers on another thread, as Firebase does.
         Assert.True(System.Threading.SpinWait.SpinUntil(() => Play.Log.ToString().Contains("Firebase push initialized."), 5000));
+        Play.Do("wait 1", "push 4242");
+        Assert.Matches("Firebase push token : [0-9a-f]{64}\n", Play.Log.ToString().Replace("\r", ""));
+        Assert.Contains("Firebase push message from : 4242", Play.Log.ToString());
     }
 
     [Fact]
