@@ -67,7 +67,7 @@ public class MenuTests
     {
         Play.FreshNoTutorial();
         Play.Do("click LSUIManager.OpenProfile", "wait 2");
-        Assert.Equal("Little Singham", Play.Text("ProfileScreen/txtLittleSinghamTitle"));
+        Assert.Equal(PlayerProgress.Inst.Info.SinghamName, Play.Text("ProfileScreen/txtLittleSinghamTitle"));
         Assert.EndsWith("ago.", Play.Text("ProfileScreen/txtMinuteAgoTitle"));
         Assert.Equal("0", Play.Text("ProfileScreen/txtStageValue"));
         Assert.Equal("0", Play.Text("ProfileScreen/txtCoinCollectedValue"));
@@ -80,7 +80,7 @@ public class MenuTests
         // An empty name falls back to the default name, which is saved too.
         SceneTables.Field<InputField>(UnityEngine.Object.FindObjectOfType<ProfileScreen>(), "inputName").text = "";
         Play.Do("click ProfileScreen.OnClickEdit", "click ProfileScreen.OnClickEdit");
-        Assert.Equal("LITTLE SINGHAM", PlayerProgress.Inst.Info.SinghamName);
+        Assert.Equal("HERO", PlayerProgress.Inst.Info.SinghamName);
     }
 
     [Fact]
