@@ -25,7 +25,7 @@ public class ArtefactTests
         Assert.False(GameManager.Inst.artefectsCell[1].activeSelf);
         Coins(501000);
 
-        Play.Do("click AE1Cell.OnActivate");
+        Play.Do("click FooterHandler.OnButtonClick Artifacts", "click AE1Cell.OnActivate");
         Assert.Equal(500000, LSConfig.TOTAL_COINS);
         Assert.True(PlayerProgress.Inst.Info.artefects[0].isActive);
         Assert.True(PlayerProgress.Inst.Info.artefects[1].isUnlocked);
@@ -53,7 +53,7 @@ public class ArtefactTests
     {
         Play.FreshNoTutorial();
         Coins(10000);
-        Play.Do("click AE2Cell.OnActivate", "click AE2Cell.Upgrade");
+        Play.Do("click FooterHandler.OnButtonClick Artifacts", "click AE2Cell.OnActivate", "click AE2Cell.Upgrade");
         Assert.Equal(6000, LSConfig.TOTAL_COINS);
         Assert.Equal("4K", Play.Text("AE2Cell/upgradeCost"));
 

@@ -122,7 +122,7 @@ public class CoreLoopTests
         Play.FreshNoTutorial();
         LSConfig.TOTAL_COINS = 100;
         GameManager.ReloadData();
-        Play.Do("click KavyaCell.OnActivate", "quit");
+        Play.Do("click FooterHandler.OnButtonClick Friends", "click KavyaCell.OnActivate", "quit");
         Play.Restart();
         Assert.Equal("1", Play.Text("DpsHandller/txtCurrentHeroDps"));
     }

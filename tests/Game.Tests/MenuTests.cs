@@ -107,17 +107,28 @@ public class MenuTests
     public void FooterOpensClosesAndSwitchesThePanels()
     {
         Play.FreshNoTutorial();
+        LSConfig.TOTAL_COINS = 100;
+        GameManager.ReloadData();
         CanvasManager cm = CanvasManager.inst;
+        // A card is shown and takes a click only while its list is open.
+        Play.Do("click KavyaCell.OnActivate");
+        Assert.Contains("click: the button of KavyaCell.OnActivate is off", Play.Log.ToString());
+        Assert.False(KavyaCell.isActive || Shown("KavyaCell/Name") || Shown("LittleShinghamCell/Name"));
         Play.Do("click FooterHandler.OnButtonClick Skills", "wait 1");
         Assert.True(cm.mainScrollCanvas.enabled && cm.skillCanvas.enabled);
         Play.Do("click LSUIController.OnUpDownBtn");
         Assert.Equal(1600f, SceneTables.Field<RectTransform>(UnityEngine.Object.FindObjectOfType<LSUIController>(), "scrollViewPort").sizeDelta.y);
         foreach (string p in new[] { "Artifacts", "Friends", "Shop", "PowerUps" })
+        {
             Play.Do("click FooterHandler.OnButtonClick " + p, "wait 1");
+            Assert.Equal(p == "Friends", Shown("KavyaCell/Name"));
+            Assert.Equal(p == "Shop", Shown("ShopScreen/txtDiamondPack1_Price"));
+            Assert.Equal(p == "Artifacts", Shown("AE1Cell/Name"));
+        }
         Assert.True(cm.powerUpCanvas.enabled);
         Assert.False(cm.skillCanvas.enabled || cm.artefectsCanvas.enabled || cm.friendsCanvas.enabled || cm.shopCanvas.enabled);
         Play.Do("click FooterHandler.OnButtonClick PowerUps", "wait 1");
-        Assert.False(cm.mainScrollCanvas.enabled);
+        Assert.False(cm.mainScrollCanvas.enabled || Shown("CoinSnowCell/Name"));
     }
 
     [Fact]

@@ -18,7 +18,7 @@ public class PowerUpTests
 
     static void ActivateAll()
     {
-        Play.Do("click CoinSnowCell.OnActivate", "click MagicFingerCell.OnActivate", "click SuperFriendsCell.OnActivate",
+        Play.Do("click FooterHandler.OnButtonClick PowerUps", "click CoinSnowCell.OnActivate", "click MagicFingerCell.OnActivate", "click SuperFriendsCell.OnActivate",
             "click SuperLootCell.OnActivate", "click SuperSinghamCell.OnActivate", "wait 1.5");
     }
 
@@ -28,7 +28,7 @@ public class PowerUpTests
         Play.FreshNoTutorial();
         Gems(1000);
         Assert.Equal("24", Play.Text("PowerProgressInfo_CoinShower/txtCost"));
-        Play.Do("click CoinSnowCell.OnActivate");
+        Play.Do("click FooterHandler.OnButtonClick PowerUps", "click CoinSnowCell.OnActivate");
         Assert.True(PlayerProgress.Inst.Info.powerups[0].isActive);
         Assert.Equal(990, LSConfig.TOTAL_DIAMONDS);
 
@@ -75,7 +75,7 @@ public class PowerUpTests
         // Super Friends: an active friend shows the power-up effect for the session.
         LSConfig.TOTAL_COINS = 100000;
         GameManager.ReloadData();
-        Play.Do("click KavyaCell.OnActivate", "wait 3", "click PowerProgressInfo#3.Play");
+        Play.Do("click FooterHandler.OnButtonClick Friends", "click KavyaCell.OnActivate", "wait 3", "click PowerProgressInfo#3.Play");
         GameObject effect = SceneTables.Field<GameObject>(Object.FindObjectOfType<Kavya_Wapon>(), "powerUpEffect");
         Assert.True(effect.activeSelf);
         Play.Do("wait " + (GameManager.Inst.powerupTime[2] + 1));
@@ -92,7 +92,7 @@ public class PowerUpTests
     {
         Play.FreshNoTutorial();
         Gems(1000);
-        Play.Do("click CoinSnowCell.OnActivate", "quit");
+        Play.Do("click FooterHandler.OnButtonClick PowerUps", "click CoinSnowCell.OnActivate", "quit");
         Play.Restart();
         Assert.Equal("Free", Play.Text("PowerProgressInfo_CoinShower/txtCost"));
         Play.Do("click PowerProgressInfo#1.Play");

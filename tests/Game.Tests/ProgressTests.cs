@@ -14,7 +14,7 @@ public class ProgressTests
         Play.FreshNoTutorial();
         LSConfig.TOTAL_COINS = 1000;
         GameManager.ReloadData();
-        Play.Do("click KavyaCell.OnActivate");
+        Play.Do("click FooterHandler.OnButtonClick Friends", "click KavyaCell.OnActivate");
         Assert.True(KavyaCell.isActive);
     }
 
@@ -108,7 +108,7 @@ public class ProgressTests
         Play.FreshNoTutorial();
         LSConfig.LEVEL = 7;
         PlayerProgress.Inst.Info.Level = 7;
-        Play.Do("click PrestigeCell.OnPrestigeBtnClicked", "wait 3");
+        Play.Do("click FooterHandler.OnButtonClick Skills", "click PrestigeCell.OnPrestigeBtnClicked", "wait 3");
 
         Assert.Equal(1, LSConfig.LEVEL);
         Assert.Equal(1, PlayerProgress.Inst.Info.NumberOfPrestige);

@@ -20,7 +20,7 @@ public class SkillTests
     {
         Play.FreshNoTutorial();
         Coins(1000);
-        Play.Do("click PunjaAttackCell.SkillActive");
+        Play.Do("click FooterHandler.OnButtonClick Skills", "click PunjaAttackCell.SkillActive");
         Assert.True(PlayerProgress.Inst.Info.skills[0].isActive);
         Assert.Equal(1, PlayerProgress.Inst.Info.skills[0].Level);
         Assert.Equal(950, LSConfig.TOTAL_COINS);
@@ -38,7 +38,7 @@ public class SkillTests
     {
         Play.FreshNoTutorial();
         Coins(1000);
-        Play.Do("click PunjaAttackCell.SkillActive");
+        Play.Do("click FooterHandler.OnButtonClick Skills", "click PunjaAttackCell.SkillActive");
         double hp = VillainHp();
 
         Play.Do("click SkillActionController.Attack PunjaAttack");
@@ -63,7 +63,7 @@ public class SkillTests
     {
         Play.FreshNoTutorial();
         Coins(100000);
-        Play.Do("click SuperStrengthCell.SkillActive", "click RoarWithJumpCell.SkillActive", "click SuperTackleCell.SkillActive",
+        Play.Do("click FooterHandler.OnButtonClick Skills", "click SuperStrengthCell.SkillActive", "click RoarWithJumpCell.SkillActive", "click SuperTackleCell.SkillActive",
             "click ScarfStrikeCell.SkillActive");
         Assert.Equal(0, LSConfig.TOTAL_DIAMONDS);
         Play.Do("click PunjaAttackCell.SkillActive");

@@ -38,6 +38,7 @@ public class StartTests
         LSConfig.TOTAL_COINS = 500;
         GameManager.ReloadData();
         int at = Play.Log.ToString().Length;
+        Play.Do("click FooterHandler.OnButtonClick Artifacts");
         string[] clicks = { "AboutUsScreen.OnClickedIAccept", "TutorialManager.EndTutorial_OnClick", "LSUIManager.OnFightBossBtnClicked",
             "LSUIManager.OnLeaveBattleBtnClicked", "LSUIManager.OpenDailyReward", "SpinRewardAnimation.OnclickTapToCountinue",
             "GiftRewardAnimation.OnclickTapToCountinue", "AE1Cell.OnActivate" };

@@ -49,7 +49,7 @@ public class TutorialTests
         Play.Do("click BuyHandller.OnBuyClick true");
         Lesson(TutorialState.Buy10Click);
         Play.Do("click BuyHandller.OnClick MAX");
-        Assert.Equal("BUY x MAX", Play.Text("DamageUpgradeController/SkillBuytxt"));
+        Assert.Equal("BUY x MAX", Play.Text("SkillsContent/SkillBuytxt"));
         TapUntil(() => State == TutorialState.Fairy_Tap);
         Lesson(TutorialState.Fairy_Tap);
         Play.Do("tap CoinBox", "wait 3");

@@ -17,6 +17,7 @@ public class UpgradeTests
     public void HeroUpgradeSpendsTheShownCostAndRaisesTapDamage()
     {
         NewGame(100);
+        Play.Do("click FooterHandler.OnButtonClick Skills");
         Assert.Equal("15", Play.Text("LittleShinghamCell/upgradeCost"));
         Assert.Equal("TAP DAMAGE:1", Play.Text("LittleShinghamCell/DPS"));
         Play.Do("click LittleShinghamCell.Upgrade");
@@ -37,10 +38,10 @@ public class UpgradeTests
     public void BuyAmountMaxBuysEveryLevelTheCoinsPayFor()
     {
         NewGame(0);
-        Play.Do("click BuyHandller.OnBuyClick true", "click BuyHandller.OnClick MAX", "wait 1");
+        Play.Do("click FooterHandler.OnButtonClick Skills", "click BuyHandller.OnBuyClick true", "click BuyHandller.OnClick MAX", "wait 1");
         Assert.Equal(UpgradeType.MAX, LSConfig.UPGRADE_TYPE);
         Assert.Equal(0, PlayerProgress.Inst.Info.UpgradeType);
-        Assert.Equal("BUY x MAX", Play.Text("DamageUpgradeController/SkillBuytxt"));
+        Assert.Equal("BUY x MAX", Play.Text("SkillsContent/SkillBuytxt"));
         LSConfig.TOTAL_COINS = 2000;
         GameManager.ReloadData();
         Play.Do("click LittleShinghamCell.Upgrade");
@@ -48,17 +49,17 @@ public class UpgradeTests
         Assert.Equal(26, PlayerProgress.Inst.Info.heros[0].Level);
         Assert.Equal(125, LSConfig.TOTAL_COINS);
         Assert.Equal(125, LSConfig.TOTAL_DIAMONDS);
-        Play.Do("click BuyHandller.OnBuyClick false", "click BuyHandller.OnClick TEN");
+        Play.Do("click FooterHandler.OnButtonClick Friends", "click BuyHandller.OnBuyClick false", "click BuyHandller.OnClick TEN");
         Assert.Equal(UpgradeType.TEN, LSConfig.SUBHERO_UPGRADE_TYPE);
         Assert.Equal(10, PlayerProgress.Inst.Info.SubHeroUpgradetype);
-        Assert.Equal("BUY x 10", Play.Text("DamageUpgradeController/SubHeroBuytxt"));
+        Assert.Equal("BUY x 10", Play.Text("SubHeroContent/SubHeroBuytxt"));
     }
 
     [Fact]
     public void ActivatedFriendDamagesTheVillainWithoutTaps()
     {
         NewGame(300);
-        Play.Do("click KavyaCell.OnActivate");
+        Play.Do("click FooterHandler.OnButtonClick Friends", "click KavyaCell.OnActivate");
         Assert.True(PlayerProgress.Inst.Info.heros[(int)LSHeros.Kavya].isActive);
         Assert.Equal(200, LSConfig.TOTAL_COINS);
         Assert.Equal("1", Play.Text("DpsHandller/txtCurrentHeroDps"));
@@ -74,7 +75,7 @@ public class UpgradeTests
     public void AllSevenFriendsActivePaysEvenWhenKavyaIsLast()
     {
         NewGame(1000000);
-        Play.Do("click HavldarKarateCell.OnActivate", "click BabliCell.OnActivate", "click ProfessorAvishkarCell.OnActivate",
+        Play.Do("click FooterHandler.OnButtonClick Friends", "click HavldarKarateCell.OnActivate", "click BabliCell.OnActivate", "click ProfessorAvishkarCell.OnActivate",
             "click MayorCell.OnActivate", "click MontuCell.OnActivate", "click LattuCell.OnActivate");
         Assert.Equal(0, LSConfig.TOTAL_DIAMONDS);
         Play.Do("click KavyaCell.OnActivate");

@@ -72,6 +72,7 @@ public class VisitorTests
         LSConfig.TOTAL_COINS = 1e12;
         GameManager.ReloadData();
         double before = LSConfig.TOTAL_DIAMONDS;
+        Play.Do("click FooterHandler.OnButtonClick Friends");
         foreach (string friend in new[] { "KavyaCell", "HavldarKarateCell", "BabliCell", "ProfessorAvishkarCell", "MayorCell", "MontuCell" })
             Play.Do("click " + friend + ".OnActivate", "wait 1");
         Assert.Equal(before, LSConfig.TOTAL_DIAMONDS);
