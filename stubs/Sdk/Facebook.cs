@@ -2,7 +2,8 @@
 // Init succeeds and restores the session kept in the data folder; login succeeds for the local player
 // (GAME_PLAYER_ID / GAME_PLAYER_NAME, defaults "1001" and "Player") and keeps the session there until LogOut;
 // the Graph API answers "/me" from that player and "/me/friends" with the ids in GAME_PLAYER_FRIENDS
-// (separated by commas; none by default). Callbacks come on the next frame, as the real SDK answers later.
+// (separated by commas; none by default), and fails while offline. Callbacks come on the next frame, as the real
+// SDK answers later.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -148,6 +149,7 @@ namespace Facebook.Unity
         static FbResult Answer(string query, HttpMethod method)
         {
             if (!IsLoggedIn) return FbResult.Fail("An active access token must be used to query information about the current user.");
+            if (Application.internetReachability == NetworkReachability.NotReachable) return FbResult.Fail("The Internet connection appears to be offline.");
             if (method != HttpMethod.GET) return FbResult.Fail("Unsupported request: " + method + " " + query);
 
             string path = query, fields = null;
