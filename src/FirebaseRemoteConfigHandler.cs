@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using ZalreLia;
 using ZalreLia.GameBalancing;
@@ -56,7 +57,7 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
         // non-numeric value and the fetch stops before Init.
         foreach (RG_Remote_String_Name ch in Enum.GetValues(typeof(RG_Remote_String_Name)))
         {
-            remoteData.SetVariablesMultiplierValues(ch, float.Parse( PluginsManager.GetVariableValue(ch.ToString())));
+            remoteData.SetVariablesMultiplierValues(ch, float.Parse( PluginsManager.GetVariableValue(ch.ToString()), CultureInfo.InvariantCulture));
         }
 
         for (int i = 0; i < remoteData.powerUpsData.Length; i++)
@@ -66,14 +67,14 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
 
             // The same SetPowerUpsData call takes the price when the flag is true and the upgrade
             // multiplier when it is false.
-            remoteData.SetPowerUpsData(remoteData.powerUpsData[i].powerupName, float.Parse( PluginsManager.GetVariableValue(remoteData.powerUpsData[i].powerupName.ToString() + "_ActivePrice")), true);
-            remoteData.SetPowerUpsData(remoteData.powerUpsData[i].powerupName, float.Parse( PluginsManager.GetVariableValue(remoteData.powerUpsData[i].powerupName.ToString() + "_Upgrade_Multiplier")), false);//price
+            remoteData.SetPowerUpsData(remoteData.powerUpsData[i].powerupName, float.Parse( PluginsManager.GetVariableValue(remoteData.powerUpsData[i].powerupName.ToString() + "_ActivePrice"), CultureInfo.InvariantCulture), true);
+            remoteData.SetPowerUpsData(remoteData.powerUpsData[i].powerupName, float.Parse( PluginsManager.GetVariableValue(remoteData.powerUpsData[i].powerupName.ToString() + "_Upgrade_Multiplier"), CultureInfo.InvariantCulture), false);//price
         }
          //for Skill Data Fetch
         for (int i = 0; i < remoteData.skillsData.Length; i++)
         {
-            remoteData.SetSkillsData(remoteData.skillsData[i].skillName, float.Parse( PluginsManager.GetVariableValue(remoteData.skillsData[i].skillName.ToString() + "_ActivePrice")), true);
-            remoteData.SetSkillsData(remoteData.skillsData[i].skillName, float.Parse( PluginsManager.GetVariableValue(remoteData.skillsData[i].skillName.ToString() + "_DPS_Multiplier")), false);//Multiplier
+            remoteData.SetSkillsData(remoteData.skillsData[i].skillName, float.Parse( PluginsManager.GetVariableValue(remoteData.skillsData[i].skillName.ToString() + "_ActivePrice"), CultureInfo.InvariantCulture), true);
+            remoteData.SetSkillsData(remoteData.skillsData[i].skillName, float.Parse( PluginsManager.GetVariableValue(remoteData.skillsData[i].skillName.ToString() + "_DPS_Multiplier"), CultureInfo.InvariantCulture), false);//Multiplier
         }
 
         //for Friend
@@ -82,8 +83,8 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
             // Index 0 is skipped, so the first hero keeps its built-in values.
             if (i != 0)//Ignore as of first was there by default
             {
-                remoteData.SetHerosData(remoteData.HeroData[i].heroName, float.Parse( PluginsManager.GetVariableValue(remoteData.HeroData[i].heroName.ToString() + "_ActivePrice")), true);
-                remoteData.SetHerosData(remoteData.HeroData[i].heroName, float.Parse( PluginsManager.GetVariableValue(remoteData.HeroData[i].heroName.ToString() + "_DPS_Multiplier")), false);
+                remoteData.SetHerosData(remoteData.HeroData[i].heroName, float.Parse( PluginsManager.GetVariableValue(remoteData.HeroData[i].heroName.ToString() + "_ActivePrice"), CultureInfo.InvariantCulture), true);
+                remoteData.SetHerosData(remoteData.HeroData[i].heroName, float.Parse( PluginsManager.GetVariableValue(remoteData.HeroData[i].heroName.ToString() + "_DPS_Multiplier"), CultureInfo.InvariantCulture), false);
             }
         }
         //for DiamondsEarningReward 
@@ -92,21 +93,21 @@ public class FirebaseRemoteConfigHandler : MonoBehaviour
             // These two rewards fetch only a multiplier; every other entry also fetches a target
             // value.
             if (remoteData.DER_Info.DE_Info[i].name != DE_Name.AllFriendsActivatedReward && remoteData.DER_Info.DE_Info[i].name != DE_Name.AllSkillActivatedReward)
-                remoteData.SetDED_DE_Info(remoteData.DER_Info.DE_Info[i].name, float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_" + remoteData.DER_Info.DE_Info[i].name + "_TargetValue")), false);
-            remoteData.SetDED_DE_Info(remoteData.DER_Info.DE_Info[i].name, float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_" + remoteData.DER_Info.DE_Info[i].name + "_Reward_Multiplier")), true);
+                remoteData.SetDED_DE_Info(remoteData.DER_Info.DE_Info[i].name, float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_" + remoteData.DER_Info.DE_Info[i].name + "_TargetValue"), CultureInfo.InvariantCulture), false);
+            remoteData.SetDED_DE_Info(remoteData.DER_Info.DE_Info[i].name, float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_" + remoteData.DER_Info.DE_Info[i].name + "_Reward_Multiplier"), CultureInfo.InvariantCulture), true);
         }
         //For Hero lvl Reached
         for (int i = 0; i < remoteData.DER_Info.HeroLvlReached.Length; i++)
         {
             remoteData.SetDED_HeroLvlReached(i, int.Parse( PluginsManager.GetVariableValue("Diamond_Earning_" + remoteData.DER_Info.HeroLvlReached[i].typ + "_Level_Reached")));
         }
-        remoteData.DER_Info.HeroDiamondMul = float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_Heros_Reward_Mutiplier"));
+        remoteData.DER_Info.HeroDiamondMul = float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_Heros_Reward_Mutiplier"), CultureInfo.InvariantCulture);
         //for Skills Lvl Reached
         for (int i = 0; i < remoteData.DER_Info.SkillsLevelReached.Length; i++)
         {
             remoteData.SetDED_SkillsLvlReached(remoteData.DER_Info.SkillsLevelReached[i].typ, int.Parse( PluginsManager.GetVariableValue("Diamond_Earning_" + remoteData.DER_Info.SkillsLevelReached[i].typ + "_Level_Reached")));
         }
-        remoteData.DER_Info.SkillDiamondMul = float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_Skills_Reward_Mutiplier"));
+        remoteData.DER_Info.SkillDiamondMul = float.Parse( PluginsManager.GetVariableValue("Diamond_Earning_Skills_Reward_Mutiplier"), CultureInfo.InvariantCulture);
 
         //IAP        
         foreach (DiamondsPackName packName in Enum.GetValues(typeof(DiamondsPackName)))

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LS;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,11 @@ public class StartTests
     [Fact]
     public void FreshStartReachesThePlayableGameScene()
     {
-        Play.Fresh();
+        // On a device that writes decimals with a comma, the balancing values read as the server writes them.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Play.Fresh(); } finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(1.5f, PlayerProgress.Inst.remoteData.PowerUpCostMul);
         Assert.Equal("0", Play.Text("LSUIManager/Coin"));
         Assert.Equal("0", Play.Text("LSUIManager/diamonds"));
         Assert.Equal("0/8", Play.Text("LSUIManager/VillainCounterText"));
