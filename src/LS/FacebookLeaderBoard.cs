@@ -82,6 +82,11 @@ namespace LS
         public void GetFacebookFriend(IGraphResult results)
         {
             var dict = Json.Deserialize(results.RawResult) as Dictionary<string, object>;
+            if (dict == null || !dict.ContainsKey("data"))
+            {
+                Debug.Log(results.Error);
+                return;
+            }
             JSONNode N = JSON.Parse(Utilities.ToJson(dict));
             Debug.Log("------------------------------------------------------------------------------------------" + N["data"].Count);
             Debug.Log("Raw Result: " + results.RawResult);
@@ -89,6 +94,7 @@ namespace LS
             friendlist = (List<object>)dict["data"];
             List<object> friends = (List<object>)dict["data"];
             Debug.Log("Friend List : " + friends);
+            this.friends.friendList = "";
             for (int i = 0; i < N["data"].Count; i++)
             {
                 this.friends.friendList = this.friends.friendList + N["data"][i]["id"] + ",";
@@ -203,6 +209,11 @@ namespace LS
         public void PlayerNameCallback(IGraphResult result)
         {
             var dict = result.ResultDictionary as IDictionary;
+            if (dict == null || !dict.Contains("first_name"))
+            {
+                Debug.Log(result.Error);
+                return;
+            }
 
             playerName = dict["first_name"].ToString();
 

@@ -49,6 +49,14 @@ public class SocialTests
                 Play.Do("back", "click LSUIManager.OpenSettings", "click SettingScreen.OnClickedFBLoginLogout", "wait 1");
                 Assert.Equal(0, UnityEngine.PlayerPrefs.GetInt("FBLoggedIn"));
                 Assert.Contains("[toast] You have been logged out successfully!", Play.Log.ToString());
+                // A double tap on the login button fetches the friends more than once; each id is sent once.
+                Play.Do("click SettingScreen.OnClickedFBLoginLogout", "click SettingScreen.OnClickedFBLoginLogout", "wait 3");
+                Assert.Equal("2002,2003", FacebookLeaderBoard.Inst.friends.friendList);
+                // The connection lost during a login fails the name and friends requests; the game goes on.
+                int at = Play.Log.ToString().Length;
+                Play.Do("click SettingScreen.OnClickedFBLoginLogout", "click SettingScreen.OnClickedFBLoginLogout", "wait 0.01", "offline", "wait 3", "online");
+                Assert.Contains("The Internet connection appears to be offline.", Play.Log.ToString().Substring(at));
+                Assert.DoesNotContain("[Exception]", Play.Log.ToString().Substring(at));
             }
             finally
             {
