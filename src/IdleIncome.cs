@@ -106,9 +106,9 @@ public class IdleIncome : MonoBehaviour
         // fight stopped.
         PlayerProgress.Inst.Info.villainCounter = LSConfig.VILLAIN_COUNTER;
         // The banner is shown only when the rounded gold is at least 1.
-        if (Mathf.RoundToInt((float)gold) >= 1)
+        if (Math.Round(gold) >= 1)
         {
-            LSUIManager.inst.txtIdleIncome.text = GameManager.Inst.Formate(Mathf.RoundToInt((float)gold));
+            LSUIManager.inst.txtIdleIncome.text = GameManager.Inst.Formate(Math.Round(gold));
             LSUIManager.inst.txtIdleIncome.transform.parent.gameObject.SetActive(true);
             StartCoroutine(HideBannerAnimation());
         }

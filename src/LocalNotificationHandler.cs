@@ -53,7 +53,7 @@ public class LocalNotificationHandler : MonoBehaviour
             // Zero or negative gold schedules nothing.
             if (gold > 0)
             {
-                msg = "Your Idle income is " + GameManager.Inst.Formate(Mathf.RoundToInt((float)gold)) + ". Come and Collect!";
+                msg = "Your Idle income is " + GameManager.Inst.Formate(Math.Round(gold)) + ". Come and Collect!";
                 print(msg);
                 Register();
             }
@@ -74,7 +74,7 @@ public class LocalNotificationHandler : MonoBehaviour
         gold = IdleIncome.inst.GetTotalGoldForLocalNotification((PlayerProgress.Inst.remoteData.PushNotificationTime * 60));
         if (gold > 0)
         {
-            msg = "Your Idle income is " + GameManager.Inst.Formate(Mathf.RoundToInt((float)gold)) + ". Come and Collect!";
+            msg = "Your Idle income is " + GameManager.Inst.Formate(Math.Round(gold)) + ". Come and Collect!";
             print(msg);
             Register();
         }

@@ -96,6 +96,17 @@ public class ProgressTests
         Play.Do("resume");
         Assert.Contains("[notification] cleared", Log.Substring(before));
 
+        // Late in the game the idle gold passes the int range; the reminder and the banner show it whole.
+        KavyaCell.currentDPS = 1e7;
+        LSConfig.LEVEL = 300;
+        Play.Do("pause");
+        double gold = Math.Round(IdleIncome.inst.GetTotalGoldForLocalNotification(PlayerProgress.Inst.remoteData.PushNotificationTime * 60));
+        Assert.True(gold > int.MaxValue);
+        Assert.Contains("Your Idle income is " + GameManager.Inst.Formate(gold) + ".", Log);
+        AwayFor(TimeSpan.FromHours(2));
+        Play.Do("resume");
+        Assert.Equal(GameManager.Inst.Formate(Math.Round(IdleIncome.inst.gold)), Play.Text("IdleIncomePanel/txtIdleIncome"));
+
         Play.Do("click LSUIManager.OpenSettings", "click SettingScreen.OnClickedNotificationOnOff");
         before = Log.Length;
         Play.Do("pause", "quit");
