@@ -93,9 +93,8 @@ namespace ZalreLia.Location
                 {
                     ZalreLiaLogs.Log("RGLocationManager.GetUserLocation()->>Location Received from Native: " + locationString);
                     RGLocation location = JsonHelper.DeserializeObject<RGLocation>(locationString);
-                    // A fix of exactly 0,0 is taken as no fix. Points with both values negative,
-                    // such as 33.9 S, 151.2 W, are also dropped.
-                    if (location.latitude > 0 || location.longitude > 0)
+                    // A fix of exactly 0,0 is taken as no fix.
+                    if (location.latitude != 0 || location.longitude != 0)
                     {
                         lastKnownLocation = location;
                     }

@@ -115,6 +115,7 @@ namespace ZalreLia.Location
                 ZalreLiaLogs.Log("RGLocationManager.CallGameCallback()->>Callback is null");
             }
             callbackToGame = null;
+            isLocationServiceAsked = false;
         }
     }
 }

@@ -35,7 +35,7 @@ namespace ZalreLia.Utilities
         protected override void CallMethod(string className, string methodName, object[] parameters)
         {
             AndroidJavaObject j = new AndroidJavaClass(className);
-            j.Call(methodName, parameters);
+            j.CallStatic(methodName, parameters);
             j.Dispose();
         }
 
