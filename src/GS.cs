@@ -39,5 +39,6 @@ public class GS : MonoBehaviour
             print(statementNode["data"]["monkey_data"]["coins"].AsInt);
 
         }
+        www.Dispose();
     }
 }

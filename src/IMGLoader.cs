@@ -51,6 +51,7 @@ public class IMGLoader : MonoBehaviour
             image.preserveAspect = true;
             texture = null;
         }
+        uwr.Dispose();
     }
 
     IEnumerator PlayLoading()

@@ -51,6 +51,7 @@ public class WebServiceManager : MonoBehaviour
             // are left at their default values.
             controls = JsonUtility.FromJson(www.text, typeof(LSControls)) as LSControls;            
         }
+        www.Dispose();
     }
 
     /// <summary>

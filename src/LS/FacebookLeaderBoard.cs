@@ -323,6 +323,7 @@ namespace LS
                     GetFriendsLeaderBoard();
                 }
             }
+            www.Dispose();
         }
         #endregion
 
