@@ -24,7 +24,7 @@ public class AE12Cell : UICell
     {
         GameManager.OnSetArtefect += GameManager_OnSetArtefect;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (!PlayerProgress.Inst.Info.artefects[id].isActive) GameManager.OnCoinCollected += ActivationChacker;
 
     }
 

@@ -23,7 +23,7 @@ public class AE17Cell : UICell
     {
         GameManager.OnSetArtefect += GameManager_OnSetArtefect;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (!PlayerProgress.Inst.Info.artefects[id].isActive) GameManager.OnCoinCollected += ActivationChacker;
     }
     private void OnDisable()
     {

@@ -17,7 +17,7 @@ public class AE18Cell : UICell
     {
         GameManager.OnSetArtefect += GameManager_OnSetArtefect;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (!PlayerProgress.Inst.Info.artefects[id].isActive) GameManager.OnCoinCollected += ActivationChacker;
     }
     private void OnDisable()
     {

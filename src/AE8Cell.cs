@@ -25,7 +25,7 @@ public class AE8Cell : UICell
 	{
 		GameManager.OnSetArtefect += GameManager_OnSetArtefect;
 		GameManager.OnCoinCollected += SetInfo;
-		GameManager.OnCoinCollected += ActivationChacker;
+		if (!PlayerProgress.Inst.Info.artefects[id].isActive) GameManager.OnCoinCollected += ActivationChacker;
 	}
 	void OnDisable()
 	{

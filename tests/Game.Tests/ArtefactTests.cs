@@ -49,6 +49,25 @@ public class ArtefactTests
     }
 
     [Fact]
+    public void AnActiveCardHiddenAndShownAgainOffersNoSecondActivation()
+    {
+        Play.FreshNoTutorial();
+        foreach (ArtafectInfo a in PlayerProgress.Inst.Info.artefects) a.isActive = true;
+        Play.Do("quit");
+        Play.Restart();
+        Play.Do("click FooterHandler.OnButtonClick Artifacts");
+        // Every card of a save where all are active, hidden and shown again; then coins come in.
+        foreach (UnityEngine.GameObject cell in GameManager.Inst.artefectsCell)
+        {
+            cell.SetActive(false);
+            cell.SetActive(true);
+        }
+        Coins(1000000);
+        for (int i = 1; i <= 20; i++) Play.Do("click AE" + i + "Cell.OnActivate");
+        Assert.Equal(1000000, LSConfig.TOTAL_COINS);
+    }
+
+    [Fact]
     public void UpgradeSpendsPriceTimesLevel()
     {
         Play.FreshNoTutorial();
