@@ -199,27 +199,27 @@ public class GiftRewardAnimation : MonoBehaviour, IUpdateResponder {
     }
 
     /// <summary>
-    /// Weighted pick: sums all weights, draws 0 to total inclusive, and returns the first entry
-    /// whose running sum reaches the draw. With weights 10 and 30, draws 0 to 10 give the first (11
-    /// of 41) and the rest the second. All-zero weights always return the first entry.
+    /// Weighted pick: sums all weights, draws 0 to total - 1, and returns the first entry whose
+    /// running sum is above the draw. With weights 10 and 30, draws 0 to 9 give the first (10 of
+    /// 40) and the rest the second. All-zero weights return reward 0.
     /// </summary>
     private int ProbablityCalculate() {
         int oddsArr = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             oddsArr += data.Probablity;
         }
-        int randomNo = Random.Range(0, oddsArr + 1);
+        int randomNo = Random.Range(0, oddsArr);
         int counter = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             print("Spin Reward : " + data.RewardType);
             counter += data.Probablity;
-            if (randomNo <= counter) {
+            if (randomNo < counter) {
                 print("Random No : " + randomNo.ToString() + " ||  counter : " + counter.ToString());
                 return (int)data.RewardType;
             }
         }
 
-        // Reached only when the list is empty; falls back to reward 0.
+        // Reached when the list is empty or every weight is 0; falls back to reward 0.
         return 0;
     }
 }

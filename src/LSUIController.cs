@@ -237,6 +237,7 @@ public class LSUIController : MonoBehaviour
         ArtifactsContent.gameObject.transform.position = new Vector3(ArtifactsContent.gameObject.transform.position.x, ArtifactsContent.gameObject.transform.position.y, 20);
         SubHeroContent.gameObject.transform.position = new Vector3(SubHeroContent.gameObject.transform.position.x, SubHeroContent.gameObject.transform.position.y, 20);
         ShopContent.gameObject.transform.position = new Vector3(ShopContent.gameObject.transform.position.x, ShopContent.gameObject.transform.position.y, 20);
+        PowerUpContent.gameObject.transform.position = new Vector3(PowerUpContent.gameObject.transform.position.x, PowerUpContent.gameObject.transform.position.y, 20);
 
         objContent.gameObject.transform.position = new Vector3(objContent.gameObject.transform.position.x, objContent.gameObject.transform.position.y, 10);
         scrollRect.content = objContent;

@@ -164,7 +164,7 @@ public class LSUIManager : MonoBehaviour
     double tDps;
     /// <summary>
     /// LSDPS counts at a third of its value. Example: LSDPS 300 and FriendsDPS 50 give 150 DPS, so
-    /// a 9000 HP boss gets a 60 s timer; zero total DPS gives an infinite or NaN duration.
+    /// a 9000 HP boss gets a 60 s timer; zero total DPS gives the 30 s minimum.
     /// </summary>
     public void CalculateBossKillTime(double bHP)
     {
@@ -176,7 +176,7 @@ public class LSUIManager : MonoBehaviour
 
         if (BossTimer != null)
             StopCoroutine(BossTimer);
-        StartCoroutine(BossTimer = BossKilTimer((float)(bHP / tDps)));
+        StartCoroutine(BossTimer = BossKilTimer(tDps > 0 ? (float)(bHP / tDps) : 0));
     }
 
     public void HideBossTimer()

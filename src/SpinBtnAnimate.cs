@@ -30,6 +30,9 @@ public class SpinBtnAnimate : MonoBehaviour {
             return;
         }
         spinning = true;
+        // A turn or rest still pending from an earlier opening is dropped, so one loop runs.
+        CancelInvoke("OnSpin");
+        if (spinTheWheel != null) StopCoroutine(spinTheWheel);
         OnSpin();
     }
 

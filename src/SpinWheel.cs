@@ -27,12 +27,12 @@ public class SpinWheel : MonoBehaviour {
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             oddsArr += data.Probablity;
         }
-        // Same weighted pick as the gift box: inclusive draw, first running sum reaching it wins.
-        int randomNo = Random.Range(0, oddsArr + 1);
+        // Same weighted pick as the gift box: draw below the total, first running sum above it wins.
+        int randomNo = Random.Range(0, oddsArr);
         int counter = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             counter += data.Probablity;
-            if (randomNo <= counter) {
+            if (randomNo < counter) {
                 return (int)data.RewardType;
             }
         }

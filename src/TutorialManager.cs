@@ -282,6 +282,7 @@ public class TutorialManager : MonoBehaviour
         if (currLesson == null)
         {
             Debug.LogError("Lesson not set!");
+            _canvas.enabled = true;
             return;
         }
 
@@ -574,10 +575,14 @@ public class TutorialManager : MonoBehaviour
         }
         else if (LSConfig.TOTAL_COINS >= 35 && !IsFairyTap() && IsBuy10BtnClicked())
         {
-            SetState(TutorialState.Fairy_Tap);
-            currLesson.OtherObj.transform.GetChild(2).transform.gameObject.SetActive(true);
+            // Shown once: later coins before the fairy tap leave the open lesson as it is.
+            if (CurrState != TutorialState.Fairy_Tap)
+            {
+                SetState(TutorialState.Fairy_Tap);
+                currLesson.OtherObj.transform.GetChild(2).transform.gameObject.SetActive(true);
+            }
         }
-        else if (LSConfig.TOTAL_COINS >= PlayerProgress.Inst.remoteData.skillsData[0].activePrice && !IsSkillBtnClick2() && IsTutorial)
+        else if (LSConfig.TOTAL_COINS >= PlayerProgress.Inst.remoteData.skillsData[0].activePrice && !IsSkillBtnClick2() && IsTutorial && IsFairyTap())
         {
             lSUIController.CloseContent();
             SetState(TutorialState.TapOnSkillBtn);
@@ -585,9 +590,9 @@ public class TutorialManager : MonoBehaviour
             SetSkillBtnClick2(1);
         }
 
-        // Not part of the else chain, so it can fire on the same coin and replace a lesson just
-        // opened above.
-        if (LSConfig.TOTAL_COINS >= PlayerProgress.Inst.remoteData.HeroData[1].activePrice && !IsHeroBtnClicked() && IsTutorial)
+        // Not part of the else chain; it waits for the skill play lesson to end, as the Friends
+        // panel's Hero_Activate step does.
+        if (LSConfig.TOTAL_COINS >= PlayerProgress.Inst.remoteData.HeroData[1].activePrice && !IsHeroBtnClicked() && IsTutorial && IsSkillPlay())
         {
             lSUIController.CloseContent();
             SetState(TutorialState.Hero_BtnClick);

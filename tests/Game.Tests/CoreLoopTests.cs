@@ -117,6 +117,21 @@ public class CoreLoopTests
     }
 
     [Fact]
+    public void BossTimerRunsOutAlsoForASlowTapperWithNoDps()
+    {
+        Play.FreshNoTutorial();
+        LSConfig.VILLAIN_COUNTER = 7;
+        // One tap at a time: the shown DPS is back at 0 before each tap, so no DPS is kept.
+        for (int i = 0; i < 100 && Hp() != "HP 0"; i++) Play.Do("wait 1.2", "tap");
+        Play.Do("wait 3");
+        Assert.Equal(0, PlayerProgress.Inst.Info.LSDPS);
+        Assert.Equal("HP 21", Hp());
+        Play.Do("wait 31");
+        Assert.Equal("HP 11", Hp());
+        Assert.True(LSUIManager.inst.btnFightBoss.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void FriendsDpsShowsAgainAfterARestart()
     {
         Play.FreshNoTutorial();

@@ -118,9 +118,12 @@ public class MenuTests
         Assert.True(cm.mainScrollCanvas.enabled && cm.skillCanvas.enabled);
         Play.Do("click LSUIController.OnUpDownBtn");
         Assert.Equal(1600f, SceneTables.Field<RectTransform>(UnityEngine.Object.FindObjectOfType<LSUIController>(), "scrollViewPort").sizeDelta.y);
-        foreach (string p in new[] { "Artifacts", "Friends", "Shop", "PowerUps" })
+        Transform powerUps = SceneTables.Field<RectTransform>(UnityEngine.Object.FindObjectOfType<LSUIController>(), "PowerUpContent");
+        foreach (string p in new[] { "PowerUps", "Artifacts", "Friends", "Shop", "PowerUps" })
         {
             Play.Do("click FooterHandler.OnButtonClick " + p, "wait 1");
+            // Only the shown list sits in front (z 10); the others go back to z 20.
+            Assert.Equal(p == "PowerUps" ? 10f : 20f, powerUps.position.z);
             Assert.Equal(p == "Friends", Shown("KavyaCell/Name"));
             Assert.Equal(p == "Shop", Shown("ShopScreen/txtDiamondPack1_Price"));
             Assert.Equal(p == "Artifacts", Shown("AE1Cell/Name"));

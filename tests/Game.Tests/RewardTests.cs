@@ -69,7 +69,13 @@ public class RewardTests
     {
         Play.FreshNoTutorial();
         OnlySmallCoinPack();
-        Play.Do("click LSUIManager.OnClickFreeRewardScreenOpen", "click FreeRewardsScreen.OnClickSpinWheelScreenOpen", "wait 1");
+        // Closed and opened again, the screen's wheel turns 8 s and rests 3 s: the first opening's turns stop.
+        Play.Do("click LSUIManager.OnClickFreeRewardScreenOpen", "wait 2", "back", "wait 1", "click LSUIManager.OnClickFreeRewardScreenOpen", "wait 8.5");
+        Transform wheel = UnityEngine.Object.FindObjectOfType<SpinBtnAnimate>().transform;
+        float rest = wheel.eulerAngles.z;
+        Play.Do("wait 0.5");
+        Assert.Equal(rest, wheel.eulerAngles.z);
+        Play.Do("click FreeRewardsScreen.OnClickSpinWheelScreenOpen", "wait 1");
         Assert.Equal("Free Spin Available.", Play.Text("SpinWheelScreen/txtSpinTimer"));
         Play.Do("click SpinWheelScreen.OnClickSpin", "wait 4");
         Assert.Equal("Congratulation, You Won 50 Coins.", Play.Text("SpinRewardAnimation/showWinText/txtMsg"));
@@ -79,6 +85,14 @@ public class RewardTests
         Assert.Matches(@"^00:59:\d\d$", Play.Text("SpinWheelScreen/txtSpinTimer"));
         Play.Do("click SpinWheelScreen.OnClickSpin");
         Assert.Contains("click: the button of SpinWheelScreen.OnClickSpin is off", Play.Log.ToString());
+
+        // An ad gives a spin now; an entry of weight 0 never wins, also on a draw of 0 (seed 1).
+        Play.Do("click SpinWheelScreen.OnClickAdReSpinBtn", "wait 1");
+        PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData[0].Probablity = 0;
+        PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData[4].Probablity = 1;
+        UnityEngine.Random.InitState(1);
+        Play.Do("click SpinWheelScreen.OnClickSpin", "wait 4");
+        Assert.Equal("Congratulation, You Won 167 Coins.", Play.Text("SpinRewardAnimation/showWinText/txtMsg"));
     }
 
     [Fact]

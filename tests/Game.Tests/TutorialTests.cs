@@ -52,6 +52,8 @@ public class TutorialTests
         Assert.Equal("BUY x MAX", Play.Text("SkillsContent/SkillBuytxt"));
         TapUntil(() => State == TutorialState.Fairy_Tap);
         Lesson(TutorialState.Fairy_Tap);
+        // The kill's other coins, collected before the fairy tap, leave the lesson shown once: one hand.
+        Assert.Equal(1, TutorialManager.inst.TutorialParentTrans.childCount);
         Play.Do("tap CoinBox", "wait 3");
         Assert.True(TutorialManager.inst.IsFairyTap());
         TapUntil(() => State == TutorialState.TapOnSkillBtn);
@@ -85,6 +87,9 @@ public class TutorialTests
         TapUntil(() => State == TutorialState.Coin_Collect);
         Play.Do("tap coin", "wait 1");
         TapUntil(() => State == TutorialState.TapSkillButton);
+        // Tapping on past the lesson's button, to the later lessons' prices, keeps the lessons in order.
+        TapUntil(() => LSConfig.TOTAL_COINS >= 100);
+        Lesson(TutorialState.TapSkillButton);
         Play.Do("click FooterHandler.OnButtonClick Skills", "click LittleShinghamCell.Upgrade", "quit");
 
         Play.Restart();
