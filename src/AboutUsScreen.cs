@@ -27,7 +27,7 @@ public class AboutUsScreen : PopUpAnimation
         LSEventManager.OnOpenScreen += OpenScreen;
         // Back is only wired up after acceptance, so the back button cannot dismiss the screen
         // before the terms are accepted. The flag is read again in OnDisable; accepting while
-        // enabled leaves Back unsubscribed until the next enable.
+        // enabled wires it up in OnClickedIAccept.
         if (PlayerPrefs.GetInt("IS_I_ACCEPT", 0) == 1)
         {
             LSEventManager.OnBackClicked += Back;
@@ -118,6 +118,9 @@ public class AboutUsScreen : PopUpAnimation
         // animation.
         PlayerPrefs.SetInt("IS_I_ACCEPT", 1);
         PlayerPrefs.Save();
+        // Accepted: the screen can be closed from now on, as Start and OnEnable set it up then.
+        this.btnClose.interactable = true;
+        LSEventManager.OnBackClicked += Back;
         CloseScreen();
         // Remote setup is delayed 0.4 s and invoked by method name; renaming RG_Server_Data_Load
         // breaks this silently.

@@ -21,6 +21,8 @@ public class AlertBox : MonoBehaviour
         this.type = typ;
         titleTxt.text = title;
         msgTxt.text = msg;
+        // An earlier alert's pending close would hide this one.
+        CancelInvoke("Hide");
         // Only success and normal alerts close themselves after 3 seconds; other types stay until
         // Hide is called.
         if (typ == AlertType.BuySuccess || typ == AlertType.Normal)

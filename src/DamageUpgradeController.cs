@@ -58,13 +58,15 @@ public class DamageUpgradeController : MonoBehaviour
 	    }
 	    parentPos = container.parent.GetComponent<RectTransform>();
 	    if (!isOpen) {
+		    StopCoroutine("CloseContainer");
 		    StartCoroutine("OpenContainer");
 	    }
 	    else {
+		    StopCoroutine("OpenContainer");
 		    StartCoroutine("CloseContainer");
 	    }
-	    // isOpen flips as soon as the slide starts, so a second tap during a slide starts the
-	    // opposite coroutine at once.
+	    // isOpen flips as soon as the slide starts, so a second tap during a slide stops it and
+	    // starts the opposite one at once.
 	    isOpen = !isOpen;
 	    timer = 0.5f;
     }
@@ -138,7 +140,7 @@ public class DamageUpgradeController : MonoBehaviour
 		SetDisplayValue(val, OnSetSkillMultiplier);
 		
 		StartCoroutine("CloseContainer");
-		isOpen = !isOpen;
+		isOpen = false;
 		GameManager.ReloadData();
 	}
 

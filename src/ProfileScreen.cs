@@ -118,14 +118,14 @@ public class ProfileScreen : PopUpAnimation
     }
 
     /// <summary>
-    /// The button's own label selects the mode: "EDIT" shows the name field and "SAVE" stores the
-    /// entry. An empty entry falls back to the localized default name, and that default is saved
-    /// too.
+    /// The button's own label selects the mode: the localized EDIT label shows the name field and
+    /// "SAVE" stores the entry. An empty entry falls back to the localized default name, and that
+    /// default is saved too.
     /// </summary>
     public void OnClickEdit()
     {
         SoundManager.inst.Play_ButtonPress();
-        if (txtEditTitle.text == "EDIT")
+        if (txtEditTitle.text == LocalizationManager.Inst.info.EDIT)
         {
             inputName.gameObject.SetActive(true);
             txtEditTitle.text = "SAVE";
@@ -140,7 +140,7 @@ public class ProfileScreen : PopUpAnimation
             {
                 txtLittleSinghamTitle.text = inputName.text;
             }
-            txtEditTitle.text = "EDIT";
+            txtEditTitle.text = LocalizationManager.Inst.info.EDIT;
             PlayerProgress.Inst.Info.SinghamName = txtLittleSinghamTitle.text;
             inputName.gameObject.SetActive(false);
         }

@@ -14,8 +14,8 @@ public class SkillScreenIntroHandler : MonoBehaviour
     [SerializeField] int animTime;
 
     /// <summary>
-    /// t and d are shared by all three coroutines. Each one resets them, so they run on one common
-    /// clock.
+    /// t and d are shared by the fade-in and the fade-out, which run one after the other; the grow
+    /// keeps its own clock.
     /// </summary>
     float t = 0f;
     float d;
@@ -29,8 +29,8 @@ public class SkillScreenIntroHandler : MonoBehaviour
     public void ShowIntroScreen(LS.LSSkills skillName)
     {
         canvas.enabled = true;
-        // All three coroutines start in the same frame and both write canvasGroup.alpha, so which
-        // fade wins depends on their shared timer.
+        // All three coroutines start in the same frame; the fade-out waits for the grow to end, so
+        // the fades never write canvasGroup.alpha at once.
         StartCoroutine(StartShowScreen((int)skillName));
         StartCoroutine(ScaleUp((int)skillName));
         StartCoroutine(FadeOut((int)skillName));
@@ -53,8 +53,8 @@ public class SkillScreenIntroHandler : MonoBehaviour
     IEnumerator ScaleUp(int no)
     {
         
-        t = 0;
-        d = 1f;
+        float t = 0;
+        float d = 1f;
         while (t < d)
         {
             t += Time.deltaTime;
@@ -66,6 +66,7 @@ public class SkillScreenIntroHandler : MonoBehaviour
     }
     IEnumerator FadeOut(int no)
     {
+        yield return new WaitForSeconds(1f);
         t = 0;
         d = .5f;
         while (t < d)

@@ -188,8 +188,8 @@ public class SpinWheelScreen : PopUpAnimation, IUpdateResponder
             while (true)
             {
                 System.TimeSpan TimerDiff = curDate.Subtract(System.DateTime.Now);
-                txtSpinTimer.text = TimerDiff.Hours.ToString("00") + ":" + TimerDiff.Minutes.ToString("00") + ":" + TimerDiff.Seconds.ToString("00");
-                if (TimerDiff.Hours <= 0 && TimerDiff.Minutes <= 0 && TimerDiff.Seconds <= 0)
+                txtSpinTimer.text = ((int)TimerDiff.TotalHours).ToString("00") + ":" + TimerDiff.Minutes.ToString("00") + ":" + TimerDiff.Seconds.ToString("00");
+                if ((int)TimerDiff.TotalHours <= 0 && TimerDiff.Minutes <= 0 && TimerDiff.Seconds <= 0)
                 {
                     txtSpinTimer.text = "Free Spin Available.";
                     btnSpin.interactable = true;
