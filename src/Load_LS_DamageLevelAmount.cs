@@ -24,11 +24,11 @@ public class LS_DamagePower : MonoBehaviour
 public class Load_LS_DamageLevelAmount : MonoBehaviour 
 {
     /// <summary>
-    /// Relative paths resolve against the working directory, which is the project folder in the
-    /// editor.
+    /// Paths inside the project's Resources folder, without the extension: Resources.Load finds them
+    /// in the editor and in a built player alike.
     /// </summary>
-    string ls_Hero_File = "Assets/Resources/DamageValues/damageAmount.txt";
-    string ls_Helper_File = "Assets/Resources/DamageValues/helperDamageAmount.txt";
+    string ls_Hero_File = "DamageValues/damageAmount";
+    string ls_Helper_File = "DamageValues/helperDamageAmount";
     string[] val = new string[3];
 
     public LS_DamagePower ls_DP;
@@ -45,10 +45,11 @@ public class Load_LS_DamageLevelAmount : MonoBehaviour
     void readTextData()
     {
         
-        if (File.Exists(ls_Hero_File))
+        TextAsset heroText = Resources.Load<TextAsset>(ls_Hero_File);
+        if (heroText != null)
         {
             
-            string[] ls = File.ReadAllLines(ls_Hero_File);
+            string[] ls = heroText.text.TrimEnd().Replace("\r", "").Split('\n');
 
             val = ls[0].Split(',');
 
@@ -70,9 +71,10 @@ public class Load_LS_DamageLevelAmount : MonoBehaviour
             print("File not exist..");
         }
 
-        if (File.Exists(ls_Helper_File))
+        TextAsset helperText = Resources.Load<TextAsset>(ls_Helper_File);
+        if (helperText != null)
         {
-            string[] ls = File.ReadAllLines(ls_Helper_File);
+            string[] ls = helperText.text.TrimEnd().Replace("\r", "").Split('\n');
 
             val = ls[0].Split(',');
 

@@ -74,26 +74,14 @@ public class RemainingPartsTests
         Assert.Equal(new[] { "coin" }, loaded.tagNames);
         Assert.Equal(new[] { 7 }, loaded.instanceID);
 
-        string cwd = Directory.GetCurrentDirectory();
-        Directory.SetCurrentDirectory(Application.persistentDataPath);
-        try
-        {
-            Directory.CreateDirectory("Assets/Resources/DamageValues");
-            File.WriteAllLines("Assets/Resources/DamageValues/damageAmount.txt", new[] { "1,10", "2,25" });
-            File.WriteAllLines("Assets/Resources/DamageValues/helperDamageAmount.txt", new[] { "1,5,low" });
-            GameObject go = new GameObject("DamageValues");
-            LS_DamagePower power = go.AddComponent<LS_DamagePower>();
-            Load_LS_DamageLevelAmount loader = go.AddComponent<Load_LS_DamageLevelAmount>();
-            loader.ls_DP = power;
-            Play.Do("wait 0.1");
-        }
-        finally
-        {
-            Directory.SetCurrentDirectory(cwd);
-        }
-        UnityEngine.Object.FindObjectOfType<Load_LS_DamageLevelAmount>().display();
-        Assert.Contains("level : 2 Amount : 25", Play.Log.ToString());
-        Assert.Contains("level : 1 Amount : 5 Benchmark : low", Play.Log.ToString());
+        // A built player has no Assets folder beside it: the tables come from the game's resources.
+        GameObject go = new GameObject("DamageValues");
+        Load_LS_DamageLevelAmount loader = go.AddComponent<Load_LS_DamageLevelAmount>();
+        loader.ls_DP = go.AddComponent<LS_DamagePower>();
+        Play.Do("wait 0.1");
+        loader.display();
+        Assert.Contains("level : 5 Amount : 5", Play.Log.ToString());
+        Assert.Contains("level : 1 Amount : 1 Benchmark : low", Play.Log.ToString());
 
         Play.Do("key C");
         byte[] shot = File.ReadAllBytes(Application.dataPath + "/Screen/Demo0.jpeg");
