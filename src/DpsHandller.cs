@@ -18,6 +18,7 @@ public class DpsHandller : MonoBehaviour
 	private Coroutine DPSUpdateIncres;
 	private Coroutine DPSUpdateDecres;
 	public int tempCurentDPS;
+	private Queue<int> hitsDps = new Queue<int>();
 	private int herosDps;
 	
 	private void Start()
@@ -60,9 +61,11 @@ public class DpsHandller : MonoBehaviour
 	
 	public void UpdateTotalDPS()
 	{
-		// Each hit adds one hit's DPS now and removes it one second later through DecreassDps, so
-		// overlapping hits stack.
-		tempCurentDPS += Mathf.FloorToInt((float)LittleShinghamCell.lsCurrentDPS);
+		// Each hit adds one hit's DPS now and removes that same amount one second later through
+		// DecreassDps, so overlapping hits stack.
+		int hitDps = Mathf.FloorToInt((float)LittleShinghamCell.lsCurrentDPS);
+		tempCurentDPS += hitDps;
+		hitsDps.Enqueue(hitDps);
 		// Saved LSDPS keeps the highest displayed value, not the current one.
 		if (PlayerProgress.Inst.Info.LSDPS < tempDPS) {
 			PlayerProgress.Inst.Info.LSDPS = tempDPS;
@@ -76,7 +79,7 @@ public class DpsHandller : MonoBehaviour
 
 	private void DecreassDps()
 	{
-        tempCurentDPS -= Mathf.FloorToInt((float)LittleShinghamCell.lsCurrentDPS);
+        tempCurentDPS -= hitsDps.Dequeue();
     }
 
 	public void DisplayHerosDPS()

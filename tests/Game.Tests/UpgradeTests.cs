@@ -17,7 +17,8 @@ public class UpgradeTests
     public void HeroUpgradeSpendsTheShownCostAndRaisesTapDamage()
     {
         NewGame(100);
-        Play.Do("click FooterHandler.OnButtonClick Skills");
+        int lsDps = GameManager.Inst.dpsHandller.GetLsDPS();
+        Play.Do("tap", "click FooterHandler.OnButtonClick Skills");
         Assert.Equal("15", Play.Text("LittleShinghamCell/upgradeCost"));
         Assert.Equal("TAP DAMAGE:1", Play.Text("LittleShinghamCell/DPS"));
         Play.Do("click LittleShinghamCell.Upgrade");
@@ -26,6 +27,9 @@ public class UpgradeTests
         Assert.Equal("LEVEL-2", Play.Text("LittleShinghamCell/Level"));
         Assert.Equal("TAP DAMAGE:2", Play.Text("LittleShinghamCell/DPS"));
         Assert.Equal("25", Play.Text("LittleShinghamCell/upgradeCost"));
+        // The tap made before the upgrade leaves the running DPS as it came: its own amount is taken back.
+        Play.Do("wait 1.5");
+        Assert.Equal(lsDps, GameManager.Inst.dpsHandller.GetLsDPS());
         // The button is off while the coins do not pay for the next level.
         LSConfig.TOTAL_COINS = 20;
         GameManager.ReloadData();
