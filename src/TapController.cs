@@ -157,8 +157,8 @@ public class TapController : MonoBehaviour, IPointerDownHandler
         autoTap = isOn;
         if (isOn)
         {
-            // Starting it while it is already running adds a second loop, which doubles the auto
-            // tap rate.
+            // The running loop is stopped first, so only one loop taps.
+            StopCoroutine("AutoTap");
             StartCoroutine("AutoTap");
         }
         else

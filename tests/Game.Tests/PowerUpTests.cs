@@ -67,10 +67,10 @@ public class PowerUpTests
         Play.Do("click SuperLootIconAnimation.OnPointerDown", "wait 3");
         Assert.Equal(coins + 13, LSConfig.TOTAL_COINS);
 
-        // Super Singham: auto-taps with no touch.
+        // Super Singham: auto-taps with no touch, one tap each half second (the loop from the start is not doubled).
         hp = VillainHp();
         Play.Do("click PowerProgressInfo#5.Play", "wait 2");
-        Assert.True(VillainHp() < hp - 2);
+        Assert.Equal(hp - 3, VillainHp(), 3);
 
         // Super Friends: an active friend shows the power-up effect for the session.
         LSConfig.TOTAL_COINS = 100000;
