@@ -182,9 +182,8 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
             villainFaceChange.ShowBoss();
             // Picks one of the last two list entries, Count-2 or Count-1.
             bossNo = Random.Range(VillainsList.Count - 2, VillainsList.Count);
-            // bossNo never exceeds Count-1, so this comparison is never true and the argument is
-            // always 1.
-            SoundManager.inst.Play_BossEntry(VillainsList.Count == bossNo - 1 ? 0 : 1);
+            // The last entry plays the second entry clip, the one before it the first.
+            SoundManager.inst.Play_BossEntry(VillainsList.Count == bossNo + 1 ? 0 : 1);
             SoundManager.inst.SetBossSound(true);
 
             //Last 2 villain is Boss, vil.len - 2
@@ -264,7 +263,7 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
             
             villainFaceChange.ShowBoss();
             bossNo = Random.Range(VillainsList.Count - 2, VillainsList.Count);
-            SoundManager.inst.Play_BossEntry(VillainsList.Count == bossNo - 1 ? 0 : 1);
+            SoundManager.inst.Play_BossEntry(VillainsList.Count == bossNo + 1 ? 0 : 1);
             SoundManager.inst.SetBossSound(true);
 
             //Last 2 villain is Boss, vil.len - 2
@@ -359,7 +358,7 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
         {
             villainFaceChange.ShowBoss();
             bossNo = Random.Range(VillainsList.Count - 2, VillainsList.Count);
-            SoundManager.inst.Play_BossEntry(VillainsList.Count == bossNo - 1 ? 0 : 1);
+            SoundManager.inst.Play_BossEntry(VillainsList.Count == bossNo + 1 ? 0 : 1);
             SoundManager.inst.SetBossSound(true);
 
             //Last 2 villain is Boss, vil.len - 2
@@ -458,9 +457,7 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
                 deathTimeDuration = 1.1f;
                 break;
             case LSTitens.BacteriaMonster:
-                // The BacteriaMonster case maps to the dangerousFrog instance, so bacteriaMonster
-                // is never selected.
-                titan = dangerousFrog;
+                titan = bacteriaMonster;
                 deathTimeDuration = 1f;
                 break;
             case LSTitens.BarfeelaDanav:
