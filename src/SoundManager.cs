@@ -171,8 +171,8 @@ public class SoundManager : MonoBehaviour
             superLootUpsAudioSource.mute = false;
             superSinghamUpsAudioSource.mute = false;
 
-            // Power-up volumes are set only when unmuting; the fades later overwrite them between
-            // 0 and 1.
+            // Power-up volumes are set only when unmuting; the fades later run them between 0 and
+            // this volume.
             superFriendUpsAudioSource.volume = superLootUpsAudioSource.volume = superSinghamUpsAudioSource.volume = GameManager.Map(0, 3, 0, 1f, val);
         }
     }
@@ -397,7 +397,8 @@ public class SoundManager : MonoBehaviour
 
     /// <summary>
     /// pnm selects the power-up: 2 super friends, 3 super loot, 4 super Singham; other values do
-    /// nothing. On always fades in over one second, off always fades out then stops.
+    /// nothing. On always fades in over one second, off always fades out then stops; a fade still
+    /// running for the same source is stopped first, so its end cannot stop a restarted loop.
     /// </summary>
     public void SetPowerUpSound(int pnm, bool isOn)
     {
@@ -409,7 +410,8 @@ public class SoundManager : MonoBehaviour
                 {
                     superFriendUpsAudioSource.Play();
                 }
-                StartCoroutine(SuperFriendsVolumDown(isOn));
+                StopCoroutine("SuperFriendsVolumDown");
+                StartCoroutine("SuperFriendsVolumDown", isOn);
                 break;
 
             case 3:
@@ -425,7 +427,8 @@ public class SoundManager : MonoBehaviour
                     soundAudioSource.Stop();
                     inst.Play_DiamondCollect();
                 }
-                StartCoroutine(SuperLootVolumDown(isOn));
+                StopCoroutine("SuperLootVolumDown");
+                StartCoroutine("SuperLootVolumDown", isOn);
                 break;
 
             case 4:
@@ -433,7 +436,8 @@ public class SoundManager : MonoBehaviour
                 {
                     superSinghamUpsAudioSource.Play();
                 }
-                StartCoroutine(SuperSinghamVolumDown(isOn));
+                StopCoroutine("SuperSinghamVolumDown");
+                StartCoroutine("SuperSinghamVolumDown", isOn);
                 break;
         }
     }
@@ -442,8 +446,8 @@ public class SoundManager : MonoBehaviour
     IEnumerator SuperFriendsVolumDown(bool isOn)
     {
 
-        // Lerp clamps t/d to 1, so the last frame reaches full or zero volume even when deltaTime
-        // overshoots.
+        // Lerp clamps t/d to 1, so the last frame reaches the sound volume or zero even when
+        // deltaTime overshoots.
         t = 0;
         d = 1;
         // Duration is one second of scaled time; with timeScale 0 the fade never ends.
@@ -452,10 +456,10 @@ public class SoundManager : MonoBehaviour
             t += Time.deltaTime;
             if (isOn)
             {
-                superFriendUpsAudioSource.volume = Mathf.Lerp(0, 1f, (t / d));
+                superFriendUpsAudioSource.volume = Mathf.Lerp(0, soundAudioSource.volume, (t / d));
             }
             else
-                superFriendUpsAudioSource.volume = Mathf.Lerp(1f, 0, (t / d));
+                superFriendUpsAudioSource.volume = Mathf.Lerp(soundAudioSource.volume, 0, (t / d));
 
             yield return null;
         }
@@ -473,10 +477,10 @@ public class SoundManager : MonoBehaviour
             t1 += Time.deltaTime;
             if (isOn)
             {
-                superSinghamUpsAudioSource.volume = Mathf.Lerp(0, 1f, (t1 / d1));
+                superSinghamUpsAudioSource.volume = Mathf.Lerp(0, soundAudioSource.volume, (t1 / d1));
             }
             else
-                superSinghamUpsAudioSource.volume = Mathf.Lerp(1f, 0, (t1 / d1));
+                superSinghamUpsAudioSource.volume = Mathf.Lerp(soundAudioSource.volume, 0, (t1 / d1));
             yield return null;
         }
         if (!isOn)
@@ -492,10 +496,10 @@ public class SoundManager : MonoBehaviour
             t2 += Time.deltaTime;
             if (isOn)
             {
-                superLootUpsAudioSource.volume = Mathf.Lerp(0, 1f, (t2 / d2));
+                superLootUpsAudioSource.volume = Mathf.Lerp(0, soundAudioSource.volume, (t2 / d2));
             }
             else
-                superLootUpsAudioSource.volume = Mathf.Lerp(1f, 0, (t2 / d2));
+                superLootUpsAudioSource.volume = Mathf.Lerp(soundAudioSource.volume, 0, (t2 / d2));
             yield return null;
         }
         if (!isOn)

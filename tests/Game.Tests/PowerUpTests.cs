@@ -87,6 +87,23 @@ public class PowerUpTests
         Assert.Equal(876, LSConfig.TOTAL_DIAMONDS);
     }
 
+    /// <summary>A power-up's loop plays at the sound volume set, and goes on when the power is played again right after it ends.</summary>
+    [Fact]
+    public void PowerUpLoopKeepsTheSoundVolumeAndAQuickReplay()
+    {
+        Play.FreshNoTutorial();
+        Gems(1000);
+        // HIGH, OFF, then LOW (a third of full volume).
+        Play.Do("click LSUIManager.OpenSettings", "click SettingScreen.OnClickedSoundOnOff true", "click SettingScreen.OnClickedSoundOnOff true", "back", "wait 1");
+        AudioSource loop = SceneTables.Field<AudioSource>(SoundManager.inst, "superSinghamUpsAudioSource");
+        Play.Do("click FooterHandler.OnButtonClick PowerUps", "click SuperSinghamCell.OnActivate", "wait 1.5", "click PowerProgressInfo#5.Play", "wait 2");
+        Assert.Equal(1 / 3f, loop.volume, 3);
+        // Its 10 s end at level 1, and half a second later the next play.
+        Play.Do("wait 8.5", "click PowerProgressInfo#5.Play", "wait 2");
+        Assert.True(loop.isPlaying);
+        Assert.Equal(1 / 3f, loop.volume, 3);
+    }
+
     [Fact]
     public void FreeUseStaysAfterRestart()
     {
