@@ -189,8 +189,8 @@ public class VideoController : MonoBehaviour
 
     public void Mute()
     {
-        // Only audio track index 1 is muted, which is the second track.
-        video.SetDirectAudioMute(1, true);
+        // Track index 0 is the clip's first, and for an ordinary clip its only, audio track.
+        video.SetDirectAudioMute(0, true);
     }
 
     public void DecrementPlayBackSpeed()

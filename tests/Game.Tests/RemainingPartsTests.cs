@@ -29,6 +29,9 @@ public class RemainingPartsTests
         Play.Do("click VideoController.LoadVideo intro.mp4", "wait 0.2", "click VideoController.PlayVideo", "wait 0.2");
         Assert.True(vc.IsPlaying);
         Assert.True(vc.skipBtn.activeSelf);
+        // An ordinary clip has one audio track, index 0.
+        Play.Do("click VideoController.Mute");
+        Assert.True(vc.video.GetDirectAudioMute(0));
         Play.Do("click VideoController.OnSkip");
         Assert.Equal(Vector3.one, Preloader.Inst.transform.localScale);
         Play.Do("wait 0.2");
