@@ -6,8 +6,8 @@ using DG.Tweening;
 public class VillainFaceChange : MonoBehaviour
 {
     /// <summary>
-    /// t and d are shared between both coroutines, so starting one while the other runs resets the
-    /// timer they both use and they fight over the position.
+    /// t and d are shared between both coroutines, so each start stops the one still running and
+    /// only one moves the face.
     /// </summary>
     float t, d;
 
@@ -41,15 +41,18 @@ public class VillainFaceChange : MonoBehaviour
     void ChangeFace(int lvl)
     {
         // Every level change slides the face back up to its resting place.
+        StopAllCoroutines();
         StartCoroutine(FaceUp());
     }
 
     public void ShowBoss()
     {
+        StopAllCoroutines();
         StartCoroutine(FaceDown());
     }
     public void ShowVillain()
     {
+        StopAllCoroutines();
         StartCoroutine(FaceUp());
     }
 

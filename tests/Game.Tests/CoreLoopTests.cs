@@ -114,6 +114,14 @@ public class CoreLoopTests
         Assert.Equal("HP 11", Hp());
         Assert.True(LSUIManager.inst.btnFightBoss.gameObject.activeSelf);
         Assert.Equal(1, LSConfig.LEVEL);
+
+        // Leaving while the villain's face still slides down for the boss: it slides back up to rest.
+        var face = SceneTables.Field<UnityEngine.RectTransform>(UnityEngine.Object.FindObjectOfType<VillainFaceChange>(), "rectTransform");
+        var rest = face.anchoredPosition;
+        Play.Do("click LSUIManager.OnFightBossBtnClicked");
+        for (int i = 0; i < 30 && !LSUIManager.inst.btnLeaveBattle.interactable; i++) Play.Do("wait 0.1");
+        Play.Do("wait 0.4", "click LSUIManager.OnLeaveBattleBtnClicked", "wait 3");
+        Assert.Equal(rest, face.anchoredPosition);
     }
 
     [Fact]
