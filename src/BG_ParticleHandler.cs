@@ -28,13 +28,15 @@ public class BG_ParticleHandler : MonoBehaviour {
   }
 
   IEnumerator ChangeParticles(int bg_n) {
+    // Kept per change, so a second change within the wait cannot swap the background this one hides.
+    int prev = prev_bg_no;
     BgParticles[bg_n].SetActive(true);
     // The old effect is moved up rather than disabled at once, so its particles fade while the new
     // one starts.
-    BgParticles[prev_bg_no].transform.localPosition = new Vector3(0, 200, 0);
+    BgParticles[prev].transform.localPosition = new Vector3(0, 200, 0);
     yield return new WaitForSeconds(10);
-    BgParticles[prev_bg_no].SetActive(false);
+    BgParticles[prev].SetActive(false);
     // Position is reset so the object is ready for its next activation.
-    BgParticles[prev_bg_no].transform.localPosition = new Vector3(0, 0, 0);
+    BgParticles[prev].transform.localPosition = new Vector3(0, 0, 0);
   }
 }

@@ -240,7 +240,7 @@ public class Fairry_Monkey : MonoBehaviour
 	{
 		// About half of the entries come from the mirrored side at a random height.
 		if (Random.Range(0, 10) < 5) {
-			fairyParentObj.Rotate(0f,180f,0f);
+			fairyParentObj.localRotation = Quaternion.Euler(0f, 180f, 0f);
 			fairyParentObj.localPosition = new Vector3(0f, Random.Range(-0.09f, 0.43f), 0f );
 		}
 		else {
