@@ -32,14 +32,14 @@ namespace LS
 
             while (true)
             {
-                cost += GetUpgradeCost(lvl_counter);
+                cost += GetUpgradeCost(lvl_counter - Level);
 
                 if (howToLvlBuy + Level <= lvl_counter) break;
                 prevCost = cost;
                 lvl_counter++;
             }
 
-            if (prevCost == 0) return GetUpgradeCost(lvl_counter);
+            if (prevCost == 0) return GetUpgradeCost(lvl_counter - Level);
 
             return prevCost;
         }

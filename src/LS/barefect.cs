@@ -29,9 +29,9 @@ namespace LS
         public double Cost { get { return _cost; } }
 
         /// <summary>
-        /// Counts the further levels the coins cover. Prices are summed from GetUpgradeCost(Level)
-        /// upward until the total reaches TOTAL_COINS, so the loop ends only while prices stay
-        /// positive.
+        /// Counts the further levels the coins cover. Prices are summed from GetUpgradeCost(0), the
+        /// next level's, upward until the total passes TOTAL_COINS, so the loop ends only while
+        /// prices stay positive.
         /// </summary>
         public int AvailableUpgradeCount
         {
@@ -41,11 +41,11 @@ namespace LS
                 double cost = 0;
 
                 // A helper at level 0 with PurchaseCost 0 costs 10, then 20, then 30. So 35 coins
-                // give 2 and exactly 30 give 1, since a total equal to the coins stops the count.
+                // give 2 and exactly 30 give 2 as well, since a total equal to the coins is paid.
                 while (true)
                 {
-                    cost += GetUpgradeCost(level);
-                    if (LSConfig.TOTAL_COINS <= cost) break;
+                    cost += GetUpgradeCost(level - Level);
+                    if (LSConfig.TOTAL_COINS < cost) break;
                     level++;
                 }
 
@@ -338,8 +338,8 @@ namespace LS
         public override double GetUpgradeCost(int howManyLevelsToBuy) => UpgradeCost * (1 + howManyLevelsToBuy + _level);
 
         /// <summary>
-        /// Price of the next howToLvlBuy levels, summing GetUpgradeCost from Level up to Level +
-        /// howToLvlBuy − 1. UpgradeCost 5 at level 0 for 2 levels gives 5 + 10 = 15.
+        /// Price of the next howToLvlBuy levels, summing GetUpgradeCost from 0 up to howToLvlBuy −
+        /// 1. UpgradeCost 5 at level 0 for 2 levels gives 5 + 10 = 15.
         /// </summary>
         public double GetAvailableSinghamUpgradeCost(int howToLvlBuy)
         {
@@ -349,14 +349,14 @@ namespace LS
 
             while (true)
             {
-                cost += GetUpgradeCost(lvl_counter);
+                cost += GetUpgradeCost(lvl_counter - Level);
                 if (howToLvlBuy + Level <= lvl_counter) break;
                 prevCost = cost;
                 lvl_counter++;
             }
 
             // A count of zero or less leaves prevCost at 0, so the single next price is returned.
-            if (prevCost == 0) return GetUpgradeCost(lvl_counter);
+            if (prevCost == 0) return GetUpgradeCost(lvl_counter - Level);
 
             return prevCost;
         }

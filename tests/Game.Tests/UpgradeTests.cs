@@ -18,20 +18,20 @@ public class UpgradeTests
     {
         NewGame(100);
         Play.Do("click FooterHandler.OnButtonClick Skills");
-        Assert.Equal("15", Play.Text("LittleShinghamCell/upgradeCost"));
+        Assert.Equal("10", Play.Text("LittleShinghamCell/upgradeCost"));
         Assert.Equal("TAP DAMAGE:1", Play.Text("LittleShinghamCell/DPS"));
         Play.Do("click LittleShinghamCell.Upgrade");
-        Assert.Equal(85, LSConfig.TOTAL_COINS);
+        Assert.Equal(90, LSConfig.TOTAL_COINS);
         Assert.Equal(2, PlayerProgress.Inst.Info.heros[0].Level);
         Assert.Equal("LEVEL-2", Play.Text("LittleShinghamCell/Level"));
         Assert.Equal("TAP DAMAGE:2", Play.Text("LittleShinghamCell/DPS"));
-        Assert.Equal("25", Play.Text("LittleShinghamCell/upgradeCost"));
+        Assert.Equal("15", Play.Text("LittleShinghamCell/upgradeCost"));
         // The button is off while the coins do not pay for the next level.
-        LSConfig.TOTAL_COINS = 20;
+        LSConfig.TOTAL_COINS = 14;
         GameManager.ReloadData();
         Play.Do("click LittleShinghamCell.Upgrade");
         Assert.Equal(2, PlayerProgress.Inst.Info.heros[0].Level);
-        Assert.Equal(20, LSConfig.TOTAL_COINS);
+        Assert.Equal(14, LSConfig.TOTAL_COINS);
     }
 
     [Fact]
@@ -45,9 +45,9 @@ public class UpgradeTests
         LSConfig.TOTAL_COINS = 2000;
         GameManager.ReloadData();
         Play.Do("click LittleShinghamCell.Upgrade");
-        // Levels 1..25 cost 5 x (2 + level) each, 1875 in all; level 25 pays 25 x 5 diamonds.
-        Assert.Equal(26, PlayerProgress.Inst.Info.heros[0].Level);
-        Assert.Equal(125, LSConfig.TOTAL_COINS);
+        // Levels 1..26 cost 5 x (1 + level) each, 1885 in all; level 25 pays 25 x 5 diamonds.
+        Assert.Equal(27, PlayerProgress.Inst.Info.heros[0].Level);
+        Assert.Equal(115, LSConfig.TOTAL_COINS);
         Assert.Equal(125, LSConfig.TOTAL_DIAMONDS);
         Play.Do("click FooterHandler.OnButtonClick Friends", "click BuyHandller.OnBuyClick false", "click BuyHandller.OnClick TEN");
         Assert.Equal(UpgradeType.TEN, LSConfig.SUBHERO_UPGRADE_TYPE);
@@ -68,7 +68,7 @@ public class UpgradeTests
         Assert.True(Hp() < hp);
         Play.Do("click KavyaCell.Upgrade");
         Assert.Equal(2, PlayerProgress.Inst.Info.heros[(int)LSHeros.Kavya].Level);
-        Assert.Equal(70, LSConfig.TOTAL_COINS);
+        Assert.Equal(80, LSConfig.TOTAL_COINS);
     }
 
     [Fact]
