@@ -26,7 +26,7 @@ public class BabliCell : UICell
 	{
 		GameManager.OnSetHero += GameManager_OnSetHero;
 		GameManager.OnCoinCollected += SetInfo;
-		GameManager.OnCoinCollected += ActivationChacker;
+		if (hero == null || !hero.isActive) GameManager.OnCoinCollected += ActivationChacker;
 		FriendsAnimationController.OnDamage += OnDamage;
 	}
 

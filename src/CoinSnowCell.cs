@@ -22,7 +22,7 @@ public class CoinSnowCell : UIPowerCell
 		GameManager.OnReloadDiamondData += SetInfo;
 		// Rechecks affordability on each diamond reload until activation, which removes this
 		// handler.
-		GameManager.OnReloadDiamondData += ActivationChacker;
+		if (powerUp == null || !powerUp.isActive) GameManager.OnReloadDiamondData += ActivationChacker;
 		LSEventManager.OnSpinWin += SpinWinPack;
 		LSEventManager.OnGiftWin += SpinWinPack;
 	}

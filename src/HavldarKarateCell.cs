@@ -21,7 +21,7 @@ public class HavldarKarateCell : UICell
 	{
 		GameManager.OnSetHero += GameManager_OnSetHero;
 		GameManager.OnCoinCollected += SetInfo;
-		GameManager.OnCoinCollected += ActivationChacker;
+		if (hero == null || !hero.isActive) GameManager.OnCoinCollected += ActivationChacker;
 		FriendsAnimationController.OnDamage += OnDamage;
 	}
 

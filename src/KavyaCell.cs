@@ -28,7 +28,7 @@ public class KavyaCell : UICell
 	{
 		GameManager.OnSetHero += GameManager_OnSetHero;
 		GameManager.OnCoinCollected += SetInfo;
-		GameManager.OnCoinCollected += ActivationChacker;
+		if (hero == null || !hero.isActive) GameManager.OnCoinCollected += ActivationChacker;
 		FriendsAnimationController.OnDamage += OnDamage;
 	}
 

@@ -23,7 +23,7 @@ public class LattuCell : UICell
     {
         GameManager.OnSetHero += GameManager_OnSetHero;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (hero == null || !hero.isActive) GameManager.OnCoinCollected += ActivationChacker;
         FriendsAnimationController.OnDamage += OnDamage;
     }
 

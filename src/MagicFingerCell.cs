@@ -20,7 +20,7 @@ public class MagicFingerCell : UIPowerCell
 		GameManager.OnReloadDiamondData += SetInfo;
 		// Rechecks affordability on each diamond reload until activation, which removes this
 		// handler.
-		GameManager.OnReloadDiamondData += ActivationChacker;
+		if (powerUp == null || !powerUp.isActive) GameManager.OnReloadDiamondData += ActivationChacker;
 		LSEventManager.OnSpinWin += SpinWinPack;
 		LSEventManager.OnGiftWin += SpinWinPack;
 	}

@@ -22,7 +22,7 @@ public class MayorCell : UICell
     {
         GameManager.OnSetHero += GameManager_OnSetHero;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (hero == null || !hero.isActive) GameManager.OnCoinCollected += ActivationChacker;
         FriendsAnimationController.OnDamage += OnDamage;
     }
 

@@ -17,7 +17,7 @@ public class ProfessorAvishkarCell : UICell
     {
         GameManager.OnSetHero += GameManager_OnSetHero;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (hero == null || !hero.isActive) GameManager.OnCoinCollected += ActivationChacker;
         FriendsAnimationController.OnDamage += OnDamage;
     }
 

@@ -18,7 +18,7 @@ public class PunjaAttackCell : UICell
     {
         GameManager.OnSetSkill += GameManager_OnSetSkill;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (skill == null || !skill.isActive) GameManager.OnCoinCollected += ActivationChacker;
     }
 
     private void OnDisable()

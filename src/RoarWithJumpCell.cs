@@ -15,7 +15,7 @@ public class RoarWithJumpCell : UICell
     {
         GameManager.OnSetSkill += GameManager_OnSetSkill;
         GameManager.OnCoinCollected += SetInfo;
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (skill == null || !skill.isActive) GameManager.OnCoinCollected += ActivationChacker;
     }
 
     private void OnDisable()

@@ -21,7 +21,7 @@ public class ScarfStrikeCell : UICell
         GameManager.OnCoinCollected += SetInfo;
         // Every coin pickup rechecks whether the skill can be bought; this handler is dropped once
         // the skill is active.
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (skill == null || !skill.isActive) GameManager.OnCoinCollected += ActivationChacker;
     }
 
     private void OnDisable()

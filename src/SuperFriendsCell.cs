@@ -24,7 +24,7 @@ public class SuperFriendsCell : UIPowerCell
         GameManager.OnReloadDiamondData += SetInfo;
         // ActivationChacker only follows diamond reloads while the power-up is inactive. It is
         // removed from the event once the power-up is active.
-        GameManager.OnReloadDiamondData += ActivationChacker;
+        if (powerUp == null || !powerUp.isActive) GameManager.OnReloadDiamondData += ActivationChacker;
     }
     void OnDisable()
     {

@@ -20,7 +20,7 @@ public class SuperLootCell : UIPowerCell, IUpdatedResponder
         LSUIManager.OnClickedPowerButton += StartAction;
         GameManager.OnSetPowerUp += GameManager_OnSetPowerUp;
         GameManager.OnReloadDiamondData += SetInfo;
-        GameManager.OnReloadDiamondData += ActivationChacker;
+        if (powerUp == null || !powerUp.isActive) GameManager.OnReloadDiamondData += ActivationChacker;
         LSEventManager.OnSpinWin += SpinWinPack;
         // Spin wins and gift wins share one handler. SpinWinPack ignores every pack except this
         // power-up's pack.

@@ -22,7 +22,7 @@ public class SuperSinghamCell : UIPowerCell
         LSUIManager.OnClickedPowerButton += StartAction;
         GameManager.OnSetPowerUp += GameManager_OnSetPowerUp;
         GameManager.OnReloadDiamondData += SetInfo;
-        GameManager.OnReloadDiamondData += ActivationChacker;
+        if (powerUp == null || !powerUp.isActive) GameManager.OnReloadDiamondData += ActivationChacker;
         // Spin and gift wins are both routed to SpinWinPack, which filters on SPIN_SUPER_SINGHAM.
         LSEventManager.OnSpinWin += SpinWinPack;
         LSEventManager.OnGiftWin += SpinWinPack;

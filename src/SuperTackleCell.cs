@@ -19,7 +19,7 @@ public class SuperTackleCell : UICell
         GameManager.OnCoinCollected += SetInfo;
         // Every coin pickup rechecks whether the skill can be bought; this handler is dropped once
         // the skill is active.
-        GameManager.OnCoinCollected += ActivationChacker;
+        if (skill == null || !skill.isActive) GameManager.OnCoinCollected += ActivationChacker;
     }
 
     private void OnDisable()

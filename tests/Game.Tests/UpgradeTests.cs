@@ -1,4 +1,5 @@
 using LS;
+using UnityEngine;
 using Xunit;
 
 public class UpgradeTests
@@ -80,5 +81,39 @@ public class UpgradeTests
         Assert.Equal(0, LSConfig.TOTAL_DIAMONDS);
         Play.Do("click KavyaCell.OnActivate");
         Assert.Equal(350, LSConfig.TOTAL_DIAMONDS);
+    }
+
+    [Fact]
+    public void ActiveCardsSwitchedOffAndOnOfferNoSecondPurchase()
+    {
+        NewGame(1e9);
+        LSConfig.TOTAL_DIAMONDS = 1e6;
+        GameManager.ReloadDiamondData();
+        var lists = new (string screen, string press, string[] cards)[] {
+            ("Friends", "OnActivate", new[] { "KavyaCell", "HavldarKarateCell", "BabliCell", "ProfessorAvishkarCell", "MayorCell", "MontuCell", "LattuCell" }),
+            ("Skills", "SkillActive", new[] { "PunjaAttackCell", "SuperStrengthCell", "RoarWithJumpCell", "SuperTackleCell", "ScarfStrikeCell" }),
+            ("PowerUps", "OnActivate", new[] { "CoinSnowCell", "MagicFingerCell", "SuperFriendsCell", "SuperLootCell", "SuperSinghamCell" }) };
+        foreach (var (screen, press, cards) in lists)
+        {
+            Play.Do("click FooterHandler.OnButtonClick " + screen, "wait 1");
+            foreach (string c in cards) Play.Do("click " + c + "." + press);
+        }
+        // Each card is switched off and on again; its activate button stays hidden as coins and diamonds change.
+        foreach (var (_, _, cards) in lists)
+            foreach (string c in cards) { GameObject g = GameObject.Find(c); g.SetActive(false); g.SetActive(true); }
+        GameManager.ReloadData();
+        GameManager.ReloadDiamondData();
+        double coins = LSConfig.TOTAL_COINS, gems = LSConfig.TOTAL_DIAMONDS;
+        foreach (var (screen, press, cards) in lists)
+        {
+            Play.Do("click FooterHandler.OnButtonClick " + screen, "wait 1");
+            foreach (string c in cards)
+            {
+                Play.Do("click " + c + "." + press);
+                Assert.Contains("click: the button of " + c + "." + press + " is off", Play.Log.ToString());
+            }
+        }
+        Assert.Equal(coins, LSConfig.TOTAL_COINS);
+        Assert.Equal(gems, LSConfig.TOTAL_DIAMONDS);
     }
 }
