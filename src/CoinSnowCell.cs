@@ -238,5 +238,6 @@ public class CoinSnowCell : UIPowerCell
 			SetLvlnInfo();
 			GameManager.OnPowerUpCostUpgrad(id, powerUp.GetAvailableUpgradeCost(0));
 		}
+		SetInfo();
 	}
 }

@@ -227,5 +227,6 @@ public class MagicFingerCell : UIPowerCell
 			SetLvlnInfo();
 			GameManager.OnPowerUpCostUpgrad(id, powerUp.GetAvailableUpgradeCost(0));
 		}
+		SetInfo();
 	}
 }

@@ -235,5 +235,6 @@ public class SuperLootCell : UIPowerCell, IUpdatedResponder
             SetLvlnInfo();
             GameManager.OnPowerUpCostUpgrad(id, powerUp.GetAvailableUpgradeCost(0));
         }
+        SetInfo();
     }
 }

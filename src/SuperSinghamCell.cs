@@ -223,5 +223,6 @@ public class SuperSinghamCell : UIPowerCell
             SetLvlnInfo();
             GameManager.OnPowerUpCostUpgrad(id, powerUp.GetAvailableUpgradeCost(0));
         }
+        SetInfo();
     }
 }

@@ -99,4 +99,24 @@ public class PowerUpTests
         Assert.Contains("Coin Shower action start", Play.Log.ToString());
         Assert.Equal(990, LSConfig.TOTAL_DIAMONDS);
     }
+
+    [Fact]
+    public void SpinAndGiftWinsOfAPowerChargeItsNewLevelsPrice()
+    {
+        Play.FreshNoTutorial();
+        foreach (SpinWheelData d in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) d.Probablity = 0;
+        PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData[(int)SpinPackName.SPIN_SUPER_SINGHAM].Probablity = 100;
+        LSConfig.TOTAL_DIAMONDS = 1000;
+        // The spin's prize doubled by the ad activates Super Singham at level 2; its next level costs 60 + 4.73 x (5 + 6).
+        Play.Do("click LSUIManager.OnClickFreeRewardScreenOpen", "click FreeRewardsScreen.OnClickSpinWheelScreenOpen", "wait 1", "click SpinWheelScreen.OnClickSpin",
+            "wait 4", "click SpinRewardAnimation.OnWatchAdClick", "wait 3", "back", "wait 1", "click FooterHandler.OnButtonClick PowerUps", "click SuperSinghamCell.LevelUpgrade");
+        Assert.Equal(3, PlayerProgress.Inst.Info.powerups[4].level);
+        Assert.Equal(1000 - 112, LSConfig.TOTAL_DIAMONDS);
+        // The gift bag's win levels the active power to 4: 60 + 4.73 x (9 + 10).
+        PlayerPrefs.SetInt("IsCoinCollect", 1);
+        Play.Do("back", "wait 22", "tap GiftBag", "wait 2", "click GiftRewardAnimation.OnclickTapToCountinue", "wait 1", "click FooterHandler.OnButtonClick PowerUps",
+            "click SuperSinghamCell.LevelUpgrade");
+        Assert.Equal(5, PlayerProgress.Inst.Info.powerups[4].level);
+        Assert.Equal(1000 - 112 - 150, LSConfig.TOTAL_DIAMONDS);
+    }
 }
