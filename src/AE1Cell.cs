@@ -116,8 +116,7 @@ public class AE1Cell : UICell
     }
 
     /// <summary>
-    /// Rebuilds the shared artifact from its default value and saved level. It does not refresh the
-    /// labels itself.
+    /// Rebuilds the shared artifact from its default value and saved level, then refreshes it.
     /// </summary>
     void Create(int level)
     {
@@ -126,5 +125,6 @@ public class AE1Cell : UICell
         GameManager.Inst.artefectContainer.artefect_1.UnlockOrder = 1;
 
         artefect = GameManager.Inst.artefectContainer.artefect_1;
+        SetInfo();
     }
 }

@@ -139,6 +139,7 @@ public class DamageUpgradeController : MonoBehaviour
 		}
 		SetDisplayValue(val, OnSetSkillMultiplier);
 		
+		StopCoroutine("OpenContainer");
 		StartCoroutine("CloseContainer");
 		isOpen = false;
 		GameManager.ReloadData();
