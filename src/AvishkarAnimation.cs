@@ -21,11 +21,11 @@ public class AvishkarAnimation : MonoBehaviour
     	while (true)
         {
             yield return new WaitForSeconds(interval);
-            StartCoroutine("KarateStickMove");
+            StartCoroutine("AvishkarWaponMove");
         }
     }
 
-    IEnumerator KarateStickMove()
+    IEnumerator AvishkarWaponMove()
     {
         float animationTime = 2f;
         float elapsed = 0;   
