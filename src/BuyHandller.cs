@@ -47,7 +47,7 @@ public class BuyHandller : MonoBehaviour
     }
     private void TutorialBuy10BtnClick(int _val)
     {
-        if (_val == 0)
+        if (_val == (int)UpgradeType.MAX)
         {
             if (TutorialManager.inst.IsTutorial && !TutorialManager.inst.IsBuy10BtnClicked() && TutorialManager.inst.IsBuyBtnClicked())
             {

@@ -151,10 +151,10 @@ public class DamageUpgradeController : MonoBehaviour
 		if (isSkill) {
 			// Upgrade value 0 stands for the max-buy option; any other value is shown as its
 			// integer count.
-			SkillBuytxt.text = (int) type == 0 ? "BUY x MAX" : "BUY x " + (int) LSConfig.UPGRADE_TYPE;
+			SkillBuytxt.text = type == UpgradeType.MAX ? "BUY x MAX" : "BUY x " + (int) LSConfig.UPGRADE_TYPE;
 		}
 		else {
-			SubHeroBuytxt.text = (int) type == 0 ? "BUY x MAX" : "BUY x " + (int) LSConfig.SUBHERO_UPGRADE_TYPE;
+			SubHeroBuytxt.text = type == UpgradeType.MAX ? "BUY x MAX" : "BUY x " + (int) LSConfig.SUBHERO_UPGRADE_TYPE;
 		}
 	}
 

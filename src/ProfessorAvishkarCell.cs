@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shop cell for the helper stored at slot 4 of the saved hero list; the id set in Awake indexes
-/// both saved progress and remote hero data.
+/// Shop cell for the Avishkar helper; the id set in Awake indexes both saved progress and remote
+/// hero data.
 /// </summary>
 public class ProfessorAvishkarCell : UICell
 {
@@ -34,7 +34,7 @@ public class ProfessorAvishkarCell : UICell
 
     void Awake()
     {
-        id = 4;
+        id = (int)LSHeros.Avishkar;
     }
 
     void GameManager_OnSetHero(Heros h)
@@ -172,9 +172,9 @@ public class ProfessorAvishkarCell : UICell
 
     void OnDamage(int name, float interval)
     {
-        // Damage ticks carry a numeric hero id; only id 4 belongs to this cell. Damage per tick is
+        // Damage ticks carry a numeric hero id; only Avishkar's is for this cell. Damage per tick is
         // DPS times the interval, e.g. 50 DPS over 0.2 s is 10.
-        if (4 != name)
+        if ((int)LSHeros.Avishkar != name)
             return;
         VillainsCharacter.inst.OnDamage(hero.DPS * interval);
     }
