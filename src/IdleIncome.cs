@@ -65,7 +65,7 @@ public class IdleIncome : MonoBehaviour
         mummy = new Mummy(PlayerProgress.Inst.remoteData.VillainDefualtHp, PlayerProgress.Inst.remoteData.VillainBaseGold);
         stoneAliens = new StoneAliens(PlayerProgress.Inst.remoteData.VillainDefualtHp, PlayerProgress.Inst.remoteData.VillainBaseGold);
         
-        int villainCounter = 0;
+        int levelIncrease = 0;
         while (true)
         {
             print("==>" + LSConfig.VILLAIN_COUNTER);
@@ -90,7 +90,7 @@ public class IdleIncome : MonoBehaviour
                 {
                     print("counter reset:");
                     LSConfig.VILLAIN_COUNTER = -1;
-                    villainCounter++;
+                    levelIncrease++;
                     LSConfig.LEVEL++;
                     PlayerProgress.Inst.Info.Level++;
                 }

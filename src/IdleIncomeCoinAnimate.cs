@@ -90,12 +90,12 @@ public class IdleIncomeCoinAnimate : MonoBehaviour
     /// Larger totals pick a larger chunk count, so the burst has more coins without one coin per
     /// unit.
     /// </summary>
-    private int GetRNumber(double _gvla)
+    private int GetRNumber(double _gVal)
     {
-        if (_gvla<=50)
+        if (_gVal<=50)
         {
             return Random.Range(20, 40);
-        }else if (_gvla <= 150)
+        }else if (_gVal <= 150)
         {
           return  Random.Range(30, 50);
         }else 
