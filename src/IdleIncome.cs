@@ -163,7 +163,7 @@ public class IdleIncome : MonoBehaviour
             {
                 time = PlayerProgress.Inst.remoteData.PushNotificationTime * 60;
             }
-            return (float)time;
+            return time;
         }
         return 0;
     }

@@ -95,7 +95,7 @@ public class PlayerProgress : MonoBehaviour
     //Store the Value In file 
     internal void SaveData()
     {
-        if (SceneManager.GetActiveScene().name.ToString() != "Game")
+        if (SceneManager.GetActiveScene().name != "Game")
         {
             return;
         }
@@ -134,8 +134,7 @@ public class PlayerProgress : MonoBehaviour
     {
         System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(Progress));
         System.IO.TextReader reader = new System.IO.StreamReader(Application.persistentDataPath + "/Data.xml");
-        object obj = serializer.Deserialize(reader);
-        Info = (Progress)obj;
+        Info = (Progress)serializer.Deserialize(reader);
         reader.Close();
     }
 
