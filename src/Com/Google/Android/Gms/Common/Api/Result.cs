@@ -7,6 +7,6 @@ namespace Com.Google.Android.Gms.Common.Api {
     /// The constraint limits R to Result types, so onResult can always call getStatus.
     /// </summary>
     public interface ResultCallback<R> where R : Result {
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 }
