@@ -85,7 +85,7 @@ public class LocalNotificationHandler : MonoBehaviour
     /// </summary>
     public void Register()
     {
-        LocalNotification.SendNotification(1, (long)(PlayerProgress.Inst.remoteData.PushNotificationTime * 60 * 1000), "Idle Income", msg, new Color32(0, 0x8b, 0x8b, 255), true, true, true, "notifiacation_icon", null, "default", new LocalNotification.Action[0]);
+        LocalNotification.SendNotification(1, PlayerProgress.Inst.remoteData.PushNotificationTime * 60 * 1000, "Idle Income", msg, new Color32(0, 0x8b, 0x8b, 255), true, true, true, "notifiacation_icon", null, "default", new LocalNotification.Action[0]);
     }
 
 
