@@ -92,8 +92,7 @@ namespace LS
             Debug.Log("Raw Result: " + results.RawResult);
             Debug.Log("Dictionary Data " + Utilities.ToJson(dict));
             friendlist = (List<object>)dict["data"];
-            List<object> friends = (List<object>)dict["data"];
-            Debug.Log("Friend List : " + friends);
+            Debug.Log("Friend List : " + friendlist);
             this.friends.friendList = "";
             for (int i = 0; i < N["data"].Count; i++)
             {
