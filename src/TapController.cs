@@ -23,11 +23,11 @@ public class TapController : MonoBehaviour, IPointerDownHandler
     public float coinHitRadius;
     private float lastTapTime = 0f;
     [Range(0.02f, 0.5f)] [SerializeField] float tapTime = 0.5f;
-    int tc;
+    int totalTapCount;
     int i;
     Vector2 pos;
     RaycastHit hit;
-    Collider[] h;
+    Collider[] hits;
     int tapCount;
     private void Start()
     {
@@ -44,47 +44,47 @@ public class TapController : MonoBehaviour, IPointerDownHandler
         // mouse-button-down are ignored.
         if (Time.time - lastTapTime > tapInterval && Input.GetMouseButtonDown(0) && !isSkillActive)
         {
-            tc++;
+            totalTapCount++;
             lastTapTime = Time.time;
 
             pos = Camera.main.ScreenToWorldPoint(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
             // The sphere is centred at z 0, so pickups must sit on that plane to be hit.
-            h = Physics.OverlapSphere(new Vector3(pos.x, pos.y, 0), coinHitRadius);
+            hits = Physics.OverlapSphere(new Vector3(pos.x, pos.y, 0), coinHitRadius);
 
             i = 0;
-            if (h.Length != 0)
+            if (hits.Length != 0)
             {
-                while (i < h.Length)
+                while (i < hits.Length)
                 {
-                    if (h[i].tag == "coin")
+                    if (hits[i].tag == "coin")
                     {
-                        h[i].GetComponent<CoinCollectionAnimation>().Play();
+                        hits[i].GetComponent<CoinCollectionAnimation>().Play();
 
 
                         SoundManager.inst.Play_CoinCollect();
                     }
-                    else if (h[i].tag == "CoinSnow")
+                    else if (hits[i].tag == "CoinSnow")
                     {
-                        h[i].GetComponent<CoinSnowPowerUpCoin>().Play();
+                        hits[i].GetComponent<CoinSnowPowerUpCoin>().Play();
                         SoundManager.inst.Play_CoinCollect();
                     }
-                    else if (h[i].tag == "CoinBox")
+                    else if (hits[i].tag == "CoinBox")
                     {
                         print("BOx Hit");
-                        h[i].GetComponent<FairryCoinBox>().OnHitCoinBox();
+                        hits[i].GetComponent<FairryCoinBox>().OnHitCoinBox();
                     }
-                    else if (h[i].tag == "Diamond")
+                    else if (hits[i].tag == "Diamond")
                     {
-                        h[i].GetComponent<DiamondCollectionAnimation>().Play();
+                        hits[i].GetComponent<DiamondCollectionAnimation>().Play();
                         SoundManager.inst.Play_DiamondCollect();
 
                     }
-                    else if (h[i].tag == "Doom")
+                    else if (hits[i].tag == "Doom")
                     {
                         print("Doom....");
                         DiamondsEarningHandler.inst.DoomOnTap();
                     }
-                    else if (h[i].tag == "GiftBag")
+                    else if (hits[i].tag == "GiftBag")
                     {
                         print("tap On GiftBag....");
                         GiftBoxHandler.Inst.OnTapGiftBag();
@@ -193,7 +193,7 @@ public class TapController : MonoBehaviour, IPointerDownHandler
     {
         if (Time.time - lastTapTime > tapInterval)
         {
-            tc++;
+            totalTapCount++;
             lastTapTime = Time.time;
 
             pos = new Vector2(Random.Range(-2f, 2.5f), Random.Range(0.0f, 3f));
