@@ -146,7 +146,7 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
         // CreateCoin from the first drop.
         if (TutorialManager.inst.IsCoinCollected())
         {
-            enter = true;
+            tutorialCoinDone = true;
         }
     }
 
@@ -653,9 +653,9 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
         // Rejects zero-value coins, such as an empty remainder from CoinConfigure.
         if (coinAmount < 1) return;
 
-        // Once enter is true, coins come from CoinSaplier instead. Before that, coins are
+        // Once tutorialCoinDone is true, coins come from CoinSaplier instead. Before that, coins are
         // instantiated directly so the tutorial can catch one.
-        if (enter)
+        if (tutorialCoinDone)
         {
             // The horizontal force is 30 to 49 and the upward force is 150 to 299. The side is
             // negative about 6 times in 11.
@@ -706,7 +706,7 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
     /// Set by the first tutorial coin, or in Start when the coin is already collected. It is never
     /// cleared, so the tutorial coin is caught at most once.
     /// </summary>
-    bool enter;
+    bool tutorialCoinDone;
 
     void TutorialCoinCollecte(GameObject _coinObj)
     {
@@ -715,9 +715,9 @@ public class VillainsCharacter : MonoBehaviour, LS.ICharactorAction
             return;
         }
 
-        if (TutorialManager.inst.IsTapTapClicked() && !TutorialManager.inst.IsCoinCollected() && !enter)
+        if (TutorialManager.inst.IsTapTapClicked() && !TutorialManager.inst.IsCoinCollected() && !tutorialCoinDone)
         {
-            enter = true;
+            tutorialCoinDone = true;
 
             _coinObj.transform.name = "TutorialCoin";
             // Freezes the coin in place so the player can tap it during the tutorial.
