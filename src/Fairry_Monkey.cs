@@ -37,10 +37,10 @@ public class Fairry_Monkey : MonoBehaviour
 
 	private void OnEnable()
 	{
-		StartCoroutine(Start1());
+		StartCoroutine(ScheduleEntry());
 	}
 
-	IEnumerator Start1()
+	IEnumerator ScheduleEntry()
 	{
 		monkeyInitPos = monkey.localPosition;
 		
@@ -73,8 +73,8 @@ public class Fairry_Monkey : MonoBehaviour
 
 	private float t;
 	private float d;
-	private float timer1;
-	private float dur1;
+	private float entryTimer;
+	private float entryDuration;
 	
 	[SerializeField] private Vector2 startPos;
 	[SerializeField] private Vector2 endPos;
@@ -91,8 +91,8 @@ public class Fairry_Monkey : MonoBehaviour
 	{
 		fairyEffects.SetActive(true);
 		SoundManager.inst.PlayChikkiEntrySound();
-		timer1 = 0f;
-		dur1 = 1f;
+		entryTimer = 0f;
+		entryDuration = 1f;
 		leafObj.SetActive(true);
 		StartCoroutine("FairryMovement");
 
@@ -100,9 +100,9 @@ public class Fairry_Monkey : MonoBehaviour
 			StartCoroutine("FairyTimeOut");
 		}
 
-		while (timer1 < dur1) {
-			timer1 += Time.deltaTime;
-			transform.localPosition = Vector2.Lerp(startPos, endPos, timer1 / dur1);
+		while (entryTimer < entryDuration) {
+			entryTimer += Time.deltaTime;
+			transform.localPosition = Vector2.Lerp(startPos, endPos, entryTimer / entryDuration);
 			yield return null;
 		}
 	}
