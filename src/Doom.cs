@@ -19,7 +19,7 @@ public class Doom : MonoBehaviour, IUpdateResponder
     [SerializeField]
     private DoomTimerAnimate doomTimerAnimate;
 
-    IEnumerator mTara;
+    IEnumerator walkCoroutine;
 
     [SerializeField]
     private float time;
@@ -95,13 +95,13 @@ public class Doom : MonoBehaviour, IUpdateResponder
     {
         if (!isActive)
         {
-            Invoke(("DoomActiveAfterTime"), 180f);
+            Invoke("DoomActiveAfterTime", 180f);
             print("<color=green>Doom is Stop...</color>");
         }
         else
         {
             print("<color=yellow>Active Call</color>");
-            StartCoroutine(("DoomTimerDisplay"));
+            StartCoroutine("DoomTimerDisplay");
         }
     }
 
@@ -113,14 +113,14 @@ public class Doom : MonoBehaviour, IUpdateResponder
 
     public void DoomDisplay(bool isEntery)
     {
-        if (mTara != null)
+        if (walkCoroutine != null)
         {
-            StopCoroutine(mTara);
+            StopCoroutine(walkCoroutine);
         }
 
         // Keeps the walk coroutine so a new walk stops the previous one instead of both moving
         // her.
-        StartCoroutine(mTara = DoomDisplayOnScreen(isEntery));
+        StartCoroutine(walkCoroutine = DoomDisplayOnScreen(isEntery));
     }
 
     IEnumerator DoomDisplayOnScreen(bool isEnter)
@@ -164,7 +164,7 @@ public class Doom : MonoBehaviour, IUpdateResponder
 
         if (isEnter)
         {
-            StartCoroutine(("ScaleUp"));
+            StartCoroutine("ScaleUp");
         }
 
         if(!isEnter)
@@ -176,7 +176,7 @@ public class Doom : MonoBehaviour, IUpdateResponder
     IEnumerator ScaleUp()
     {
         // Gives the player 60 seconds after arrival before she leaves on her own.
-        Invoke(("DoomIsGoToBack"), 60f);
+        Invoke("DoomIsGoToBack", 60f);
 
         yield return new WaitForSeconds(2f);
 
@@ -203,7 +203,7 @@ public class Doom : MonoBehaviour, IUpdateResponder
     {
         StartCoroutine(DoomDisplayOnScreen(false));
         // The next visit comes 180 seconds after she starts leaving.
-        Invoke(("DoomActiveAfterTime"), 180f);
+        Invoke("DoomActiveAfterTime", 180f);
     }
 
     private string GetTimeFormate()
@@ -227,24 +227,24 @@ public class Doom : MonoBehaviour, IUpdateResponder
         print("timer active");
         txtTimer.gameObject.SetActive(true);
 
-        DateTime t1 = DateTime.Now;
-        print(t1);
-        t1 = t1.AddMinutes(PlayerProgress.Inst.remoteData.DoomActivatedTime);
-        print(t1);
+        DateTime endTime = DateTime.Now;
+        print(endTime);
+        endTime = endTime.AddMinutes(PlayerProgress.Inst.remoteData.DoomActivatedTime);
+        print(endTime);
 
         doomTimerAnimate.ShowTimer();
 
         while (true)
         {
-            TimeSpan time = t1.Subtract(DateTime.Now);
+            TimeSpan timeLeft = endTime.Subtract(DateTime.Now);
 
-            txtTimer.text = time.Hours.ToString("00") + ":" + time.Minutes.ToString("00") + ":" + time.Seconds.ToString("00");
+            txtTimer.text = timeLeft.Hours.ToString("00") + ":" + timeLeft.Minutes.ToString("00") + ":" + timeLeft.Seconds.ToString("00");
 
             // TimeSpan.Hours leaves out whole days, so the display and check cover under 24 hours.
-            if (time.Hours <= 0 && time.Minutes <= 0 && time.Seconds <= 0)
+            if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0)
             {
                 doomTimerAnimate.HideTimer();
-                StopCoroutine(("DoomTimerDisplay"));
+                StopCoroutine("DoomTimerDisplay");
             }
 
             yield return new WaitForSeconds(1);
