@@ -396,15 +396,15 @@ public class SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// pnm selects the power-up: 2 super friends, 3 super loot, 4 super Singham; other values do
+    /// powerUp selects the power-up: 2 super friends, 3 super loot, 4 super Singham; other values do
     /// nothing. On always fades in over one second, off always fades out then stops; a fade still
     /// running for the same source is stopped first, so its end cannot stop a restarted loop.
     /// </summary>
-    public void SetPowerUpSound(int pnm, bool isOn)
+    public void SetPowerUpSound(int powerUp, bool isOn)
     {
-        switch (pnm)
+        switch (powerUp)
         {
-            case 2:
+            case (int)LS.LSPowerUp.SuperFriends:
 
                 if (isOn)
                 {
@@ -414,7 +414,7 @@ public class SoundManager : MonoBehaviour
                 StartCoroutine("SuperFriendsVolumDown", isOn);
                 break;
 
-            case 3:
+            case (int)LS.LSPowerUp.SuperLoot:
                 if (isOn)
                 {
                     PlaySuperLootSound();
@@ -431,7 +431,7 @@ public class SoundManager : MonoBehaviour
                 StartCoroutine("SuperLootVolumDown", isOn);
                 break;
 
-            case 4:
+            case (int)LS.LSPowerUp.SuperSingham:
                 if (isOn)
                 {
                     superSinghamUpsAudioSource.Play();
