@@ -31,7 +31,7 @@ public class CoinCreater : MonoBehaviour
         for (int i = 0; i < coinNumber ; i ++)
         {
             _temp = null;
-                _temp = Instantiate(coin, genratePoint.position, Quaternion.identity) as GameObject;
+                _temp = Instantiate(coin, genratePoint.position, Quaternion.identity);
                 coinList.Add(_temp.transform.GetComponent<CoinCollectionAnimation>());
                 // Random.Range with ints excludes the max, so sideways force is -3 to 2 and upward
                 // force is 8 to 11.
@@ -78,7 +78,7 @@ public class CoinCreater : MonoBehaviour
         for (int i = 0; i < coinNumber; i++)
         {
             _temp = null;
-            _temp = Instantiate(coin, genratePoint.position, Quaternion.identity) as GameObject;
+            _temp = Instantiate(coin, genratePoint.position, Quaternion.identity);
             coinList.Add(_temp.transform.GetComponent<CoinCollectionAnimation>());
             coinList[coinList.Count - 1].coinStartPos = coinList[coinList.Count-1].transform;
             coinList[coinList.Count - 1].targetPos = targetPos.position;

@@ -24,7 +24,7 @@ public class VideoController : MonoBehaviour
     /// <summary>
     /// Whole seconds, truncated: 250 frames at 30 fps is 8.33 s, which gives 8.
     /// </summary>
-    public ulong Duration { get { return (ulong)((float)(video.frameCount) / video.frameRate); } }
+    public ulong Duration { get { return (ulong)(video.frameCount / video.frameRate); } }
     public double NTime { get { return Time / Duration; } }
 
     /// <summary>
