@@ -31,13 +31,13 @@ namespace LS
         {
             get
             {
-                int countOfBuyableUpgrades = Level;
-                double tempBalance = 0;
-                while ((tempBalance += GetUpgradeCost(countOfBuyableUpgrades)) < LSConfig.TOTAL_COINS)
+                int availLevel = Level;
+                double totalCost = 0;
+                while ((totalCost += GetUpgradeCost(availLevel)) < LSConfig.TOTAL_COINS)
                 {
-                    countOfBuyableUpgrades++;
+                    availLevel++;
                 }
-                return countOfBuyableUpgrades - Level;
+                return availLevel - Level;
             }
         }
 
@@ -55,16 +55,16 @@ namespace LS
         /// </summary>
         public double GetAvailableUpgradeCost(int howToLvlBuy)
         {
-            int countOfBuyableUpgrades = Level;
-            double tempBalance = 0, actualCost = 0;
-            while (countOfBuyableUpgrades <= howToLvlBuy + Level)
+            int availLevel = Level;
+            double totalCost = 0, actualCost = 0;
+            while (availLevel <= howToLvlBuy + Level)
             {
-                tempBalance += GetUpgradeCost(countOfBuyableUpgrades);
-                actualCost = tempBalance;
-                countOfBuyableUpgrades++;
+                totalCost += GetUpgradeCost(availLevel);
+                actualCost = totalCost;
+                availLevel++;
             }
 
-            return actualCost == 0 ? GetUpgradeCost(countOfBuyableUpgrades) : actualCost;
+            return actualCost == 0 ? GetUpgradeCost(availLevel) : actualCost;
         }
 
 
