@@ -104,7 +104,7 @@ public class PunjaAttackCell : UICell
 
         if (max > 0 && levelUp == 0)
         {
-            levelUp = (int)max;
+            levelUp = max;
         }
         cost = skill.GetAvailableSkillUpgradeCost(levelUp);
 

@@ -99,7 +99,7 @@ public class RoarWithJumpCell : UICell
 
         if (max > 0 && levelUp == 0)
         {
-            levelUp = (int)max;
+            levelUp = max;
         }
         cost = skill.GetAvailableSkillUpgradeCost(levelUp);
 

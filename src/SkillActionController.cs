@@ -264,7 +264,7 @@ public class SkillActionController : MonoBehaviour
     {
         // The coroutine is started by name with one argument, so the method name has to stay
         // fillRegemeterAnimation. If TotalPower is zero, the division gives NaN or infinity.
-        StartCoroutine("fillRegemeterAnimation", (float)currentPower / (float)TotalPower);
+        StartCoroutine("fillRegemeterAnimation", currentPower / TotalPower);
         regemeterText.text = currentPower + "/" + TotalPower;
         setPowerText();
     }

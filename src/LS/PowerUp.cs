@@ -56,15 +56,14 @@ namespace LS
         public double GetAvailableUpgradeCost(int howToLvlBuy)
         {
             int availLevel = Level;
-            double totalCost = 0, actualCost = 0;
+            double totalCost = 0;
             while (availLevel <= howToLvlBuy + Level)
             {
                 totalCost += GetUpgradeCost(availLevel);
-                actualCost = totalCost;
                 availLevel++;
             }
 
-            return actualCost == 0 ? GetUpgradeCost(availLevel) : actualCost;
+            return totalCost == 0 ? GetUpgradeCost(availLevel) : totalCost;
         }
 
 

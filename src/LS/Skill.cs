@@ -35,8 +35,8 @@ namespace LS
             get
             {
 
-                if (1.0d + (double)RemoteDpsMul * (double)(_level - 1) >= 0)
-                    return 1.0d + (double)RemoteDpsMul * (double)(_level - 1);
+                if (1.0d + RemoteDpsMul * (_level - 1) >= 0)
+                    return 1.0d + RemoteDpsMul * (_level - 1);
                 else
                     return 0;
             }
@@ -44,7 +44,7 @@ namespace LS
 
         public override double GetDPS(int hmltb)
         {
-            return 1.0d + (double)RemoteDpsMul * (double)(_level + hmltb - 1);
+            return 1.0d + RemoteDpsMul * (_level + hmltb - 1);
         }
         public override double GetUpgradeCost(int howManyLevelsToBuy)
         {
