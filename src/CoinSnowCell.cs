@@ -37,7 +37,7 @@ public class CoinSnowCell : UIPowerCell
 	}
 	private void Awake()
 	{
-		id = 0;
+		id = (int)LSPowerUp.CoinShower;
 	}
 	/// <summary>
 	/// Every cell receives every power-up; only the coin shower entry is handled here.

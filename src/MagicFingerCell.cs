@@ -35,7 +35,7 @@ public class MagicFingerCell : UIPowerCell
 	}
 	private void Awake()
 	{
-		id = 1;
+		id = (int)LSPowerUp.MagicFingers;
 	}
 	/// <summary>
 	/// Every cell receives every power-up; only the magic finger entry is handled here.

@@ -30,7 +30,7 @@ public class PunjaAttackCell : UICell
 
     void Awake()
     {
-        id = 0;
+        id = (int)LSSkills.PunjaAttack;
     }
 
     /// <summary>

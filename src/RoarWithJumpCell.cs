@@ -27,7 +27,7 @@ public class RoarWithJumpCell : UICell
 
     void Awake()
     {
-        id = 2;
+        id = (int)LSSkills.RoarAttack;
     }
 
     private void GameManager_OnSetSkill(Skill skl)

@@ -39,7 +39,7 @@ public class ScarfStrikeCell : UICell
         btnActive.interactable = true;
         // Index of this skill in PlayerProgress.Inst.Info.skills; each cell class uses its own
         // slot.
-        id = 4;
+        id = (int)LSSkills.ScarfStrike;
     }
     private void GameManager_OnSetSkill(Skill skl)
     {

@@ -30,7 +30,7 @@ public class SuperLootAction : MonoBehaviour {
     }
 
     private void Awake() {
-        id = 3;
+        id = (int)LS.LSPowerUp.SuperLoot;
     }
 
     void Start() {

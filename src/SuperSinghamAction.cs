@@ -20,7 +20,7 @@ public class SuperSinghamAction : MonoBehaviour {
     }
 
     private void Awake() {
-        id = 4;
+        id = (int)LS.LSPowerUp.SuperSingham;
     }
 
     void Start() {

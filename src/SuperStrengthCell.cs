@@ -36,7 +36,7 @@ public class SuperStrengthCell : UICell
     
     private void Awake()
     { 
-        id = 1;
+        id = (int)LSSkills.SuperStrength;
     }
     private void GameManager_OnSetSkill(Skill skl)
     {

@@ -33,7 +33,7 @@ public class SuperTackleCell : UICell
 
     private void Awake()
     {
-        id = 3;
+        id = (int)LSSkills.SuperTackle;
     }
     private void GameManager_OnSetSkill( Skill skl)
     {
