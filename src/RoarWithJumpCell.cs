@@ -27,7 +27,7 @@ public class RoarWithJumpCell : UICell
 
     void Awake()
     {
-        id = 2;
+        id = (int)LSSkills.RoarAttack;
     }
 
     private void GameManager_OnSetSkill(Skill skl)
@@ -99,7 +99,7 @@ public class RoarWithJumpCell : UICell
 
         if (max > 0 && levelUp == 0)
         {
-            levelUp = (int)max;
+            levelUp = max;
         }
         cost = skill.GetAvailableSkillUpgradeCost(levelUp);
 
