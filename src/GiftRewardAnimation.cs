@@ -204,11 +204,11 @@ public class GiftRewardAnimation : MonoBehaviour, IUpdateResponder {
     /// 40) and the rest the second. All-zero weights return reward 0.
     /// </summary>
     private int ProbablityCalculate() {
-        int oddsArr = 0;
+        int totalOdds = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
-            oddsArr += data.Probablity;
+            totalOdds += data.Probablity;
         }
-        int randomNo = Random.Range(0, oddsArr);
+        int randomNo = Random.Range(0, totalOdds);
         int counter = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             print("Spin Reward : " + data.RewardType);

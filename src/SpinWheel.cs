@@ -23,12 +23,12 @@ public class SpinWheel : MonoBehaviour {
     }
 
     private int ProbablityCalculate() {
-        int oddsArr = 0;
+        int totalOdds = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
-            oddsArr += data.Probablity;
+            totalOdds += data.Probablity;
         }
         // Same weighted pick as the gift box: draw below the total, first running sum above it wins.
-        int randomNo = Random.Range(0, oddsArr);
+        int randomNo = Random.Range(0, totalOdds);
         int counter = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             counter += data.Probablity;
