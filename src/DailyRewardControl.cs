@@ -184,13 +184,13 @@ public class DailyRewardControl : MonoBehaviour,IUpdateResponder
         print("timer active");
         nextRewardTimeText.gameObject.SetActive(true);
         // Counts down to midnight after the due date, not to a full 24 hours from now.
-        DateTime t1 = data.nextRewardDate.Date.AddDays(1);
+        DateTime timerEnd = data.nextRewardDate.Date.AddDays(1);
         do
         {
-            TimeSpan t2 = t1.Subtract(DateTime.Now);
-            nextRewardTimeText.text = (t2.Hours).ToString("00") + ":" + (t2.Minutes).ToString("00") + ":" + (t2.Seconds).ToString("00");
+            TimeSpan timeLeft = timerEnd.Subtract(DateTime.Now);
+            nextRewardTimeText.text = (timeLeft.Hours).ToString("00") + ":" + (timeLeft.Minutes).ToString("00") + ":" + (timeLeft.Seconds).ToString("00");
 
-            if (t2.Hours <= 0 && t2.Minutes <= 0 && t2.Seconds <= 0)
+            if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0)
             {
                 nextRewardTimeText.gameObject.SetActive(false);
                 btnCollectReward.interactable = true;

@@ -123,27 +123,27 @@ public class GiftBoxScreen : PopUpAnimation, IUpdateResponder
     /// </summary>
     IEnumerator GiftTimer()
     {
-        DateTime dt1 = DateTime.Now;
-        DateTime dt = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
-        dt1 = dt.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
-        var timespan = dt1.Subtract(DateTime.Now);
+        DateTime nextOpenTime = DateTime.Now;
+        DateTime lastGiftTime = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
+        nextOpenTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
+        var timespan = nextOpenTime.Subtract(DateTime.Now);
         float timeSeconds = (float)timespan.TotalSeconds;
 
-        print("Gift Last Time : " + dt + " || Seconds : "
+        print("Gift Last Time : " + lastGiftTime + " || Seconds : "
             + (float)(timespan.TotalSeconds)
-            + " || Gift Next Open Time : " + dt1);
+            + " || Gift Next Open Time : " + nextOpenTime);
 
         if (timeSeconds > 0)
         {
             while (true)
             {
-                var lp = dt1.Subtract(DateTime.Now);
+                var timeLeft = nextOpenTime.Subtract(DateTime.Now);
                 // Only the Hours, Minutes and Seconds parts are shown; the Days part of the span
                 // is not.
-                txtTimer.text = lp.Hours.ToString("00") + ":" + lp.Minutes.ToString("00") + ":" + lp.Seconds.ToString("00");
+                txtTimer.text = timeLeft.Hours.ToString("00") + ":" + timeLeft.Minutes.ToString("00") + ":" + timeLeft.Seconds.ToString("00");
                 // All three parts are zero or below once the span reaches zero. The screen then
                 // closes and the gift is shown at once.
-                if (lp.Hours <= 0 && lp.Minutes <= 0 && lp.Seconds <= 0)
+                if (timeLeft.Hours <= 0 && timeLeft.Minutes <= 0 && timeLeft.Seconds <= 0)
                 {
                     CloseScreen();
                     GiftBagShow();
@@ -187,10 +187,10 @@ public class GiftBoxScreen : PopUpAnimation, IUpdateResponder
             {
                 freeGiftBoxObj.SetActive(true);
             }
-            DateTime _now = DateTime.Now;
-            DateTime _gift = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
-            _now = _gift.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
-            var timespan = _now.Subtract(DateTime.Now);
+            DateTime nextOpenTime = DateTime.Now;
+            DateTime lastGiftTime = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
+            nextOpenTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
+            var timespan = nextOpenTime.Subtract(DateTime.Now);
             float timeSeconds = (float)timespan.TotalSeconds;
             print("<color=red>Show Gift Alert after " + timeSeconds + " Seconds </color>");
             if (timeSeconds > 0)
@@ -252,18 +252,18 @@ public class GiftBoxScreen : PopUpAnimation, IUpdateResponder
     {
         if (isSuccess)
         {
-            DateTime _now = DateTime.Now;
-            DateTime _gift = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
-            _now = _gift.AddMinutes(PlayerProgress.Inst.remoteData.GiftBox_SpeedUp_In_Minutes * -1);
-            print("<color=green" + _now + "</color>");
+            DateTime giftTime = DateTime.Now;
+            DateTime lastGiftTime = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
+            giftTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.GiftBox_SpeedUp_In_Minutes * -1);
+            print("<color=green" + giftTime + "</color>");
             // Stored back so later countdowns and alerts use the shortened time.
-            PlayerProgress.Inst.Info.GiftTime = _now.ToBinary().ToString();
-            _now = _now.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
-            var timespan = _now.Subtract(DateTime.Now);
+            PlayerProgress.Inst.Info.GiftTime = giftTime.ToBinary().ToString();
+            giftTime = giftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
+            var timespan = giftTime.Subtract(DateTime.Now);
             float timeSeconds = (float)timespan.TotalSeconds;
-            print("Gift Last Time : " + _gift + " || Seconds : "
+            print("Gift Last Time : " + lastGiftTime + " || Seconds : "
                 + (float)(timespan.TotalSeconds)
-                + " || Gift Next Open Time : " + _now);
+                + " || Gift Next Open Time : " + giftTime);
             if (timeSeconds > 0)
             {
                 GiftBagTimerDataSet();

@@ -172,22 +172,22 @@ public class SpinWheelScreen : PopUpAnimation, IUpdateResponder
     System.Collections.IEnumerator SpinTimer()
     {
         btnSpin.interactable = false;
-        System.DateTime curDate = System.DateTime.Now;
+        System.DateTime nextOpenTime = System.DateTime.Now;
         // SpinTime holds DateTime.ToBinary as a decimal string. The next spin opens that many
         // remote minutes later, e.g. 180 minutes gives 3 hours.
-        System.DateTime adTimerDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerProgress.Inst.Info.SpinTime));
-        curDate = adTimerDate.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
+        System.DateTime lastSpinTime = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerProgress.Inst.Info.SpinTime));
+        nextOpenTime = lastSpinTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
 
-        System.TimeSpan Diff = curDate.Subtract(System.DateTime.Now);
+        System.TimeSpan Diff = nextOpenTime.Subtract(System.DateTime.Now);
         float diffSeconds = (float)Diff.TotalSeconds;
-        print("Spin Last Time : " + adTimerDate + " || Seconds : " + diffSeconds + " || Spin Next Open Time : " + curDate);
+        print("Spin Last Time : " + lastSpinTime + " || Seconds : " + diffSeconds + " || Spin Next Open Time : " + nextOpenTime);
         if (diffSeconds > 0)
         {
             // The ad re-spin is offered only while waiting.
             btnAdReSpin.SetActive(true);
             while (true)
             {
-                System.TimeSpan TimerDiff = curDate.Subtract(System.DateTime.Now);
+                System.TimeSpan TimerDiff = nextOpenTime.Subtract(System.DateTime.Now);
                 txtSpinTimer.text = ((int)TimerDiff.TotalHours).ToString("00") + ":" + TimerDiff.Minutes.ToString("00") + ":" + TimerDiff.Seconds.ToString("00");
                 if ((int)TimerDiff.TotalHours <= 0 && TimerDiff.Minutes <= 0 && TimerDiff.Seconds <= 0)
                 {
@@ -222,10 +222,10 @@ public class SpinWheelScreen : PopUpAnimation, IUpdateResponder
         }
         else
         {
-            System.DateTime DateNow = System.DateTime.Now;
-            System.DateTime LSDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerProgress.Inst.Info.SpinTime));
-            DateNow = LSDate.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
-            System.TimeSpan DateDiff = DateNow.Subtract(System.DateTime.Now);
+            System.DateTime nextOpenTime = System.DateTime.Now;
+            System.DateTime lastSpinTime = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerProgress.Inst.Info.SpinTime));
+            nextOpenTime = lastSpinTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
+            System.TimeSpan DateDiff = nextOpenTime.Subtract(System.DateTime.Now);
             float diffSeconds = (float)DateDiff.TotalSeconds;
             print("<color=red>Show Spin Alert after " + diffSeconds + " Seconds </color>");
             // Waits for the rest of the cooldown, or 10 s if the cooldown has already passed.
