@@ -123,9 +123,8 @@ public class GiftBoxScreen : PopUpAnimation, IUpdateResponder
     /// </summary>
     IEnumerator GiftTimer()
     {
-        DateTime nextOpenTime = DateTime.Now;
         DateTime lastGiftTime = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
-        nextOpenTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
+        DateTime nextOpenTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
         var timespan = nextOpenTime.Subtract(DateTime.Now);
         float timeSeconds = (float)timespan.TotalSeconds;
 
@@ -187,9 +186,8 @@ public class GiftBoxScreen : PopUpAnimation, IUpdateResponder
             {
                 freeGiftBoxObj.SetActive(true);
             }
-            DateTime nextOpenTime = DateTime.Now;
             DateTime lastGiftTime = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
-            nextOpenTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
+            DateTime nextOpenTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_GiftBox_Open_Time_Minutes);
             var timespan = nextOpenTime.Subtract(DateTime.Now);
             float timeSeconds = (float)timespan.TotalSeconds;
             print("<color=red>Show Gift Alert after " + timeSeconds + " Seconds </color>");
@@ -252,9 +250,8 @@ public class GiftBoxScreen : PopUpAnimation, IUpdateResponder
     {
         if (isSuccess)
         {
-            DateTime giftTime = DateTime.Now;
             DateTime lastGiftTime = DateTime.FromBinary(Convert.ToInt64(PlayerProgress.Inst.Info.GiftTime));
-            giftTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.GiftBox_SpeedUp_In_Minutes * -1);
+            DateTime giftTime = lastGiftTime.AddMinutes(PlayerProgress.Inst.remoteData.GiftBox_SpeedUp_In_Minutes * -1);
             print("<color=green" + giftTime + "</color>");
             // Stored back so later countdowns and alerts use the shortened time.
             PlayerProgress.Inst.Info.GiftTime = giftTime.ToBinary().ToString();

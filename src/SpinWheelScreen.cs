@@ -172,11 +172,10 @@ public class SpinWheelScreen : PopUpAnimation, IUpdateResponder
     System.Collections.IEnumerator SpinTimer()
     {
         btnSpin.interactable = false;
-        System.DateTime nextOpenTime = System.DateTime.Now;
         // SpinTime holds DateTime.ToBinary as a decimal string. The next spin opens that many
         // remote minutes later, e.g. 180 minutes gives 3 hours.
         System.DateTime lastSpinTime = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerProgress.Inst.Info.SpinTime));
-        nextOpenTime = lastSpinTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
+        System.DateTime nextOpenTime = lastSpinTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
 
         System.TimeSpan Diff = nextOpenTime.Subtract(System.DateTime.Now);
         float diffSeconds = (float)Diff.TotalSeconds;
@@ -222,9 +221,8 @@ public class SpinWheelScreen : PopUpAnimation, IUpdateResponder
         }
         else
         {
-            System.DateTime nextOpenTime = System.DateTime.Now;
             System.DateTime lastSpinTime = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerProgress.Inst.Info.SpinTime));
-            nextOpenTime = lastSpinTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
+            System.DateTime nextOpenTime = lastSpinTime.AddMinutes(PlayerProgress.Inst.remoteData.Enter_SpinWheel_Open_Time_Minutes);
             System.TimeSpan DateDiff = nextOpenTime.Subtract(System.DateTime.Now);
             float diffSeconds = (float)DateDiff.TotalSeconds;
             print("<color=red>Show Spin Alert after " + diffSeconds + " Seconds </color>");
