@@ -166,19 +166,19 @@ public class GiftRewardAnimation : MonoBehaviour, IUpdateResponder {
                 break;
 
             case SpinPackName.SPIN_COIN_SHOWER:
-                ShowTextAnimation(LS.LSPowerUp.CoinShower, PlayerProgress.Inst.Info.powerups[0].isActive);
+                ShowTextAnimation(LS.LSPowerUp.CoinShower, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.CoinShower].isActive);
                 break;
 
             case SpinPackName.SPIN_MAGIC_FINGER:
-                ShowTextAnimation(LS.LSPowerUp.MagicFingers, PlayerProgress.Inst.Info.powerups[1].isActive);
+                ShowTextAnimation(LS.LSPowerUp.MagicFingers, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.MagicFingers].isActive);
                 break;
 
             case SpinPackName.SPIN_SUPER_LOOT:
-                ShowTextAnimation(LS.LSPowerUp.SuperLoot, PlayerProgress.Inst.Info.powerups[3].isActive);
+                ShowTextAnimation(LS.LSPowerUp.SuperLoot, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.SuperLoot].isActive);
                 break;
 
             case SpinPackName.SPIN_SUPER_SINGHAM:
-                ShowTextAnimation(LS.LSPowerUp.SuperSingham, PlayerProgress.Inst.Info.powerups[4].isActive);
+                ShowTextAnimation(LS.LSPowerUp.SuperSingham, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.SuperSingham].isActive);
                 break;
         }
     }

@@ -160,16 +160,16 @@ public class SpinRewardAnimation : MonoBehaviour, IUpdateResponder
                 break;
             case SpinPackName.SPIN_COIN_SHOWER:
                 // Powerup packs index powerups as 0, 1, 3 and 4; entry 2 is not used here.
-                ShowTextAnimation(LS.LSPowerUp.CoinShower, PlayerProgress.Inst.Info.powerups[0].isActive);            
+                ShowTextAnimation(LS.LSPowerUp.CoinShower, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.CoinShower].isActive);            
                 break;
             case SpinPackName.SPIN_MAGIC_FINGER:
-                ShowTextAnimation(LS.LSPowerUp.MagicFingers,PlayerProgress.Inst.Info.powerups[1].isActive);
+                ShowTextAnimation(LS.LSPowerUp.MagicFingers,PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.MagicFingers].isActive);
                 break;
             case SpinPackName.SPIN_SUPER_LOOT:
-                ShowTextAnimation(LS.LSPowerUp.SuperLoot, PlayerProgress.Inst.Info.powerups[3].isActive);
+                ShowTextAnimation(LS.LSPowerUp.SuperLoot, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.SuperLoot].isActive);
                 break;
             case SpinPackName.SPIN_SUPER_SINGHAM:
-                ShowTextAnimation(LS.LSPowerUp.SuperSingham, PlayerProgress.Inst.Info.powerups[4].isActive);
+                ShowTextAnimation(LS.LSPowerUp.SuperSingham, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.SuperSingham].isActive);
                 break;
             default:
                 break;
