@@ -166,19 +166,19 @@ public class GiftRewardAnimation : MonoBehaviour, IUpdateResponder {
                 break;
 
             case SpinPackName.SPIN_COIN_SHOWER:
-                ShowTextAnimation(LS.LSPowerUp.CoinShower, PlayerProgress.Inst.Info.powerups[0].isActive);
+                ShowTextAnimation(LS.LSPowerUp.CoinShower, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.CoinShower].isActive);
                 break;
 
             case SpinPackName.SPIN_MAGIC_FINGER:
-                ShowTextAnimation(LS.LSPowerUp.MagicFingers, PlayerProgress.Inst.Info.powerups[1].isActive);
+                ShowTextAnimation(LS.LSPowerUp.MagicFingers, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.MagicFingers].isActive);
                 break;
 
             case SpinPackName.SPIN_SUPER_LOOT:
-                ShowTextAnimation(LS.LSPowerUp.SuperLoot, PlayerProgress.Inst.Info.powerups[3].isActive);
+                ShowTextAnimation(LS.LSPowerUp.SuperLoot, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.SuperLoot].isActive);
                 break;
 
             case SpinPackName.SPIN_SUPER_SINGHAM:
-                ShowTextAnimation(LS.LSPowerUp.SuperSingham, PlayerProgress.Inst.Info.powerups[4].isActive);
+                ShowTextAnimation(LS.LSPowerUp.SuperSingham, PlayerProgress.Inst.Info.powerups[(int)LS.LSPowerUp.SuperSingham].isActive);
                 break;
         }
     }
@@ -204,11 +204,11 @@ public class GiftRewardAnimation : MonoBehaviour, IUpdateResponder {
     /// 40) and the rest the second. All-zero weights return reward 0.
     /// </summary>
     private int ProbablityCalculate() {
-        int oddsArr = 0;
+        int totalOdds = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
-            oddsArr += data.Probablity;
+            totalOdds += data.Probablity;
         }
-        int randomNo = Random.Range(0, oddsArr);
+        int randomNo = Random.Range(0, totalOdds);
         int counter = 0;
         foreach (SpinWheelData data in PlayerProgress.Inst.remoteData.spinInfo.SpinWheelData) {
             print("Spin Reward : " + data.RewardType);
