@@ -109,8 +109,8 @@ public class ProfileScreen : PopUpAnimation
         float coins = (float)PlayerProgress.Inst.Info.TotalCoins;
         while (elapsed < animationTime)
         {
-            float abcd = elapsed / animationTime;
-            txtCoinCollectedValue.text = GameManager.Inst.Formate((int)Mathf.Lerp(0, coins, abcd));
+            float t = elapsed / animationTime;
+            txtCoinCollectedValue.text = GameManager.Inst.Formate((int)Mathf.Lerp(0, coins, t));
             elapsed += Time.deltaTime;
             yield return 0;                    // let the frame finish
         }
