@@ -29,30 +29,30 @@ public class PanleUpDownAnimate : MonoBehaviour
         if (isTap)
         {
             _canvas.enabled = true;
-            // isTap is true here and is passed through to CallBack2.
+            // isTap is true here and is passed through to OnMovedUp.
             iTween.MoveTo(obj, iTween.Hash(
-                "y", target, "time", 0.5f,"easetype",iTween.EaseType.easeInOutExpo,"oncomplete", "CallBack2",
+                "y", target, "time", 0.5f,"easetype",iTween.EaseType.easeInOutExpo,"oncomplete", "OnMovedUp",
                 "oncompleteparams",isTap, "onCompleteTarget", gameObject
                 )
             );
         }
         else
         {
-            // isTap is false here, so CallBack1 disables the canvas and fades canvasGroup to alpha
-            // 1.
+            // isTap is false here, so OnMovedDown disables the canvas and fades canvasGroup to
+            // alpha 1.
             iTween.MoveTo(gameObject, iTween.Hash(
-            "y", start, "time", 0.5f,"easetype",iTween.EaseType.easeInOutExpo, "oncomplete", "CallBack1",
+            "y", start, "time", 0.5f,"easetype",iTween.EaseType.easeInOutExpo, "oncomplete", "OnMovedDown",
             "oncompleteparams", isTap)
             );
         }
 	}
 
-    void CallBack2(bool val)
+    void OnMovedUp(bool val)
     {
         print("Scale callback");
     }
     
-    void CallBack1(bool val)
+    void OnMovedDown(bool val)
     {
         print("jkhkdsfhkadsh");
         _canvas.enabled = val;
