@@ -251,7 +251,7 @@ public class LSUIController : MonoBehaviour
     /// </summary>
     public void CloseContent()
     {
-        scrId = 0;
+        scrId = (int)UIScreens.None;
 
         if (fadeInOut != null)
         {
@@ -377,7 +377,7 @@ public class LSUIController : MonoBehaviour
     public void OpenSkillPanle()
     {
         isPanleAnimate = false;
-        scrId = 3;
+        scrId = (int)UIScreens.Friends;
         FooterHandler_OpenScreen(UIScreens.Skills);
     }
 
@@ -387,7 +387,7 @@ public class LSUIController : MonoBehaviour
     public void OpenFriendsPanle()
     {
         isPanleAnimate = false;
-        scrId = 1;
+        scrId = (int)UIScreens.Skills;
         FooterHandler_OpenScreen(UIScreens.Friends);
     }
 
