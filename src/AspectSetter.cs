@@ -9,7 +9,7 @@ public class AspectSetter : MonoBehaviour
 
     void Start()
     {
-        float pAspect = (float)Screen.width / (float)Screen.height;
+        float pAspect = (float)Screen.width / Screen.height;
         // Example: a 9:19.5 screen (0.46) against a 9:16 target (0.5625) gives 0.82, so the size
         // grows by about 1.22. Wider screens keep the original size. targetAspect must be nonzero.
         float ratioPart = pAspect / targetAspect;
