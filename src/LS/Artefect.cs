@@ -44,9 +44,9 @@ namespace LS
         /// <summary>
         /// Sets only the purchase price and level; unlock order and flags keep their values.
         /// </summary>
-        public void SetDefaultValue(double prize, int level)
+        public void SetDefaultValue(double price, int level)
         {
-            PurchaseCost = prize;
+            PurchaseCost = price;
             _level = level;
         }
         /// <summary>
