@@ -110,7 +110,7 @@ public class AE11Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Bounds check. With UnlockOrder 11, artefects[11] is unlocked only if Count is above 11,
-        // and artefactsCell[11] moves to the top.
+        // and artefectsCell[11] moves to the top.
         if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
             PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;

@@ -110,7 +110,7 @@ public class AE12Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Bounds check. With UnlockOrder 12, artefects[12] is unlocked only if Count is above 12,
-        // and artefactsCell[12] moves to the top.
+        // and artefectsCell[12] moves to the top.
         if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
             PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;

@@ -110,7 +110,7 @@ public class AE13Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Bounds check. With UnlockOrder 13, artefects[13] is unlocked only if Count is above 13,
-        // and artefactsCell[13] moves to the top.
+        // and artefectsCell[13] moves to the top.
         if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
             PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;

@@ -110,7 +110,7 @@ public class AE14Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Bounds check. With UnlockOrder 14, artefects[14] is unlocked only if Count is above 14,
-        // and artefactsCell[14] moves to the top.
+        // and artefectsCell[14] moves to the top.
         if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
             PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;

@@ -110,7 +110,7 @@ public class AE15Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Bounds check. With UnlockOrder 15, artefects[15] is unlocked only if Count is above 15,
-        // and artefactsCell[15] moves to the top.
+        // and artefectsCell[15] moves to the top.
         if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
             PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;

@@ -110,7 +110,7 @@ public class AE16Cell : UICell
         GameManager.ReloadData();
         print("==========Artefect was activated->Set new upgrade value on button=============");
         // Bounds check. With UnlockOrder 16, artefects[16] is unlocked only if Count is above 16,
-        // and artefactsCell[16] moves to the top.
+        // and artefectsCell[16] moves to the top.
         if (PlayerProgress.Inst.Info.artefects.Count > artefect.UnlockOrder)
         {
             PlayerProgress.Inst.Info.artefects[artefect.UnlockOrder].isUnlocked = true;
